@@ -1,0 +1,11 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum OrderUpdateAction
+    {
+        ReplaceOrderedProduct,
+        AddOrderedProduct,
+        RemoveOrderedProduct,
+        AddRequestedDeliveryDate,
+        RemoveRequestedDeliveryDate
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.Helpers.Interface
+{
+    public interface IFileHelper
+    {
+        byte[] GetBytes(string path);
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using EvbeNex.Core.DataModels;
+using EvbeNex.Core.Helpers;
+using EvbeNex.Core.Services.Inteface;
+using EvbeNex.Core.ViewModels.Base;
+using EvbeNex.Shared.Models;
+using MvvmCross.Commands;
+
+
+namespace EvbeNex.Core.ViewModels.VideoCore
+{
+    public class VideoDetailViewModel : ChildDetailViewModel<News>
+    {
+        private News _news;
+        private Video _video;
+
+        private readonly INewsService _newsService;
+        public News news {
+            get { return _news; }
+            set{
+                _news = value;
+                RaisePropertyChanged(() => news);
+            }
+        }
+
+        public Video Video
+        {
+            get => _video;
+            set
+            {
+                _video = value;
+                RaisePropertyChanged(() => Video);
+            }
+        }
+
+        public VideoDetailViewModel(INewsService newsService)
+        {
+            MasterViewModel.Instance.Title = Strings["VideoDetail"].ToUpper();
+            _newsService = newsService;
+        }
+
+        public string YoutubeImage
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(_video.YoutubeImageUrl))
+                    return _video.YoutubeImageUrl;
+
+                return null;
+            }
+        }
+
+        public string VideoTitle => _news.Title;
+
+        public string VideoUpdatedTime => _news.UpdatedTime.ToString("dd/MM/yyyy   HH:mm");
+
+        public string VideoContent => _news.Content;
+
+        public string VideoDescription => _news.Content.ConvertHtmlToText();
+
+        public string VideoShareLabel => Strings["VideoShare"];
+
+        public MvxCommand ShareCommand { get; private set; }
+
+
+        public override async void Prepare(News news)
+        {
+            var topicId = news.TopicId;
+            var isFirstGetData = false;
+            // get news from cache
+            _news = DataModel.GetNewsById(topicId, news.Id);
+            if (_news == null)
+            {
+                // get news from server
+                MasterViewModel.Instance.ShowIndicator();
+                _news = await _newsService.GetNewsById(topicId, news.Id);
+                MasterViewModel.Instance.HideIndicator();
+                isFirstGetData = true;
+            }
+
+            if (_news != null)
+            {
+                _news.Content = _news.Content.Replace(Environment.NewLine, " ");
+                _video = GetVideo(news);
+            }
+
+            if (isFirstGetData)
+            {
+                MasterViewModel.Instance.Title = Strings["VideoDetail"].ToUpper();
+                
+                RaiseAllPropertiesChanged();
+            }
+        }
+
+        public Video GetVideo(News news)
+        {
+            if (news.YoutubeUrl == null)
+                return new Video()
+                {
+                    YoutubeId = "",
+                    NewsId = news.Id
+                };
+
+            var vidInd = news.YoutubeUrl.TrimEnd().TrimStart().IndexOf("?v=");
+            if (vidInd != -1)
+            {
+                var ind = news.YoutubeUrl.TrimEnd().TrimStart().Substring(vidInd + 3);
+
+                var vidId = ind.Substring(0, ind.Length);
+
+                return new Video()
+                {
+                    YoutubeId = vidId,
+                    NewsId = news.Id
+                };
+            }
+            else
+            {
+                return new Video()
+                {
+                    YoutubeId = "",
+                    NewsId = news.Id
+                };
+            }
+        }
+        
+        protected override void UnRegisterEvent()
+        {
+        }
+    }
+}

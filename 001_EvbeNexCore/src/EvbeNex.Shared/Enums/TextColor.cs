@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum TextColor
+    {
+          Black, White, Gray, LightGray, LighterGray, Blue,  Green, Red,  Yellow, GrayForStatus
+    }
+}

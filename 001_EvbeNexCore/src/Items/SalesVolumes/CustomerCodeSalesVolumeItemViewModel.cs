@@ -1,0 +1,44 @@
+using System;
+using EvbeNex.Core.ViewModels.SalesVolumes;
+using EvbeNex.Shared;
+using EvbeNex.Shared.Enums;
+using EvbeNex.Shared.Helpers;
+using EvbeNex.Shared.Models.SalesVolumes;
+using static EvbeNex.Shared.ExtensionMethods.StringExtension;
+
+namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
+{
+    public class CustomerCodeSalesVolumeItemViewModel : BaseSalesVolumeItemViewModel<CustomerCodeSalesVolume>
+    {
+        private Guid _customerCodeId;
+        private readonly SalesVolumeFilter _salesVolumeFilter;
+
+        public CustomerCodeSalesVolumeItemViewModel(CustomerCodeSalesVolume item, SalesVolumeFilter salesVolumeFilter) : base(item)
+        {
+            _salesVolumeFilter = salesVolumeFilter.Clone();
+        }
+
+        public override void Prepare(CustomerCodeSalesVolume item)
+        {
+            _customerCodeId = item.CustomerCodeId;
+            var quantity = item.Quantity * 0.001;
+            Quantity = string.Format(Strings[StringKey.SalesVolumesQuantity], quantity.ConvertDoubleToStringWithCommaFormat(), quantity.GetPostFixForPluralIfNeeded(Strings[StringKey.PostfixForPlural]));
+            Name = item.ErpCustomerCode;
+        }
+
+        protected override void OnItemClick()
+        {
+            _salesVolumeFilter.CustomerCodeId = _customerCodeId;
+            _salesVolumeFilter.CustomerCode = Name;
+            switch (DataModel.CurrentUser.Role)
+            {
+                case UserRole.Sales:
+                    NavigationService.Navigate<SalesVolumeForCustomerViewModel, SalesVolumeFilter>(_salesVolumeFilter);
+                    break;
+                case UserRole.Agent:
+                    NavigationService.Navigate<SalesVolumeForSalesViewModel, SalesVolumeFilter>(_salesVolumeFilter);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using EvbeNex.Shared;
+using EvbeNex.Shared.Enums;
+using EvbeNex.Shared.Helpers;
+using EvbeNex.Shared.Models.SalesVolumes;
+using static EvbeNex.Shared.ExtensionMethods.StringExtension;
+
+namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
+{
+    public class ProductCategorySalesVolumeItemViewModel : BaseSalesVolumeItemViewModel<ProductCategorySalesVolume>
+    {
+        public ProductCategorySalesVolumeItemViewModel(ProductCategorySalesVolume item) : base(item)
+        {
+        }
+
+        public override void Prepare(ProductCategorySalesVolume item)
+        {
+            var quantity = item.Quantity * 0.001;
+            Quantity = string.Format(Strings[StringKey.SalesVolumesQuantity], quantity.ConvertDoubleToStringWithCommaFormat(), quantity.GetPostFixForPluralIfNeeded(Strings[StringKey.PostfixForPlural]));
+            Name = item.CategoryName;
+        }
+    }
+}

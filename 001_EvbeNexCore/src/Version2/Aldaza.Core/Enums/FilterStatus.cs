@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum FilterStatus
+    {
+        All,
+        New,
+        FilterReceived,
+        FilterAnswered
+    }
+}

@@ -1,0 +1,11 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum FilterVote
+    {
+        All,
+        FilterVoteNone,
+        FilterVote12,
+        FilterVote34,
+        FilterVote5
+    }
+}

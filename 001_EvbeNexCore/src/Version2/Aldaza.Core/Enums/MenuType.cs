@@ -1,0 +1,14 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum MenuType
+    {
+        Customer,
+        News,
+        Product,
+        Support,
+        Setting,
+        MyCustomer,
+        Visit,
+        Report
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum NetworkStatus
+    {
+        Success,
+        NoWifi,
+        Timeout,
+        Exception
+    }
+}

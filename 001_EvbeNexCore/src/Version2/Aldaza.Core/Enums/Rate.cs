@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum Rate
+    {
+        None,
+        VeryGood,
+        Good,
+        NeedToImprove
+    }
+}

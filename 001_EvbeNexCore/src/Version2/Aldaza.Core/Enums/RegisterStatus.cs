@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum RegisterStatus
+    {
+        Success,
+        EmailExists,
+        Failed, 
+        PhoneExists
+    } 
+}

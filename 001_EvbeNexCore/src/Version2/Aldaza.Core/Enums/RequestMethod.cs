@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum RequestMethod
+    {
+        Get,
+        Post,
+        Put,
+        Delete
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum SupportFilter
+    {
+        Status,
+        Time,
+        Vote
+    }
+}

@@ -1,0 +1,11 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum DeeplinkType
+    {
+        News,
+        Products,
+        Tutorials,
+        ProPage,
+        MyCustomers
+    }
+}

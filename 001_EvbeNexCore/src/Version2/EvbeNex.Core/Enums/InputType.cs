@@ -1,0 +1,11 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum InputType
+    {
+        Default,
+        Phone,
+        Email,
+        Password,
+        Number
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum JumpFromToCreateVisit
+    {
+        None,
+        DashboardView,
+        ListVisitView
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum JumpFromUpdateReportVisitView
+    {
+        None,
+        UpdateReport
+    }
+}

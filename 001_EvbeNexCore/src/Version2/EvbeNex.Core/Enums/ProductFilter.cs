@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum ProductFilterType
+    {
+        Brand,
+        Category,
+        SubCategory,
+        LowerSubCategory
+    }
+}

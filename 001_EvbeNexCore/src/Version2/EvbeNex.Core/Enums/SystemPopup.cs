@@ -1,0 +1,10 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum SystemPopup
+    {
+        Close,
+        Error,
+        Success,
+        NoWifi
+    }
+}

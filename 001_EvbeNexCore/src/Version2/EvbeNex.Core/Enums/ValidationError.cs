@@ -1,0 +1,12 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum ValidationError
+    {
+        None,
+        Blank,
+        Length,
+        Character,
+        NotSame,
+        NotMatchRegex
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.Helpers.Interface
+{
+    public interface IDeviceInfo
+    {
+        string DeviceId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.Helpers.Interface
+{
+    public interface INavigationHelper
+    {
+        void NavigateToStore();
+    }
+}

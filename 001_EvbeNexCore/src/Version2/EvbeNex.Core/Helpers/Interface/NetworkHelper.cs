@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.Helpers.Interface
+{
+    public interface INetworkHelper
+    {
+        bool IsConnected { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.Enums
+{
+    public enum UserLevel
+    {
+        Supporter, User
+    }
+}

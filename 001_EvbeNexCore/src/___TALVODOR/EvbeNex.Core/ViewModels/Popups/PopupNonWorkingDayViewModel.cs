@@ -1,0 +1,6 @@
+namespace EvbeNex.Core.ViewModels.Popups
+{
+    public class PopupNonWorkingDayViewModel : BasePopupOkCancelViewModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvbeNex.Core.ViewModels.Popups
+{
+    public class PopupOrderCreatorViewModel : SingleSelectPopupViewModel<PopupOrderCreatorItemViewModel>
+    {
+        public override string PopupTitle => Strings["OrderCreatorPopupTitle"];
+    }
+}

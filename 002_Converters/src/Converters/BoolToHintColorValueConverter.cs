@@ -1,0 +1,21 @@
+using EvbeNex.Droid.Helpers;
+using MvvmCross.Converters;
+using System;
+using System.Globalization;
+using Android.Graphics;
+
+namespace EvbeNex.Droid.Converters
+{
+    public class BoolToHintColorValueConverter : MvxValueConverter<bool, Color>
+    {
+        protected override Color Convert(bool value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if(value == false)
+            {
+                return ColorHelper.LightGray;
+            }
+
+            return ColorHelper.Red;
+        }
+    }
+}

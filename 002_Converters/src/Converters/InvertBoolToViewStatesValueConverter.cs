@@ -1,0 +1,20 @@
+using MvvmCross.Converters;
+using System;
+using System.Globalization;
+using Android.Views;
+
+namespace EvbeNex.Droid.Converters
+{
+    public class InvertBoolToViewStatesValueConverter : MvxValueConverter<bool, ViewStates>
+    {
+        protected override ViewStates Convert(bool value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if(value == true)
+            {
+                return ViewStates.Gone;
+            }
+
+            return ViewStates.Visible;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using EvbeNex.Droid.Views.Base;
+
+namespace EvbeNex.Droid.Views.Product
+{
+		public class ProductListView : ChildDetailView
+		{
+				protected override int LayoutId => Resource.Layout.ProductListView;
+
+				#region Constructor
+
+				public ProductListView()
+				{
+				}
+
+				#endregion Constructor
+
+				protected override void CreateBinding()
+				{
+				}
+
+				protected override void InitView(Android.Views.View view)
+				{
+				}
+
+				public override void OnResume()
+				{
+						base.OnResume();
+						_analyticsService.LogEvent("show_screen", "ScreenName", "Android ProductListView");
+				}
+		}
+}

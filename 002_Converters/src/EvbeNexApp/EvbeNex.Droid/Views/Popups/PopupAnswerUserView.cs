@@ -1,0 +1,15 @@
+using Android.Views;
+using EvbeNex.Droid.Fragments.DetailViews.VisitFragments;
+using EvbeNex.Droid.Views.Base;
+
+namespace EvbeNex.Droid.Views.Popups
+{
+    public class PopupAnswerUserView : BasePartialWidthPopupView
+    {
+        protected override int LayoutId => Resource.Layout.popup_answer_user;
+
+        protected override void InitView(View view)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using EvbeNex.Core.ViewModels.Popups;
+using EvbeNex.Droid.Views.Base;
+using MvvmCross.Binding.BindingContext;
+
+namespace EvbeNex.Droid.Views.Popups
+{
+    public class BasePopupNoteView : BasePartialWidthPopupView
+    {
+        protected override int LayoutId => 2131427480;
+
+        protected override void InitView(View view)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using EvbeNex.Core.ViewModels.Orders.OrderLists;
+
+namespace EvbeNex.Droid.Views.Orders.OrderLists
+{
+    public class VietOrderListView : BaseOrderListView
+    {
+    }
+}

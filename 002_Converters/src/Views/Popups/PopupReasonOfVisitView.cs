@@ -1,0 +1,17 @@
+using EvbeNex.Core.ViewModels.Popups;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+
+namespace EvbeNex.Droid.Views.Popups
+{
+    public class PopupReasonOfVisitView : PopupFilterOptionView
+    {
+		protected override void CreateBinding()
+        {
+            base.CreateBinding();
+            var set = this.CreateBindingSet<PopupReasonOfVisitView, PopupReasonOfVisitViewModel>();
+
+            set.Bind(FilterList).For(v => v.ItemsSource).To(vm => vm.DropdownItemViewModels);
+            set.Apply();
+        }
+    }
+}

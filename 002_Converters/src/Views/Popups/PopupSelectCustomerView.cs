@@ -1,0 +1,23 @@
+using EvbeNex.Droid.Views.Base;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding.Views;
+using Android.Views;
+using Android.Graphics;
+
+namespace EvbeNex.Droid.Views.Popups
+{
+    public class PopupSelectCustomerView : BasePartialWidthPopupView
+    {
+		protected override int LayoutId => 2131427488;
+
+		protected override void CreateBinding()
+        {
+            base.CreateBinding();
+        }
+
+        protected override void InitView(View view)
+	    {
+	     
+	    }
+	}
+}
