@@ -16,13 +16,13 @@ namespace EvbeNex.Droid.Converters
             {
                 switch (value.Value)
                 {
-                    case VisitReportStatus.Red:
+                    case VisitReportStatus.Rejected:
                         return GetDrawable(Resource.Drawable.xml_bg_round_red);
 
-                    case VisitReportStatus.Yellow:
+                    case VisitReportStatus.Sent:
                         return GetDrawable(Resource.Drawable.xml_bg_round_yellow);
 
-                    case VisitReportStatus.Green:
+                    case VisitReportStatus.Approved:
                         return GetDrawable(Resource.Drawable.xml_bg_round_green);
                 }
             }

@@ -12,8 +12,8 @@ namespace EvbeNex.Droid.Converters
         {
             return displayType switch
             {
-                SalesVolumesDisplayType.Monthly => I18N.Current["Monthly"],
-                SalesVolumesDisplayType.Quarterly => I18N.Current["Quarterly"],
+                SalesVolumesDisplayType.ByMonth => I18N.Current["Monthly"],
+                SalesVolumesDisplayType.ByQuarter => I18N.Current["Quarterly"],
                 _ => I18N.Current["Monthly"]
             };
         }

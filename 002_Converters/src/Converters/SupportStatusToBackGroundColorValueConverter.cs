@@ -15,7 +15,7 @@ namespace EvbeNex.Droid.Converters
             {
                 case SupportStatus.New:
                     return ColorHelper.White;
-                case SupportStatus.Closed:
+                case SupportStatus.Answered:
                     return ColorHelper.Gray;
                 default:
                     return ColorHelper.LightBlue;

@@ -17,8 +17,8 @@ namespace EvbeNex.Droid.Converters
             switch (value)
             {
                 case SupportStatus.New:
-                    return userRole == UserRole.AE? ColorHelper.Red : ColorHelper.DarkGray;
-                case SupportStatus.Inprogress:
+                    return userRole == UserRole.SubAdmin? ColorHelper.Red : ColorHelper.DarkGray;
+                case SupportStatus.Received:
                     return ColorHelper.Orange;
                 default:
                     return ColorHelper.MainBlue;

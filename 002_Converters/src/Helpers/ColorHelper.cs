@@ -48,6 +48,8 @@ namespace EvbeNex.Droid.Helpers
 
         public static Color Windmill { get; private set; }
 
+        public static Color Koudijs { get; private set; }
+
         public static Color MainBlueMenu { get; private set; }
 
         public static void InitColors(Context context)
@@ -74,6 +76,7 @@ namespace EvbeNex.Droid.Helpers
 
             Cytatix = GetColorFromResource(context, Resource.Color.cytatix);
             Windmill = GetColorFromResource(context, Resource.Color.windmill);
+            Koudijs = GetColorFromResource(context, Resource.Color.koudijs);
             MainBlueMenu = GetColorFromResource(context, Resource.Color.main_blue_menu);
 
             HasInitAlready = true;

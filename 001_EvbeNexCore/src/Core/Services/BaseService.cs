@@ -20,7 +20,7 @@ namespace EvbeNex.Core.Services
 
         public bool PreHandleResponse(BaseResponse response)
         {
-            if(response.NetworkStatus != NetworkStatus.OK)
+            if(response.NetworkStatus != NetworkStatus.Success)
             {
                 DataModel.RaiseNetworkError(response.NetworkStatus);
                 return false;

@@ -366,7 +366,7 @@ namespace EvbeNex.Core.DataModels
         public NewsTopic GetNewsTopicById(Guid Id)
         {
             var warningTopicId = DbConstants.WARNING_TOPIC_ID_VN;
-            if (Language == LanguageType.EN)
+            if (Language == LanguageType.English)
             {
                 warningTopicId = DbConstants.WARNING_TOPIC_ID_EN;
             }

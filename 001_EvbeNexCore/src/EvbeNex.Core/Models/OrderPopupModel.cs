@@ -17,7 +17,7 @@ namespace EvbeNex.Core.Models
 
         public DateTime? SuggestedRequestedDate { get; private set; }
 
-        public OrderPopupModel(List<ProductCodeDto> productCodeDtos, int addedDaysForRDD, Guid selectedCustomerCodeId, DateTime? suggestedRequestedDate)
+        public OrderPopupModel(List<ProductCodeDto> productCodeDtos, int addedDaysForRDD, Guid selectedCustomerCodeId, DateTime? suggestedRequestedDate = null)
         {
             ProductCodeDtos = productCodeDtos;
             AddedDaysForRDD = addedDaysForRDD;

@@ -49,7 +49,7 @@ namespace EvbeNex.Core.Models
         public double GetWeight(OrderType orderType, double? productCodeWeight)
         {
             var itemQuantity = (double)Quantity;
-            if (orderType == OrderType.Packet)
+            if (orderType == OrderType.Quantity)
             {
                 itemQuantity = Quantity * productCodeWeight.GetValueOrDefault();
             }

@@ -71,7 +71,7 @@ namespace EvbeNex.Core.Services
         {
             var response = ApiHelper.Get(string.Format(_config.IsTokenValid)).Result;
 
-            if (response.NetworkStatus == NetworkStatus.OK && response.Success)
+            if (response.NetworkStatus == NetworkStatus.Success && response.Success)
             {
                 return JsonHelper.Deserialize<bool>(response.RawContent);
             }
@@ -133,13 +133,13 @@ namespace EvbeNex.Core.Services
             };
             var content = new StringContent(JsonHelper.Serialize(setting), Encoding.UTF8, "application/json");
             var response = await ApiHelper.Post(_config.UpdateNotificationSetting, content);
-            return response.NetworkStatus == NetworkStatus.OK && response.Success;
+            return response.NetworkStatus == NetworkStatus.Success && response.Success;
         }
 
         public async Task<bool> ChangeLanguage()
         {
             var response = await ApiHelper.Post(_config.ChangLanguage);
-            return PreHandleResponse(response) && response.NetworkStatus == NetworkStatus.OK && response.Success;
+            return PreHandleResponse(response) && response.NetworkStatus == NetworkStatus.Success && response.Success;
         }
 
         public async Task<bool> GetAllowOrder()
@@ -257,7 +257,7 @@ namespace EvbeNex.Core.Services
         public async Task<ResponseMessage> RequestSendingOTP(string phoneNumber)
         {
             var result = await ApiHelper.Post(string.Format(_config.RequestSendingOTP, phoneNumber));
-            if (PreHandleResponse(result) && result.NetworkStatus == NetworkStatus.OK)
+            if (PreHandleResponse(result) && result.NetworkStatus == NetworkStatus.Success)
             {
                 return JsonHelper.Deserialize<ResponseMessage>(result.RawContent);
             }
@@ -305,7 +305,7 @@ namespace EvbeNex.Core.Services
 
         private AccountStatus GetAccountStatus(BaseResponse response)
         {
-            if (response.NetworkStatus != NetworkStatus.OK)
+            if (response.NetworkStatus != NetworkStatus.Success)
                 return AccountStatus.Failed;
             switch (response.StatusCode)
             {

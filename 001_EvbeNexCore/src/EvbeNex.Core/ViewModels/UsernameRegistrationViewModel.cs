@@ -199,7 +199,7 @@ namespace EvbeNex.Core.ViewModels
 
         private void OnLicenseCommand()
         {
-            NavigationService.Navigate<PopupTermOfUseViewModel, Country>(Country.Myanmar);
+            NavigationService.Navigate<PopupTermOfUseViewModel, Country>(Country.CAM);
         }
 
         protected override void UnRegisterEvent()

@@ -9,7 +9,6 @@ using EvbeNex.Core.Helpers;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Items;
-using EvbeNex.Shared.Code;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models;

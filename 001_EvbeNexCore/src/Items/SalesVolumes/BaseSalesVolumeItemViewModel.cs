@@ -6,8 +6,6 @@ using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models;
 using EvbeNex.Shared.Models.SalesVolumes;
-using static EvbeNex.Shared.Constant;
-using static EvbeNex.Shared.ExtensionMethods.StringExtension;
 
 namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
 {

@@ -4,7 +4,6 @@ using EvbeNex.Shared;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models.SalesVolumes;
-using static EvbeNex.Shared.ExtensionMethods.StringExtension;
 
 namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
 {
@@ -32,10 +31,10 @@ namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
             _salesVolumeFilter.CustomerCode = Name;
             switch (DataModel.CurrentUser.Role)
             {
-                case UserRole.Sales:
+                case UserRole.Customer:
                     NavigationService.Navigate<SalesVolumeForCustomerViewModel, SalesVolumeFilter>(_salesVolumeFilter);
                     break;
-                case UserRole.Agent:
+                case UserRole.Sales:
                     NavigationService.Navigate<SalesVolumeForSalesViewModel, SalesVolumeFilter>(_salesVolumeFilter);
                     break;
             }

@@ -4,7 +4,6 @@ using EvbeNex.Shared;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models.SalesVolumes;
-using static EvbeNex.Shared.ExtensionMethods.StringExtension;
 
 namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
 {

@@ -2,7 +2,6 @@ using EvbeNex.Shared;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models.SalesVolumes;
-using static EvbeNex.Shared.ExtensionMethods.StringExtension;
 
 namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
 {

@@ -10,6 +10,7 @@ namespace EvbeNex.Core.ViewModels.Support
 
     using Plugin.Share;
     using Plugin.Share.Abstractions;
+    using ShareMessage = Plugin.Share.Abstractions.ShareMessage;
 
     using EvbeNex.Core.Enums;
     using EvbeNex.Core.Helpers;

@@ -32,7 +32,7 @@ namespace EvbeNex.Core.Services
                 case UserRole.Customer:
                     url = _config.GetSalesVolumeDetailsForCustomer;
                     break;
-                case UserRole.Sale:
+                case UserRole.Sales:
                     url = _config.GetSalesVolumeDetailsForSales;
                     break;
                 default:
@@ -55,7 +55,7 @@ namespace EvbeNex.Core.Services
             var customerInfoSalesVolumes = new List<CustomerInfoSalesVolume>();
 
             string url = "";
-            if (DataModel.CurrentUser.Role == UserRole.Sale)
+            if (DataModel.CurrentUser.Role == UserRole.Sales)
             {
                 url = _config.GetSalesVolumesByCustomerInfo;
             }
@@ -80,7 +80,7 @@ namespace EvbeNex.Core.Services
             var salesVolumeTotal = new SalesVolumeTotal();
 
             string url = "";
-            if (DataModel.CurrentUser.Role == UserRole.Sale)
+            if (DataModel.CurrentUser.Role == UserRole.Sales)
             {
                 url = _config.GetSalesVolumeTotalOfCurrentYear;
             }
@@ -104,7 +104,7 @@ namespace EvbeNex.Core.Services
             var salesVolumeTotal = new SalesVolumeTotal();
 
             string url = "";
-            if (DataModel.CurrentUser.Role == UserRole.Sale)
+            if (DataModel.CurrentUser.Role == UserRole.Sales)
             {
                 url = _config.GetCustomerInfoLatestSalesVolumeOfCurrentYear;
             }

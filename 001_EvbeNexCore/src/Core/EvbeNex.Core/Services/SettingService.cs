@@ -7,7 +7,6 @@ using EvbeNex.Core.Helpers;
 using EvbeNex.Core.Helpers.Static;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Shared.Models;
-using EvbeNex.Shared.Utils;
 using Newtonsoft.Json;
 
 namespace EvbeNex.Core.Services

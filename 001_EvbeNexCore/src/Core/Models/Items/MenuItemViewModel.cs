@@ -108,7 +108,7 @@ namespace EvbeNex.Core.ViewModels.Items
             switch (MenuType)
             {
                 case MenuType.Customer:
-                    if (DataModel.CurrentUser?.Role is UserRole.Suppoter)
+                    if (DataModel.CurrentUser?.Role is UserRole.SubAdmin)
                     {
                         NavigationService.Navigate<QuestionsSupporterViewModel>();
                         IsUnreadProNotificationIconShown = false;
@@ -155,7 +155,7 @@ namespace EvbeNex.Core.ViewModels.Items
 
         public string MenuTitle => MenuType switch
         {
-            MenuType.Customer => DataModel.CurrentUser?.Role is UserRole.Suppoter ? Strings["Support"] : Strings["CustomerTabTitle"],
+            MenuType.Customer => DataModel.CurrentUser?.Role is UserRole.SubAdmin ? Strings["Support"] : Strings["CustomerTabTitle"],
             MenuType.News => Strings["News"],
             MenuType.MyCustomer => Strings["CustomerTabTitle"],
             MenuType.Product => Strings["Product"],

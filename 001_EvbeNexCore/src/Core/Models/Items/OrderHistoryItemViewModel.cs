@@ -38,8 +38,8 @@ namespace EvbeNex.Core.ViewModels.Items
 
         public OrderHistoryItemViewModel(OrderHistoryDto orderHistory)
         {
-            StatusText = OrderHelper.GetOrderStatusText(orderHistory.OrderStatus);
-            StatusColor = OrderHelper.GetOrderStatusColor(orderHistory.OrderStatus);
+            StatusText = EvbeNex.Core.Helpers.OrderHelper.GetOrderStatusText(orderHistory.OrderStatus);
+            StatusColor = EvbeNex.Core.Helpers.OrderHelper.GetOrderStatusColor(orderHistory.OrderStatus);
             UpdatedTime = orderHistory.UpdatedTime.ToString("dd/MM/yyyy   HH:mm");
         }
 

@@ -1,6 +1,5 @@
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Extensions;
-using EvbeNex.Core.Services.ViewModels;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Models;
 

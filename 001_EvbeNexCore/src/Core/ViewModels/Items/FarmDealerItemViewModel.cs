@@ -1,5 +1,4 @@
 using EvbeNex.Core.Extensions;
-using EvbeNex.Core.Services.ViewModels;
 using EvbeNex.Core.ViewModels.MyCustomer;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Models;

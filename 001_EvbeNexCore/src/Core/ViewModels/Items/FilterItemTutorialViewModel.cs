@@ -3,7 +3,6 @@ using System.Linq;
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Enums;
 using EvbeNex.Core.Extensions;
-using EvbeNex.Core.Services.ViewModels;
 using MvvmCross.ViewModels;
 
 namespace EvbeNex.Core.ViewModels.Items

@@ -1,6 +1,5 @@
 using System;
 using EvbeNex.Core.Extensions;
-using EvbeNex.Core.Services.ViewModels;
 using EvbeNex.Core.ViewModels.Popups;
 
 namespace EvbeNex.Core.ViewModels.Items

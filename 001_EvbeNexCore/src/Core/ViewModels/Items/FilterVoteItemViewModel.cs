@@ -1,7 +1,6 @@
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Enums;
 using EvbeNex.Core.Extensions;
-using EvbeNex.Core.Services.ViewModels;
 
 namespace EvbeNex.Core.ViewModels.Items
 {

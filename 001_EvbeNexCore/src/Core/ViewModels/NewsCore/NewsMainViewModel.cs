@@ -114,7 +114,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
         private async Task LoadAllTopicsAndWarning()
         {
             var topics = await _newsService.GetAllTopicByLanguage(EnumHelper.GetDisplayValue(DataModel.Language)) ?? new List<NewsTopic>();
-            var warningTopicId = DataModel.Language == LanguageType.En
+            var warningTopicId = DataModel.Language == LanguageType.English
                                             ? DbConstants.WARNING_TOPIC_ID_EN
                                             : DbConstants.WARNING_TOPIC_ID_VN;
             DataModel.WarningTopic = topics.FirstOrDefault(x => x.Id == warningTopicId);
@@ -159,7 +159,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
             }
             var headNews = new NewsTopic[2];
 
-            if (DataModel.Language == LanguageType.Vn)
+            if (DataModel.Language == LanguageType.Vietnamese)
             {
                 foreach (var newsTopic in DataModel.NewsTopics)
                 {
@@ -174,7 +174,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
                     }
                 }
             }
-            else if (DataModel.Language == LanguageType.En)
+            else if (DataModel.Language == LanguageType.English)
             {
                 foreach (var newsTopic in DataModel.NewsTopics)
                 {

@@ -115,7 +115,7 @@ namespace EvbeNex.Core.ViewModels.Accounts
         #region Insert Methods
         private void OnLicenseCommand()
         {
-            NavigationService.Navigate<PopupTermOfUseViewModel, Country>(Country.VietNam);
+            NavigationService.Navigate<PopupTermOfUseViewModel, Country>(Country.VN);
         }
 
         protected override void UnRegisterEvent()

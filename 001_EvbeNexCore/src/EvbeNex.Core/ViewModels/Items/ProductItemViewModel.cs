@@ -10,7 +10,6 @@ using EvbeNex.Core.Messages;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Products;
-using EvbeNex.Shared.Extensions;
 using EvbeNex.Shared.Models;
 using I18NPortable;
 using MvvmCross.Commands;

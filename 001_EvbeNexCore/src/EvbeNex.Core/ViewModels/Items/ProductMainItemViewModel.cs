@@ -19,7 +19,7 @@ namespace EvbeNex.Core.ViewModels.Items
         private IProductService _productService;
         private ObservableCollection<ProductItemViewModel> _productItemViewModels;
 
-        public ProductMainItemViewModel(IProductService productService, Brand brand)
+        public ProductMainItemViewModel(IProductService productService, Brand brand = null)
         {
             _productService = productService;
             this.IsLargeColumn = false;

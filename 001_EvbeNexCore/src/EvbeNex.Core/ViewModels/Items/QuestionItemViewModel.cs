@@ -6,7 +6,6 @@ using EvbeNex.Core.Helpers;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Support;
 using EvbeNex.Shared.Enums;
-using EvbeNex.Shared.Extensions;
 using EvbeNex.Shared.Models;
 using I18NPortable;
 using MvvmCross.Plugin.Color;
@@ -30,7 +29,7 @@ namespace EvbeNex.Core.ViewModels.Items
 
             _action?.Invoke();
 
-            if (DataModel.CurrentUser.Role == UserRole.ADMIN)
+            if (DataModel.CurrentUser.Role == UserRole.SubAdmin)
             {
                 this.NavigationService.Navigate<QuestionDetailsSupporterViewModel, SupportRequest>(_supportRequest);
                 return;
@@ -62,15 +61,15 @@ namespace EvbeNex.Core.ViewModels.Items
         public SupportStatus Status => _supportRequest.Status;
         
         public string StatusText => _supportRequest.Status switch {
-            SupportStatus.NEW => DataModel.CurrentUser.Role != UserRole.ADMIN ? Strings[LanguageKeys.Sent] : Strings[LanguageKeys.New],
-            SupportStatus.RECEIVED => Strings[LanguageKeys.FilterReceived],
+            SupportStatus.New => DataModel.CurrentUser.Role != UserRole.SubAdmin ? Strings[LanguageKeys.Sent] : Strings[LanguageKeys.New],
+            SupportStatus.Received => Strings[LanguageKeys.FilterReceived],
             _ => Strings[LanguageKeys.FilterAnswered]
         };
         
         public System.Drawing.Color StatusColor => _supportRequest.Status switch
         {
-            SupportStatus.NEW => DataModel.CurrentUser.Role != UserRole.ADMIN ? ColorHelper.DarkGray : ColorHelper.Red,
-            SupportStatus.RECEIVED => ColorHelper.Orange,
+            SupportStatus.New => DataModel.CurrentUser.Role != UserRole.SubAdmin ? ColorHelper.DarkGray : ColorHelper.Red,
+            SupportStatus.Received => ColorHelper.Orange,
             _ => ColorHelper.MainBlue
         };
     }

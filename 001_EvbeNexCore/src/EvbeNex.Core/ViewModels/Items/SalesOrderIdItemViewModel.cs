@@ -7,7 +7,6 @@ using EvbeNex.Core.ViewModels.Orders.SalesOrders.Customer;
 using EvbeNex.Core.ViewModels.Orders.SalesOrders.SalesStaff;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Shared.Enums;
-using EvbeNex.Shared.Extensions;
 using EvbeNex.Shared.Models;
 using MvvmCross.Base;
 
@@ -32,7 +31,7 @@ namespace EvbeNex.Core.ViewModels.Items
         
         protected override void OnItemClick()
         {
-            if (DataModel.CurrentUser?.Role == UserRole.CUSTOMER)
+            if (DataModel.CurrentUser?.Role == UserRole.Customer)
             {
                 this.NavigationService.Navigate<BaseSalesOrderForCustomerViewModel, string>(ERPOrderCode);
             }

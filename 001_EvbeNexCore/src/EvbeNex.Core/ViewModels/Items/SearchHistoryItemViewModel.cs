@@ -1,6 +1,5 @@
 using EvbeNex.Core.Customs;
 using EvbeNex.Core.ViewModels.Base;
-using EvbeNex.Shared.Extensions;
 using MvvmCross.Commands;
 
 namespace EvbeNex.Core.ViewModels.Items

@@ -9,7 +9,6 @@ using EvbeNex.Core.Messages;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Support;
-using EvbeNex.Shared.Extensions;
 using EvbeNex.Shared.Models;
 using I18NPortable;
 using MvvmCross;

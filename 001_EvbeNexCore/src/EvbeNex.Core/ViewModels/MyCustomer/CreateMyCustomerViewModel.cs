@@ -10,7 +10,6 @@ using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Shared.Enums;
-using EvbeNex.Shared.Messages;
 using EvbeNex.Shared.Models;
 using MvvmCross.Plugin.Messenger;
 
@@ -294,7 +293,7 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
                 case SaveMyCustomerStatus.PhoneNumberDuplicated:
                     ChildMasterViewModel.ShowMessage(Strings["PhoneNumberExists"]);
                     break;
-                case SaveMyCustomerStatus.Fail:
+                case SaveMyCustomerStatus.Failed:
                     ChildMasterViewModel.ShowMessage(Strings[_isCreating ? "CreateCustomerFail" : "UpdateCustomerFail"]);
                     break;
             }

@@ -4,7 +4,6 @@ using EvbeNex.Core.Resources;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Shared.Enums;
-using EvbeNex.Shared.Extensions;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models;
 

@@ -95,7 +95,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
         public override async void Prepare(News news)
         {
             var warningTopicId = DbConstants.WARNING_TOPIC_ID_VN;
-            if (DataModel.Language == LanguageType.EN)
+            if (DataModel.Language == LanguageType.English)
             {
                 warningTopicId = DbConstants.WARNING_TOPIC_ID_EN;
             }

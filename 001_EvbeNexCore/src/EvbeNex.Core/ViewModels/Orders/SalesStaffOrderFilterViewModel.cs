@@ -202,7 +202,7 @@ namespace EvbeNex.Core.ViewModels.Orders
             {
                 case OrderStatus.Partial:
                 case OrderStatus.Confirmed:
-                case OrderStatus.Done:
+                case OrderStatus.Completed:
                     IsOnlyNotMeetQuantityOrdersShown = true;
                     break;
                 default:

@@ -162,7 +162,7 @@ namespace EvbeNex.Core.ViewModels.Popups
             StockValue = null;
             ProductCode = orderedProduct.ProductCode.Code;
             ProductUrl = orderedProduct.ProductCode.ImagePath;
-            OrderingQuantityTitle = SelectedProduct.ProductCode.OrderType == OrderType.Bags ? Strings["OrderingBags"] : Strings["OrderingWeight"];
+            OrderingQuantityTitle = SelectedProduct.ProductCode.OrderType == OrderType.Quantity ? Strings["OrderingBags"] : Strings["OrderingWeight"];
             RequestedDeliveryDateItemViewModels = new MvxObservableCollection<RequestedDeliveryDateItemViewModel>(SelectedProduct.RequestedDeliveryDateItems.Select(d => new RequestedDeliveryDateItemViewModel(SelectedProduct.ProductCode.Weight, d)));
 
             foreach (var item in RequestedDeliveryDateItemViewModels)

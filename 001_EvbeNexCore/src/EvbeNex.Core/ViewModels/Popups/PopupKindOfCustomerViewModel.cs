@@ -49,22 +49,22 @@ namespace EvbeNex.Core.ViewModels.Popups
 
             DropdownItemViewModels.Add(new KeyValueCommonItemViewModel(new KeyValueCommonResponse()
             {
-                Key = CustomerInfoType.None.ToString(),
+                Key = CustomerInfoType.All.ToString(),
                 Value = Strings["All"]
             }, string.IsNullOrEmpty(selectedStatuskey) ||
-               CustomerInfoType.None.ToString().Equals(selectedStatuskey)));
+               CustomerInfoType.All.ToString().Equals(selectedStatuskey)));
 
             DropdownItemViewModels.Add(new KeyValueCommonItemViewModel(new KeyValueCommonResponse()
             {
-                Key = CustomerInfoType.No.ToString(),
+                Key = CustomerInfoType.NotUpdatedInfo.ToString(),
                 Value = Strings["No"]
-            }, !string.IsNullOrEmpty(selectedStatuskey) && CustomerInfoType.No.ToString().Equals(selectedStatuskey)));
+            }, !string.IsNullOrEmpty(selectedStatuskey) && CustomerInfoType.NotUpdatedInfo.ToString().Equals(selectedStatuskey)));
 
             DropdownItemViewModels.Add(new KeyValueCommonItemViewModel(new KeyValueCommonResponse()
             {
-                Key = CustomerInfoType.Convert.ToString(),
+                Key = CustomerInfoType.UpdatedInfo.ToString(),
                 Value = Strings["Yes"]
-            }, !string.IsNullOrEmpty(selectedStatuskey) && CustomerInfoType.Convert.ToString().Equals(selectedStatuskey)));
+            }, !string.IsNullOrEmpty(selectedStatuskey) && CustomerInfoType.UpdatedInfo.ToString().Equals(selectedStatuskey)));
         }
     }
 }

@@ -50,23 +50,23 @@ namespace EvbeNex.Core.ViewModels.Popups
                     (new KeyValueCommonResponse {Key = VisitReportStatus.NotCreated.ToString(), Value = Strings["NotUpdatedYet"]}, 
                         !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.NotCreated.ToString().Equals(selectedStatuskey)));   
                 DropdownItemViewModels.Add(new KeyValueCommonItemViewModel
-                    (new KeyValueCommonResponse {Key = VisitReportStatus.VisitReportSent.ToString(), Value = Strings["VisitReportSent"]}, 
-                        !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.VisitReportSent.ToString().Equals(selectedStatuskey)));    
+                    (new KeyValueCommonResponse {Key = VisitReportStatus.Sent.ToString(), Value = Strings["VisitReportSent"]}, 
+                        !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.Sent.ToString().Equals(selectedStatuskey)));    
             }
             else
             {
                 DropdownItemViewModels.Add(new KeyValueCommonItemViewModel
-                    (new KeyValueCommonResponse {Key = VisitReportStatus.VisitReportSent.ToString(), Value = Strings["New"]}, 
-                        !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.VisitReportSent.ToString().Equals(selectedStatuskey)));     
+                    (new KeyValueCommonResponse {Key = VisitReportStatus.Sent.ToString(), Value = Strings["New"]}, 
+                        !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.Sent.ToString().Equals(selectedStatuskey)));     
             }
             
             DropdownItemViewModels.Add(new KeyValueCommonItemViewModel
-                (new KeyValueCommonResponse {Key = VisitReportStatus.VisitReportApproved.ToString(), Value = Strings["VisitReportApproved"]}, 
-                    !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.VisitReportApproved.ToString().Equals(selectedStatuskey)));
+                (new KeyValueCommonResponse {Key = VisitReportStatus.Approved.ToString(), Value = Strings["VisitReportApproved"]}, 
+                    !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.Approved.ToString().Equals(selectedStatuskey)));
             
             DropdownItemViewModels.Add(new KeyValueCommonItemViewModel
-                (new KeyValueCommonResponse {Key = VisitReportStatus.VisitReportRejected.ToString() , Value = Strings["VisitReportRejected"]}, 
-                    !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.VisitReportRejected.ToString().Equals(selectedStatuskey)));
+                (new KeyValueCommonResponse {Key = VisitReportStatus.Rejected.ToString() , Value = Strings["VisitReportRejected"]}, 
+                    !string.IsNullOrEmpty(selectedStatuskey) && VisitReportStatus.Rejected.ToString().Equals(selectedStatuskey)));
         }
     }
 }

@@ -190,9 +190,9 @@ namespace EvbeNex.Core.ViewModels.Popups
             _supportRequestFilter = new SupportRequestFilter()
             {
                 Content = string.IsNullOrEmpty(FilterContentValue)? null : FilterContentValue,
-                StatusFilter = (Shared.Enums.SupportStatusFilter)SelectedStatus,
-                TimeFilter = (Shared.Enums.TimeFilter)SelectedTime,
-                VoteFilter = (Shared.Enums.SupportVoteFilter)SelectedVote
+                StatusFilter = (FilterStatus)SelectedStatus,
+                TimeFilter = (FilterTime)SelectedTime,
+                VoteFilter = (FilterVote)SelectedVote
             };
             
             _questionMessage = new QuestionMessage(this, _supportRequestFilter)

@@ -3,6 +3,7 @@ namespace EvbeNex.Core.ViewModels.Support
     using MvvmCross.Commands;
 
     using Shared.Enums;
+    using Shared.Models;
 
     using Customs;
     using Popups;

@@ -261,15 +261,15 @@ namespace EvbeNex.Core.ViewModels.Support
             {
                 amount += 1;
             }
-            if (result.StatusFilter != SupportStatusFilter.All)
+            if (result.StatusFilter != FilterStatus.All)
             {
                 amount += 1;
             }
-            if (result.TimeFilter != TimeFilter.All)
+            if (result.TimeFilter != FilterTime.All)
             {
                 amount += 1;
             }
-            if (result.VoteFilter != SupportVoteFilter.All)
+            if (result.VoteFilter != FilterVote.All)
             {
                 amount += 1;
             }

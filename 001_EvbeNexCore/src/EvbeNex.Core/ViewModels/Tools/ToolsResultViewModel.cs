@@ -131,7 +131,7 @@ namespace EvbeNex.Core.ViewModels.Tools
 
         private void OnSupportCommand()
         {
-            if (DataModel.CurrentUser.Role != Shared.Enums.UserRole.Farmer)
+            if (DataModel.CurrentUser.Role != Shared.Enums.UserRole.EndUser)
             {
                 MasterViewModel.Instance.ShowMessage(Strings["SendSupportAsSupporterError"]);
                 return;

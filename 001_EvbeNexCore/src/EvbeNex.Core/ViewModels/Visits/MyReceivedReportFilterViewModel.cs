@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using EvbeNex.Core.Customs;
-using EvbeNex.Core.DataModels.Requests;
 using EvbeNex.Core.DataModels.Responses;
 using EvbeNex.Core.Helpers;
 using EvbeNex.Core.Services.Inteface;
@@ -204,9 +203,9 @@ namespace EvbeNex.Core.ViewModels.Visits
                     {
                         ReportStatus = Strings["VisitReportApproved"];
                     }
-                    else if (parameter.visitReportStatus == VisitReportStatus.New)
+                    else if (parameter.visitReportStatus == VisitReportStatus.Sent)
                     {
-                        ReportStatus = Strings[nameof(VisitReportStatus.New)];
+                        ReportStatus = Strings["New"];
                     }
                     else if (parameter.visitReportStatus == VisitReportStatus.Rejected)
                     {

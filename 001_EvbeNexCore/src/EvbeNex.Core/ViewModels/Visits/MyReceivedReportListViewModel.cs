@@ -26,6 +26,7 @@ namespace EvbeNex.Core.ViewModels.Visits
         private readonly IVisitReportService _iVisitReportService;
         private VisitFilterResponse _visitFilterResponse;
         private VisitFilter _visitFilter;
+        private int csu;
         private readonly SemaphoreSlim _lock = new SemaphoreSlim(1);
 
 
@@ -203,7 +204,7 @@ namespace EvbeNex.Core.ViewModels.Visits
             {
                 _visitFilter.SaleManId = null;
             }
-            _visitFilter.Status = _visitFilterResponse.visitReportStatus == VisitReportStatus.NotUpdatedYet ? null : _visitFilterResponse.visitReportStatus;
+            _visitFilter.Status = _visitFilterResponse.visitReportStatus == VisitReportStatus.NotCreated ? null : _visitFilterResponse.visitReportStatus;
             ProcessFilterAmount();
             csu = 0;
             await GetInitialData(csu, _visitFilter);

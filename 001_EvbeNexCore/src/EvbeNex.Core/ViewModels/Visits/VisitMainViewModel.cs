@@ -141,11 +141,11 @@ namespace EvbeNex.Core.ViewModels.Visits
 
             var visitReportsCount = await _iVisitReportService.GetVisitReportCount(new VisitFilter
             {
-                Status = VisitReportStatus.Created
+                Status = VisitReportStatus.Draft
             });
             var receivedReportsCount = await _iVisitReportService.GetReceivedReportCount(new VisitFilter
             {
-                Status = VisitReportStatus.Created
+                Status = VisitReportStatus.Draft
             });
 
             MasterViewModel.Instance.HideIndicator();

@@ -20,7 +20,7 @@ namespace EvbeNex.Core.Helpers
 
         public WebApiHelper()
         {
-            _baseApi = "https://cms.example/";
+            _baseApi = Environment.GetEnvironmentVariable("EVBENEX_API_URL") ?? "https://cms.example/";
             _networkHelper = Mvx.IoCProvider.Resolve<INetworkHelper>();
             _session = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
             AddApiVersionToHeader();
@@ -58,7 +58,7 @@ namespace EvbeNex.Core.Helpers
             return await SendRequest(RequestMethod.Get, url).ConfigureAwait(false);
         }
 
-        public async Task<BaseResponse> Post(string url, HttpContent content)
+        public async Task<BaseResponse> Post(string url, HttpContent content = null)
         {
             return await SendRequest(RequestMethod.Post, url, content).ConfigureAwait(false);
         }

@@ -1,6 +1,5 @@
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
-using EvbeNex.Shared.Models.Products;
 using I18NPortable;
 
 namespace EvbeNex.Core.Helpers

@@ -233,7 +233,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 Title = string.IsNullOrEmpty(ProductNameText) ? null : ProductNameText,
                 TopicId = SelectedTopicId,
                 OnlyFavourited = IsFilterFavorite,
-                Period = (TimeFilter)(int) new BigInteger(SelectedPeriod.ToByteArray()),
+                Period = (FilterTime)(int) new BigInteger(SelectedPeriod.ToByteArray()),
                 TitleText = brandName
             };
             DataModel.TutorialFilter = FilterData;

@@ -65,7 +65,7 @@ namespace EvbeNex.Droid {
 			}
 		}
 		
-		public class Layout {
+		public partial class Layout {
 			
 			public const int abc_action_bar_title_item = 2131427328;
 			

@@ -12,7 +12,6 @@ using MvvmCross.Binding.BindingContext;
 using EvbeNex.Core.ViewModels;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Helpers;
-using EvbeNex.Shared.Extensions;
 
 namespace EvbeNex.Droid.Views
 {

@@ -135,7 +135,7 @@ namespace EvbeNex.Core.ViewModels.Support
             {
                 return (Convert.ToInt32(!string.IsNullOrEmpty(filter.Title))) +
                        (Convert.ToInt32(filter.TopicId != Guid.Empty)) +
-                       (Convert.ToInt32(filter.Period != TimeFilter.All)) +
+                       (Convert.ToInt32(filter.Period != FilterTime.All)) +
                        (Convert.ToInt32(filter.OnlyFavourited));
             }
 
@@ -241,10 +241,10 @@ namespace EvbeNex.Core.ViewModels.Support
             ? Guid.Parse(FilterItemViewModels.FirstOrDefault(i => i.FilterItemType == TutorialFilterType.Topic)
                 .FilterIdentityString)
             : Guid.Empty;
-        public TimeFilter _selectedPeriod => !string.IsNullOrEmpty(FilterItemViewModels.FirstOrDefault(i => i.FilterItemType == TutorialFilterType.Period).FilterIdentityString)
-                ? (TimeFilter)Convert.ToInt16(FilterItemViewModels.FirstOrDefault(i => i.FilterItemType == TutorialFilterType.Period)
+        public FilterTime _selectedPeriod => !string.IsNullOrEmpty(FilterItemViewModels.FirstOrDefault(i => i.FilterItemType == TutorialFilterType.Period).FilterIdentityString)
+                ? (FilterTime)Convert.ToInt16(FilterItemViewModels.FirstOrDefault(i => i.FilterItemType == TutorialFilterType.Period)
                     .FilterIdentityString)
-                : TimeFilter.All;
+                : FilterTime.All;
         public string FilterredTitle
         {
             get { return _filterredTitle; }
@@ -318,8 +318,8 @@ namespace EvbeNex.Core.ViewModels.Support
                 case TutorialFilterType.Period:
                     selectedIdentity = ((int)_selectedPeriod).ToString();
                     list = new List<FilterOptionTutorialItemViewModel>();
-                    var periods = Enum.GetValues(typeof(TimeFilter));
-                    foreach (TimeFilter timeFilter in periods)
+                    var periods = Enum.GetValues(typeof(FilterTime));
+                    foreach (FilterTime timeFilter in periods)
                     {
                         list.Add(new FilterOptionTutorialItemViewModel(timeFilter.ToString(),
                             ((int)timeFilter).ToString(), selectedIdentity));

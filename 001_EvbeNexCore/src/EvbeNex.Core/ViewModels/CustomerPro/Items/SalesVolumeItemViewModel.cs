@@ -53,7 +53,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro.Items
             var salesVolumeFilters = new SalesVolumeFilter()
             {
                 Year = DateTime.Today.Year,
-                DisplayType = SalesVolumesDisplayType.Monthly,
+                DisplayType = SalesVolumesDisplayType.ByMonth,
 
                 BeginPeriod = new DateTime(DateTime.Now.Year, 1, 1),
                 EndPeriod = new DateTime(DateTime.Now.Year, 12, 31),

@@ -371,7 +371,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
             CreatedTime = sendTimeToAppear.ToString("dd/MM/yyyy HH:mm");
 
             var orderNumberCount = _orderDetail.OrderNumbers.Count;
-            OrderNumber = string.Format(Strings["TotalOrderNumber"], orderNumberCount, DataModel.Language == LanguageType.en ? orderNumberCount > 1 ? "s" : "" : "");
+            OrderNumber = string.Format(Strings["TotalOrderNumber"], orderNumberCount, DataModel.Language == LanguageType.English ? orderNumberCount > 1 ? "s" : "" : "");
 
             IsOrderNumberShown = _orderDetail.OrderStatus == OrderStatus.Deposit
                                  || _orderDetail.OrderStatus == OrderStatus.Confirmed
@@ -545,7 +545,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
                                                     EvbeNex.Shared.Helpers.OrderHelper.GetRequestedDeliveryDateForCopyOrder(d.RequestedDeliveryDate.Value,
                                                                                             _orderDetail.CreatedTime,
                                                                                             DataModel.CurrentUser.Country)),
-                                             d.OrderType == OrderType.PerQuantity ? d.Quantity.Value : (int)d.TotalWeight.Value));
+                                             d.OrderType == OrderType.Quantity ? d.Quantity.Value : (int)d.TotalWeight.Value));
 
             var stockList = _orderDetail.OrderDetails.Where(d => d.Stock != null).Select((d) => new Stock(d.ProductCode, d.Stock.Value));
             var salesOrgCode = new BaseCustomerCodeDto

@@ -33,7 +33,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
                 new[]
                 {
                     k.ProductCode,
-                    k.OrderType != OrderType.UNIT ? WeightUnitHelper.GetWeightValueByWeightUnit(k.TotalWeight.GetValueOrDefault(), DataModel.CurrentUser.WeightUnit) : k.Quantity?.ToString(),
+                    k.OrderType != OrderType.Quantity ? WeightUnitHelper.GetWeightValueByWeightUnit(k.TotalWeight.GetValueOrDefault(), DataModel.CurrentUser.WeightUnit) : k.Quantity?.ToString(),
                     k.RequestedDeliveryDate.HasValue ? k.RequestedDeliveryDate.Value.ToString("dd/MM") : string.Empty,
                     CurrencyHelper.GetPriceStringForUnitPrice(k.UnitPrice, DataModel.CurrentUser.Country)
                 }, new[]

@@ -33,7 +33,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
                 new[]
                 {
                     k.ProductCode,
-                    k.OrderType != OrderType.UNIT ? string.Empty : k.Quantity?.ToString(),
+                    k.OrderType != OrderType.Quantity ? string.Empty : k.Quantity?.ToString(),
                     WeightUnitHelper.GetWeightValueByWeightUnit(k.TotalWeight.GetValueOrDefault(), DataModel.CurrentUser.WeightUnit),
                     k.RequestedDeliveryDate.HasValue ? k.RequestedDeliveryDate.Value.ToString("dd/MM") : string.Empty
                 }, new[]

@@ -32,8 +32,8 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
         public string CreatorName => $"{Strings["OrderCreatedBy"]} {_orderResponse.Creator.Name}";
         public OrderStatus Status => _orderResponse.OrderStatus;
         public string Note => GetNote(_orderResponse.OrderStatus);
-        public string StatusText => OrderHelper.GetOrderStatusText(_orderResponse.OrderStatus);
-        public Color StatusColor => OrderHelper.GetOrderStatusColor(_orderResponse.OrderStatus);
+        public string StatusText => EvbeNex.Core.Helpers.OrderHelper.GetOrderStatusText(_orderResponse.OrderStatus);
+        public Color StatusColor => EvbeNex.Core.Helpers.OrderHelper.GetOrderStatusColor(_orderResponse.OrderStatus);
 
         public Color PriceTextColor
         {

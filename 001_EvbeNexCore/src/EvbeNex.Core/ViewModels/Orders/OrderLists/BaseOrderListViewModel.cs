@@ -31,6 +31,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
         }
 
         private readonly MvxSubscriptionToken _updateOrdersMessageToken;
+        private int csu;
         private string _orderList;
         public string OrderList
         {

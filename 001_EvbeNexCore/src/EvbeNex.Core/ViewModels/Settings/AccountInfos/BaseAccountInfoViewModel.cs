@@ -9,7 +9,6 @@ using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.Models.Localization;
 using EvbeNex.Core.ViewModels.Accounts;
 using EvbeNex.Core.ViewModels.Popups;
-using EvbeNex.Shared.Models.Response;
 using EvbeNex.Core.ViewModels.Products;
 using EvbeNex.Core.ViewModels.Support;
 using EvbeNex.Core.ViewModels.Settings.EditAccountInfos;

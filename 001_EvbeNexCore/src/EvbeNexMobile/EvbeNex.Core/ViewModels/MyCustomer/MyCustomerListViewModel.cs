@@ -282,7 +282,7 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
             var filter = new SalesVolumeFilter
             {
                 Year = DateTime.Today.Year,
-                DisplayType = Shared.Enums.SalesVolumes.SalesVolumesDisplayType.Month,
+                DisplayType = Shared.Enums.SalesVolumes.SalesVolumesDisplayType.ByMonth,
                 BeginPeriod = new DateTime(DateTime.Now.Year, 1, 1),
                 EndPeriod = new DateTime(DateTime.Now.Year, 12, 31)
             };

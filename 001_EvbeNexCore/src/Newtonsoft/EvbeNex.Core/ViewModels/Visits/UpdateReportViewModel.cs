@@ -8,7 +8,6 @@ using EvbeNex.Core.Services.Inteface;
 using MvvmCross.Navigation;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.Customs;
-using EvbeNex.Shared.Dtos.Request;
 using Newtonsoft.Json;
 using System.Windows.Input;
 using System.Collections.ObjectModel;

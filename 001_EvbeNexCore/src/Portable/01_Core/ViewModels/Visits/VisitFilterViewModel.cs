@@ -216,7 +216,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 			_visitFilterResponse.Customer = null;
 			_visitFilterResponse.TypeOfVisit = null;
 			_visitFilterResponse.StartDate = null;
-			_visitFilterResponse.visitReportStatus = Shared.Enums.VisitReportStatus.Unreviewed;
+			_visitFilterResponse.visitReportStatus = Shared.Enums.VisitReportStatus.Sent;
 			SetResult(_visitFilterResponse);
 			Close();
 		}

@@ -28,6 +28,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 		private VisitFilterResponse _visitFilterResponse;
 
 		private VisitFilter _visitFilter;
+		private int csu;
 
 		private ICommand _scrollToBottomCommand;
 
@@ -295,7 +296,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 		{
 			VisitReportCount response = await _iVisitReportService.GetVisitReportCount(new VisitFilter
 			{
-				Status = VisitReportStatus.Unreviewed
+				Status = VisitReportStatus.Sent
 			});
 			VisitCount = StringHelper.ConvertToStatusFormat(response?.VisitCount);
 			IEnumerable<ShortVisit> obj = await _iVisitReportService.GetVisitFilter(page, visitFilter);

@@ -47,11 +47,11 @@ namespace EvbeNex.Core.ViewModels.Popups
 
         private async Task OnConfirmPopupCommandAsync()
         {
-            var isSucceed = await _supportService.UpdateQuestionStatus(supportRequest.Id, SupportStatus.Receiving, null);
+            var isSucceed = await _supportService.UpdateQuestionStatus(supportRequest.Id, SupportStatus.Received, null);
 
             if (isSucceed)
             {
-                supportRequest.Status = SupportStatus.Receiving;
+                supportRequest.Status = SupportStatus.Received;
                 supportRequest.ReceivedTime = DateTime.Now;
                 SetResult(true);
                 UtilityViewModel.Instance.ShowMessage(Strings["PopupChangeReceievedSuccess"]);

@@ -18,7 +18,6 @@ using EvbeNex.Droid.Views.Base;
 using EvbeNex.Core.Constants;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using EvbeNex.Shared.Extensions;
 using Android.Views.InputMethods;
 
 namespace EvbeNex.Droid.Views

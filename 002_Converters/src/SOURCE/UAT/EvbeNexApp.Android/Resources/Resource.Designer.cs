@@ -9,7 +9,7 @@ namespace EvbeNex.Droid {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
-		public class Id {
+		public partial class Id {
 			
 			public const int aboutEvbeNexAppText = 2131230775;
 			

@@ -19,8 +19,6 @@ using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using System.Linq;
 using System.ComponentModel;
-using static EvbeNex.Shared.Resx.Strings;
-using static EvbeNex.Shared.Enums.OrderEnum;
 
 namespace EvbeNex.Core.ViewModels.Orders.Orders
 {

@@ -26,7 +26,7 @@ namespace EvbeNex.Core.ViewModels.Orders.SalesOrders.SalesStaff
             OrderItemLineItemViewModels = salesOrder.SalesOrderDetails.Select(k => {
                 string[] columnValues = new string[] {
                                 k.ProductCode,
-                                k.OrderType != OrderType.FullCarton ? string.Empty : k.Quantity?.ToString(),
+                                k.OrderType != OrderType.Quantity ? string.Empty : k.Quantity?.ToString(),
                                 WeightUnitHelper.GetWeightValueByWeightUnit(k.TotalWeight.GetValueOrDefault(), DataModel.CurrentUser.WeightUnit),
                                 CurrencyHelper.GetPriceStringForUnitPrice(k.UnitPrice, DataModel.CurrentUser.Country)
                             };

@@ -12,14 +12,13 @@ using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.Support;
-using EvbeNex.Shared.Constants;
 using EvbeNex.Shared.Enums;
-using EvbeNex.Shared.Extension;
 using EvbeNex.Shared.Models;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
+using ShareMessage = Plugin.Share.Abstractions.ShareMessage;
 
 namespace EvbeNex.Core.ViewModels.Products
 {

@@ -9,7 +9,6 @@ using EvbeNex.Core.ViewModels.Popups;
 using MvvmCross.Commands;
 using System.Threading.Tasks;
 using EvbeNex.Core.Services.Inteface;
-using EvbeNex.Shared.Constants;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Models;
 

@@ -29,6 +29,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 
         // Filter model for api
         private VisitFilter _visitFilter;
+        private int csu;
 
         private ICommand _scrollToBottomCommand;
         private ICommand _filterCommand;

@@ -1,0 +1,9 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum CustomerCodeType
+    {
+        All,
+        Current,
+        Potential
+    }
+}

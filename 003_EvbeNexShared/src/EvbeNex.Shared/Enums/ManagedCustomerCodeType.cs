@@ -1,0 +1,9 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum ManagedCustomerCodeType
+    {
+        All,
+        Direct,
+        Indirect
+    }
+}

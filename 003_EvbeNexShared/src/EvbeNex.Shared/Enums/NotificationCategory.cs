@@ -1,0 +1,7 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum NotificationCategory
+    {
+        NewPromotion
+    }
+}

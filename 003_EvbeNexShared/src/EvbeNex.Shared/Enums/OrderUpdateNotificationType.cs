@@ -1,0 +1,38 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum OrderUpdateNotificationType
+    {
+        Received,
+        Success,
+        Importing,
+        Imported,
+        Departed,
+        Arrived,
+        Delivering,
+        Delivered,
+        GiaoKiemLyMoi,
+        ViewVisitReport,
+        Pending,
+        Confirm,
+        Contract,
+        Cancel,
+        SupportRequest,
+        ViewFile,
+        NewQuoteProduct,
+        QuoteUpdate,
+        OrderNew,
+        OrderProgress,
+        OrderFinal,
+        OrderInvoiced,
+        ProductNotAvailable,
+        ProposedQuantityNotAcceptableByCustomer,
+        ProposedQuantityAcceptableByCustomer,
+        ProposedQuantityNotAcceptableBySalesperson,
+        ProposedQuantityAcceptableBySalesperson,
+        OrderPallets,
+        OrderPalletsDone,
+        SalesOrderApprovalRequest,
+        SalesOrderApproved,
+        SalesOrderDeclined
+    }
+}

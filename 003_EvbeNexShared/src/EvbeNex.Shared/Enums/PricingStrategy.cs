@@ -1,0 +1,11 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum PricingStrategy
+    {
+        NormalPricing,
+        QuotationPricing,
+        Condition,
+        Location,
+        Customer
+    }
+}

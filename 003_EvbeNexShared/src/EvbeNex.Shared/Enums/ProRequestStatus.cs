@@ -1,0 +1,9 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum ProRequestStatus
+    {
+        Normal,
+        Pending,
+        Approved
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvbeNex.Shared.Enums.SalesVolumes
+{
+    public enum SalesVolumesDisplayType
+    {
+        ByMonth,
+        ByQuarter
+    }
+}

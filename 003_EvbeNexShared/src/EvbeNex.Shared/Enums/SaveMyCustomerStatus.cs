@@ -1,0 +1,10 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum SaveMyCustomerStatus
+    {
+        Success,
+        IdDuplicated,
+        PhoneNumberDuplicated,
+        Failed
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum SupportStatus
+    {
+        New,
+        Received,
+        Answered
+    }
+}

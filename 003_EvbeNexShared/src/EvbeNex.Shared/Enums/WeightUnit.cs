@@ -1,0 +1,8 @@
+namespace EvbeNex.Shared.Enums
+{
+    public enum WeightUnit
+    {
+        Kg,
+        Tan
+    }
+}

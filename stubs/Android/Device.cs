@@ -1,0 +1,135 @@
+// Stand-in for the Android device itself: the installed app's manifest, its data folders, system services and started activities.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.Net;
+using Android.Views.InputMethods;
+
+namespace Android
+{
+    internal static class Device
+    {
+        private static readonly object Lock = new object();
+        private static AppManifest _manifest;
+
+        public static readonly List<Intent> Broadcasts = new List<Intent>();
+        public static readonly List<Intent> StartedIntents = new List<Intent>();
+        public static readonly List<Activity> Activities = new List<Activity>();
+
+        public static readonly PackageManager PackageManager = new PackageManager();
+        public static readonly Resources Resources = new Resources();
+        public static readonly AssetManager Assets = new AssetManager();
+        public static readonly ContentResolver ContentResolver = new ContentResolver();
+        private static readonly ConnectivityManager Connectivity = new ConnectivityManager();
+        private static readonly InputMethodManager InputMethod = new InputMethodManager();
+        private static readonly NotificationManager Notifications = new NotificationManager();
+
+        public static AppManifest Manifest
+        {
+            get
+            {
+                lock (Lock)
+                {
+                    return _manifest ??= AppManifest.Load();
+                }
+            }
+        }
+
+        /// <summary>The device's storage root: ANDROID_DEVICE_DIR, or a folder under the temp folder.</summary>
+        public static string RootFolder
+        {
+            get
+            {
+                var root = System.Environment.GetEnvironmentVariable("ANDROID_DEVICE_DIR");
+                if (string.IsNullOrEmpty(root))
+                {
+                    root = Path.Combine(Path.GetTempPath(), "android-device");
+                }
+
+                return EnsureFolder(root);
+            }
+        }
+
+        public static string DataFolder => EnsureFolder(Path.Combine(RootFolder, "data", Manifest.PackageName));
+
+        public static string ExternalStorageFolder => EnsureFolder(Path.Combine(RootFolder, "sdcard"));
+
+        public static string EnsureFolder(string path)
+        {
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        public static object GetSystemService(string name, Context context)
+        {
+            switch (name)
+            {
+                case Context.ConnectivityService:
+                    return Connectivity;
+                case Context.InputMethodService:
+                    return InputMethod;
+                case Context.NotificationService:
+                    return Notifications;
+                case Context.LayoutInflaterService:
+                    return new Android.Views.LayoutInflater(context);
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>Starts an activity the way the system does: creates it and runs it to the resumed state.</summary>
+        public static void StartActivity(Intent intent, Context from)
+        {
+            lock (StartedIntents)
+            {
+                StartedIntents.Add(intent);
+            }
+
+            if (intent.ComponentType == null || !typeof(Activity).IsAssignableFrom(intent.ComponentType))
+            {
+                return;
+            }
+
+            var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
+            activity.Intent = intent;
+            activity.Launch();
+        }
+
+        internal class AppManifest
+        {
+            public string PackageName { get; private set; }
+
+            public string VersionName { get; private set; }
+
+            public int VersionCode { get; private set; }
+
+            /// <summary>Reads AndroidManifest.xml beside the app's assemblies.</summary>
+            public static AppManifest Load()
+            {
+                var path = Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml");
+                var manifest = new AppManifest
+                {
+                    PackageName = (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "app").ToLowerInvariant(),
+                    VersionName = "1.0"
+                };
+
+                if (!File.Exists(path))
+                {
+                    return manifest;
+                }
+
+                XNamespace android = "http://schemas.android.com/apk/res/android";
+                var root = XDocument.Load(path).Root;
+                manifest.PackageName = (string)root.Attribute("package") ?? manifest.PackageName;
+                manifest.VersionName = (string)root.Attribute(android + "versionName") ?? manifest.VersionName;
+                manifest.VersionCode = (int?)root.Attribute(android + "versionCode") ?? 0;
+                return manifest;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for MvvmCross (core): presentation values handed with a navigation request.
+namespace MvvmCross.ViewModels
+{
+    public interface IMvxBundle
+    {
+    }
+}
