@@ -20,7 +20,8 @@ namespace Android.App
 
     public class Activity : ContextWrapper
     {
-        private readonly Dictionary<int, View> _views = new Dictionary<int, View>();
+
+        private Android.Widget.FrameLayout _contentFrame;
 
         public Intent Intent { get; set; } = new Intent();
 
@@ -98,23 +99,35 @@ namespace Android.App
             return true;
         }
 
+        /// <summary>The window's content frame (id android.R.id.content); the content view is its first child.</summary>
+        public Android.Widget.FrameLayout ContentFrame => _contentFrame ??= new Android.Widget.FrameLayout(this) { Id = Android.Resource.Id.Content };
+
         public virtual void SetContentView(int layoutResID)
         {
             ContentViewLayoutId = layoutResID;
+            ContentFrame.RemoveAllViews();
+            ContentFrame.AddView(new Android.Widget.FrameLayout(this) { LayoutId = layoutResID });
         }
 
-        /// <summary>The view with this id; layouts are not inflated here, so a view of the asked type is made the first time.</summary>
+        public virtual void SetContentView(View view)
+        {
+            ContentFrame.RemoveAllViews();
+            ContentFrame.AddView(view);
+        }
+
+        /// <summary>The view with this id in the content; layouts are not inflated here, so a view of the asked type is made the first time.</summary>
         public virtual T FindViewById<T>(int id) where T : View
         {
-            if (!_views.TryGetValue(id, out var view))
+            if (id == Android.Resource.Id.Content)
             {
-                view = (T)Activator.CreateInstance(typeof(T), this);
-                view.Id = id;
-                _views[id] = view;
+                return ContentFrame as T;
             }
 
-            return view as T;
+            var content = ContentFrame.GetChildAt(0) as ViewGroup ?? ContentFrame;
+            return content.FindViewById<T>(id);
         }
+
+        public View FindViewById(int id) => FindViewById<View>(id);
 
         public void RunOnUiThread(Action action)
         {
@@ -145,6 +158,20 @@ namespace Android.App
         {
         }
 
+        public virtual void OnBackPressed()
+        {
+            Finish();
+        }
+
+        public void StartActivityForResult(Intent intent, int requestCode)
+        {
+            StartActivity(intent);
+        }
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+        }
+
         protected virtual void OnNewIntent(Intent intent)
         {
             Intent = intent;
@@ -154,6 +181,13 @@ namespace Android.App
         {
             public Display DefaultDisplay { get; } = new Display();
         }
+    }
+
+    public enum Result
+    {
+        Canceled = 0,
+        FirstUser = 1,
+        Ok = -1
     }
 
     public class Service : ContextWrapper
@@ -294,27 +328,16 @@ namespace Android.App
 
         public string Theme { get; set; }
 
-        public int Icon { get; set; }
-
-        public string Name { get; set; }
-
         public LaunchMode LaunchMode { get; set; }
 
         public ScreenOrientation ScreenOrientation { get; set; }
 
         public ConfigChanges ConfigurationChanges { get; set; }
-
-        public SoftInput WindowSoftInputMode { get; set; }
-
-        public bool Exported { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ServiceAttribute : Attribute
     {
-        public string Name { get; set; }
-
-        public bool Exported { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -326,16 +349,6 @@ namespace Android.App
         }
 
         public string[] Actions { get; }
-
-        public string[] Categories { get; set; }
-
-        public string DataScheme { get; set; }
-
-        public string DataHost { get; set; }
-
-        public string DataPathPrefix { get; set; }
-
-        public bool AutoVerify { get; set; }
     }
 
     public enum LaunchMode

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.Content.Res: resources (no compiled values are there: a value not set reads as 0), assets, configuration.
+// Stand-in for Mono.Android's Android.Content.Res: resources (no compiled values are there), styled attributes, assets, configuration.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,40 +16,68 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public Orientation Orientation { get; set; } = Orientation.Portrait;
+
+        public Java.Util.Locale Locale { get; set; }
+
+        public void SetLocale(Java.Util.Locale locale)
+        {
+            Locale = locale;
+        }
     }
 
+    /// <summary>The app's resources: no compiled values are there, so a dimension reads as 0 and a colour as opaque black.</summary>
     public class Resources : Java.Lang.Object
     {
-        private readonly Dictionary<int, object> _values = new Dictionary<int, object>();
-
-        public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
-
-        public Configuration Configuration { get; } = new Configuration();
-
-        /// <summary>Gives a resource id its value (what aapt would compile from the app's values files).</summary>
-        public void SetValue(int id, object value)
+        public Resources()
         {
-            lock (_values)
-            {
-                _values[id] = value;
-            }
+            DisplayMetrics = new DisplayMetrics();
+            Configuration = new Configuration();
         }
 
-        public float GetDimension(int id) => Convert.ToSingle(Value(id, 0f));
+        internal Resources(Configuration configuration, DisplayMetrics metrics)
+        {
+            Configuration = configuration;
+            DisplayMetrics = metrics;
+        }
+
+        public DisplayMetrics DisplayMetrics { get; }
+
+        public Configuration Configuration { get; }
+
+        public float GetDimension(int id) => 0f;
 
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
 
-        public int GetColor(int id) => Convert.ToInt32(Value(id, unchecked((int)0xFF000000)));
+        public int GetColor(int id) => unchecked((int)0xFF000000);
 
-        /// <summary>Ids by name are known only for values set by name; others are not found (0), as on a device.</summary>
+        /// <summary>Ids by name are not known here (0: not found, as on a device for a name it lacks).</summary>
         public int GetIdentifier(string name, string defType, string defPackage) => 0;
+    }
 
-        private object Value(int id, object defaultValue)
+    /// <summary>Attribute values of a view's xml (no layout xml is read here: each reads as its default).</summary>
+    public class TypedArray : Java.Lang.Object
+    {
+        internal TypedArray(int[] attrs)
         {
-            lock (_values)
-            {
-                return _values.TryGetValue(id, out var value) ? value : defaultValue;
-            }
+            Attributes = attrs;
+        }
+
+        public int[] Attributes { get; }
+
+        public int GetInt(int index, int defValue) => defValue;
+
+        public int GetInteger(int index, int defValue) => defValue;
+
+        public float GetDimension(int index, float defValue) => defValue;
+
+        public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(defValue);
+
+        public bool GetBoolean(int index, bool defValue) => defValue;
+
+        public string GetString(int index) => null;
+
+        public void Recycle()
+        {
         }
     }
 

@@ -50,6 +50,13 @@ namespace Android.Content
 
         public virtual Java.IO.File CacheDir => new Java.IO.File(Device.EnsureFolder(Path.Combine(Device.DataFolder, "cache")));
 
+        public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new TypedArray(attrs);
+
+        public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(attrs);
+
+        /// <summary>A context whose resources use the given configuration.</summary>
+        public virtual Context CreateConfigurationContext(Configuration overrideConfiguration) => new ConfiguredContext(this, overrideConfiguration);
+
         public virtual object GetSystemService(string name)
         {
             return Device.GetSystemService(name, this);
@@ -76,8 +83,31 @@ namespace Android.Content
         }
     }
 
+    public class ActivityNotFoundException : Exception
+    {
+        public ActivityNotFoundException(string message) : base(message)
+        {
+        }
+    }
+
     public class ContextWrapper : Context
     {
+    }
+
+    internal class ConfiguredContext : ContextWrapper
+    {
+        private readonly Context _base;
+        private readonly Resources _resources;
+
+        public ConfiguredContext(Context baseContext, Configuration configuration)
+        {
+            _base = baseContext;
+            _resources = new Resources(configuration, baseContext.Resources.DisplayMetrics);
+        }
+
+        public override Resources Resources => _resources;
+
+        public override Context ApplicationContext => _base.ApplicationContext;
     }
 
     public class Intent : Java.Lang.Object
@@ -86,7 +116,6 @@ namespace Android.Content
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ExtraStream = "android.intent.extra.STREAM";
 
         private readonly Bundle _extras = new Bundle();
@@ -120,6 +149,22 @@ namespace Android.Content
         public ActivityFlags Flags { get; private set; }
 
         public Bundle Extras => _extras;
+
+        public static Intent CreateChooser(Intent target, string title)
+        {
+            var chooser = new Intent("android.intent.action.CHOOSER");
+            chooser._extras.Put("android.intent.extra.INTENT", target);
+            chooser._extras.PutString("android.intent.extra.TITLE", title);
+            return chooser;
+        }
+
+        public Intent SetType(string type)
+        {
+            Type = type;
+            return this;
+        }
+
+        public string Type { get; private set; }
 
         public Intent SetData(Android.Net.Uri data)
         {

@@ -165,8 +165,6 @@ namespace Android.Graphics
 
         public sealed class Config
         {
-            public static readonly Config Alpha8 = new Config("ALPHA_8");
-            public static readonly Config Rgb565 = new Config("RGB_565");
             public static readonly Config Argb8888 = new Config("ARGB_8888");
 
             private readonly string _name;
@@ -183,7 +181,6 @@ namespace Android.Graphics
         {
             public static readonly CompressFormat Jpeg = new CompressFormat("JPEG");
             public static readonly CompressFormat Png = new CompressFormat("PNG");
-            public static readonly CompressFormat Webp = new CompressFormat("WEBP");
 
             private readonly string _name;
 
@@ -601,6 +598,32 @@ namespace Android.Graphics.Drawables
         }
 
         public Bitmap Bitmap { get; }
+    }
+
+    /// <summary>A shape drawable: keeps its colour, corners and stroke.</summary>
+    public class GradientDrawable : Drawable
+    {
+        public int Color { get; private set; }
+
+        public float CornerRadius { get; private set; }
+
+        public float[] CornerRadii { get; private set; }
+
+        public int StrokeWidth { get; private set; }
+
+        public Color StrokeColor { get; private set; }
+
+        public void SetColor(int argb) => Color = argb;
+
+        public void SetCornerRadius(float radius) => CornerRadius = radius;
+
+        public void SetCornerRadii(float[] radii) => CornerRadii = radii;
+
+        public void SetStroke(int width, Color color)
+        {
+            StrokeWidth = width;
+            StrokeColor = color;
+        }
     }
 
     public class ColorDrawable : Drawable

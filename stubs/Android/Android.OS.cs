@@ -63,15 +63,12 @@ namespace Android.OS
     {
         public const string DirectoryDownloads = "Download";
         public const string DirectoryPictures = "Pictures";
-        public const string DirectoryDcim = "DCIM";
 
         /// <summary>A public storage folder (a real folder under the device's storage root).</summary>
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {
             return new Java.IO.File(Device.EnsureFolder(System.IO.Path.Combine(Device.ExternalStorageFolder, type)));
         }
-
-        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Device.ExternalStorageFolder);
     }
 
     public class ParcelFileDescriptor : Java.Lang.Object
@@ -104,10 +101,6 @@ namespace Android.Util
     {
         public float Density { get; set; } = 3f;
 
-        public int DensityDpi { get; set; } = 480;
-
-        public float ScaledDensity { get; set; } = 3f;
-
         public int WidthPixels { get; set; } = 1080;
 
         public int HeightPixels { get; set; } = 1920;
@@ -116,7 +109,7 @@ namespace Android.Util
 
 namespace Android.Net
 {
-    public class Uri : Java.Lang.Object
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly string _text;
 
@@ -247,6 +240,24 @@ namespace Android.Provider
             public static class Media
             {
                 public static Android.Net.Uri ExternalContentUri => Android.Net.Uri.Parse("content://media/external/images/media");
+
+                /// <summary>Saves the bitmap as a picture in the public Pictures folder and gives its uri (null if it cannot be written).</summary>
+                public static string InsertImage(ContentResolver cr, Android.Graphics.Bitmap source, string title, string description)
+                {
+                    if (source == null)
+                    {
+                        return null;
+                    }
+
+                    var folder = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
+                    var path = System.IO.Path.Combine(folder, (title ?? DateTime.Now.Ticks.ToString()) + ".png");
+                    using (var stream = System.IO.File.Create(path))
+                    {
+                        source.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, stream);
+                    }
+
+                    return Android.Net.Uri.FromFile(new Java.IO.File(path)).ToString();
+                }
 
                 public static class InterfaceConsts
                 {

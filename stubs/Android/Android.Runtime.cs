@@ -17,35 +17,25 @@ namespace Android.Runtime
         }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public sealed class RegisterAttribute : Attribute
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue, AllowMultiple = false)]
+    public sealed class GeneratedEnumAttribute : Attribute
     {
-        public RegisterAttribute(string name)
-        {
-            Name = name;
-        }
-
-        public RegisterAttribute(string name, string signature, string connector)
-        {
-            Name = name;
-            Signature = signature;
-            Connector = connector;
-        }
-
-        public string Name { get; }
-
-        public string Signature { get; set; }
-
-        public string Connector { get; set; }
-
-        public bool DoNotGenerateAcw { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public sealed class PreserveAttribute : Attribute
     {
-        public bool AllMembers { get; set; }
+    }
+}
 
-        public bool Conditional { get; set; }
+namespace Android
+{
+    /// <summary>The framework's own resource ids (android.R).</summary>
+    public static class Resource
+    {
+        public static class Id
+        {
+            public const int Content = 16908290;
+        }
     }
 }

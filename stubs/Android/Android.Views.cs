@@ -30,16 +30,6 @@ namespace Android.Views
         End = 8388613
     }
 
-    [Flags]
-    public enum SoftInput
-    {
-        StateUnspecified = 0,
-        StateHidden = 2,
-        StateAlwaysHidden = 3,
-        AdjustResize = 16,
-        AdjustPan = 32
-    }
-
     public interface IWindowManager
     {
         Display DefaultDisplay { get; }
@@ -56,8 +46,98 @@ namespace Android.Views
         }
     }
 
+    public enum MotionEventActions
+    {
+        Down = 0,
+        Up = 1,
+        Move = 2,
+        Cancel = 3,
+        Outside = 4
+    }
+
+    /// <summary>A touch, as the host plays it.</summary>
+    public class MotionEvent : Java.Lang.Object
+    {
+        private readonly float _x;
+        private readonly float _y;
+
+        public MotionEvent(MotionEventActions action, float x, float y)
+        {
+            Action = action;
+            _x = x;
+            _y = y;
+        }
+
+        public MotionEventActions Action { get; }
+
+        public MotionEventActions ActionMasked => Action;
+
+        public float GetX() => _x;
+
+        public float GetY() => _y;
+
+        public static MotionEvent Obtain(MotionEvent other) => new MotionEvent(other.Action, other._x, other._y);
+    }
+
+    public enum Keycode
+    {
+        Unknown = 0,
+        Back = 4,
+        Enter = 66
+    }
+
+    public class KeyEvent : Java.Lang.Object
+    {
+        public KeyEvent(Keycode keyCode)
+        {
+            KeyCode = keyCode;
+        }
+
+        public Keycode KeyCode { get; }
+    }
+
+    public enum FocusSearchDirection
+    {
+        Backward = 1,
+        Forward = 2,
+        Left = 17,
+        Up = 33,
+        Right = 66,
+        Down = 130
+    }
+
+    public enum MeasureSpecMode
+    {
+        Unspecified = 0,
+        Exactly = 1073741824,
+        AtMost = -2147483648
+    }
+
+    public class ViewTreeObserver : Java.Lang.Object
+    {
+        private readonly System.Collections.Generic.List<IOnGlobalLayoutListener> _listeners = new System.Collections.Generic.List<IOnGlobalLayoutListener>();
+
+        public interface IOnGlobalLayoutListener
+        {
+            void OnGlobalLayout();
+        }
+
+        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _listeners.Add(listener);
+
+        public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _listeners.Remove(listener);
+    }
+
+    public class ViewConfiguration : Java.Lang.Object
+    {
+        public int ScaledTouchSlop => (int)(8 * Android.App.Application.Context.Resources.DisplayMetrics.Density);
+
+        public static ViewConfiguration Get(Context context) => new ViewConfiguration();
+    }
+
     public class View : Java.Lang.Object
     {
+        private bool _enabled = true;
+
         public View(Context context)
         {
             Context = context;
@@ -71,8 +151,13 @@ namespace Android.Views
         {
         }
 
+        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context)
+        {
+        }
+
         protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
+            Context = Android.App.Application.Context;
         }
 
         public Context Context { get; }
@@ -81,7 +166,35 @@ namespace Android.Views
 
         public ViewStates Visibility { get; set; }
 
-        public bool Enabled { get; set; } = true;
+        public virtual bool Enabled
+        {
+            get => _enabled;
+            set => _enabled = value;
+        }
+
+        public bool Clickable { get; set; } = true;
+
+        public bool Selected { get; set; }
+
+        public float Alpha { get; set; } = 1f;
+
+        public int ScrollX { get; set; }
+
+        public int ScrollY { get; set; }
+
+        public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 0;
+
+        public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 0;
+
+        public int MeasuredWidth { get; private set; }
+
+        public int MeasuredHeight { get; private set; }
+
+        public Android.Graphics.Drawables.Drawable Background { get; set; }
+
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+
+        public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
 
         public Java.Lang.Object Tag { get; set; }
 
@@ -93,15 +206,86 @@ namespace Android.Views
 
         public event EventHandler Click;
 
+        public int PaddingLeft { get; private set; }
+
+        public int PaddingTop { get; private set; }
+
+        public int PaddingRight { get; private set; }
+
+        public int PaddingBottom { get; private set; }
+
+        /// <summary>The view's edges in its parent (no layout pass runs here: the top is 0 and the bottom its height).</summary>
+        public int Top { get; set; }
+
+        public int Bottom => Top + Height;
+
+        public int LayoutRequests { get; private set; }
+
+        public void SetPadding(int left, int top, int right, int bottom)
+        {
+            PaddingLeft = left;
+            PaddingTop = top;
+            PaddingRight = right;
+            PaddingBottom = bottom;
+        }
+
+        public void RequestLayout()
+        {
+            LayoutRequests++;
+        }
+
+        /// <summary>Moves the view to the end of its parent's children (drawn last, on top).</summary>
+        public void BringToFront()
+        {
+            var parent = Parent;
+            if (parent != null)
+            {
+                parent.RemoveView(this);
+                parent.AddView(this);
+            }
+        }
+
+        public void Measure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            MeasuredWidth = Math.Max(0, LayoutParameters?.Width ?? 0);
+            MeasuredHeight = Math.Max(0, LayoutParameters?.Height ?? 0);
+        }
+
+        /// <summary>The view with this id (this one or, in a group, one of its views); layouts are not inflated here, so a group makes a view of the asked type the first time.</summary>
+        public T FindViewById<T>(int id) where T : View
+        {
+            if (Id == id)
+            {
+                return this as T;
+            }
+
+            return this is ViewGroup group ? group.FindOrMake<T>(id) : null;
+        }
+
+        public View FindViewById(int id) => FindViewById<View>(id);
+
         public bool RequestFocus()
         {
-            HasFocus = true;
+            if (!HasFocus)
+            {
+                HasFocus = true;
+                OnFocusChanged(true, FocusSearchDirection.Forward, null);
+            }
+
             return true;
         }
 
-        public void ClearFocus()
+        public virtual void ClearFocus()
         {
-            HasFocus = false;
+            if (HasFocus)
+            {
+                HasFocus = false;
+                OnFocusChanged(false, FocusSearchDirection.Forward, null);
+            }
+        }
+
+        protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect)
+        {
         }
 
         public bool PerformClick()
@@ -113,6 +297,69 @@ namespace Android.Views
 
             Click(this, EventArgs.Empty);
             return true;
+        }
+
+        public virtual bool DispatchTouchEvent(MotionEvent e)
+        {
+            return OnTouchEvent(e);
+        }
+
+        /// <summary>A tap (down then up) clicks the view.</summary>
+        public virtual bool OnTouchEvent(MotionEvent e)
+        {
+            if (e.Action == MotionEventActions.Up && Clickable)
+            {
+                return PerformClick();
+            }
+
+            return Clickable;
+        }
+
+        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
+
+        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
+
+        public virtual bool OnKeyLongPress(Keycode keyCode, KeyEvent e) => false;
+
+        public void ClearAnimation()
+        {
+            Animation = null;
+        }
+
+        public void StartAnimation(Android.Views.Animations.Animation animation)
+        {
+            Animation = animation;
+        }
+
+        public Android.Views.Animations.Animation Animation { get; private set; }
+
+        public float TranslationZ { get; set; }
+
+        /// <summary>A view of this type made as the layout inflater would (with no attributes).</summary>
+        internal static T Make<T>(Context context) where T : View
+        {
+            var type = typeof(T);
+            var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var withContext = type.GetConstructor(flags, null, new[] { typeof(Context) }, null);
+            T view;
+            if (withContext != null)
+            {
+                view = (T)withContext.Invoke(new object[] { context });
+                view.LayoutParameters ??= new ViewGroup.MarginLayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+                return view;
+            }
+
+            var withAttributes = type.GetConstructor(flags, null, new[] { typeof(Context), typeof(IAttributeSet) }, null);
+            view = withAttributes != null
+                ? (T)withAttributes.Invoke(new object[] { context, null })
+                : (T)Activator.CreateInstance(type, flags, null, new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
+            view.LayoutParameters ??= new ViewGroup.MarginLayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+            return view;
+        }
+
+        public static class MeasureSpec
+        {
+            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
         }
     }
 
@@ -137,6 +384,55 @@ namespace Android.Views
         }
 
         public int ChildCount => _children.Count;
+
+        public bool DisallowInterceptTouchEvent { get; private set; }
+
+        public void RequestDisallowInterceptTouchEvent(bool disallowIntercept)
+        {
+            DisallowInterceptTouchEvent = disallowIntercept;
+            Parent?.RequestDisallowInterceptTouchEvent(disallowIntercept);
+        }
+
+        public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
+
+        public class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+            public const int WrapContent = -2;
+
+            public LayoutParams(int width, int height)
+            {
+                Width = width;
+                Height = height;
+            }
+
+            public int Width { get; set; }
+
+            public int Height { get; set; }
+        }
+
+        public class MarginLayoutParams : LayoutParams
+        {
+            public MarginLayoutParams(int width, int height) : base(width, height)
+            {
+            }
+
+            public int LeftMargin { get; set; }
+
+            public int TopMargin { get; set; }
+
+            public int RightMargin { get; set; }
+
+            public int BottomMargin { get; set; }
+
+            public void SetMargins(int left, int top, int right, int bottom)
+            {
+                LeftMargin = left;
+                TopMargin = top;
+                RightMargin = right;
+                BottomMargin = bottom;
+            }
+        }
 
         public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
 
@@ -164,13 +460,12 @@ namespace Android.Views
             _children.Clear();
         }
 
-        /// <summary>The view with this id among this group's views; layouts are not inflated here, so a view of the asked type is made the first time.</summary>
-        public T FindViewById<T>(int id) where T : View
+        internal T FindOrMake<T>(int id) where T : View
         {
             var found = Find(this, id);
             if (found == null)
             {
-                found = (T)Activator.CreateInstance(typeof(T), Context);
+                found = Make<T>(Context);
                 found.Id = id;
                 AddView(found);
             }
@@ -271,6 +566,58 @@ namespace Android.Views.InputMethods
         public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags)
         {
             IsKeyboardShown = !IsKeyboardShown;
+        }
+    }
+}
+
+namespace Android.Views.Animations
+{
+    public class Animation : Java.Lang.Object
+    {
+        internal Animation(int resourceId)
+        {
+            ResourceId = resourceId;
+        }
+
+        public int ResourceId { get; }
+    }
+
+    public static class AnimationUtils
+    {
+        public static Animation LoadAnimation(Context context, int id) => new Animation(id);
+    }
+}
+
+namespace Android.Views
+{
+    /// <summary>A placeholder that is replaced by its layout when inflated.</summary>
+    public sealed class ViewStub : View
+    {
+        public ViewStub(Context context) : base(context)
+        {
+        }
+
+        public ViewStub(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        public LayoutInflater LayoutInflater { get; set; }
+
+        public int LayoutResource { get; set; }
+
+        public View Inflate()
+        {
+            var inflater = LayoutInflater ?? new LayoutInflater(Context);
+            var view = inflater.Inflate(LayoutResource, null, false);
+            view.Id = Id;
+            var parent = Parent;
+            if (parent != null)
+            {
+                parent.RemoveView(this);
+                parent.AddView(view);
+            }
+
+            return view;
         }
     }
 }

@@ -55,3 +55,36 @@ namespace Java.IO
         public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
     }
 }
+
+namespace Java.Util
+{
+    public class Locale : Java.Lang.Object
+    {
+        public Locale(string language, string country)
+        {
+            Language = language;
+            Country = country;
+        }
+
+        public string Language { get; }
+
+        public string Country { get; }
+
+        /// <summary>The default locale: setting it sets the process's culture.</summary>
+        public static Locale Default
+        {
+            get
+            {
+                var culture = System.Globalization.CultureInfo.CurrentCulture;
+                var parts = culture.Name.Split('-');
+                return new Locale(parts[0], parts.Length > 1 ? parts[1] : string.Empty);
+            }
+
+            set
+            {
+                var name = string.IsNullOrEmpty(value.Country) ? value.Language : value.Language + "-" + value.Country;
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(name);
+            }
+        }
+    }
+}

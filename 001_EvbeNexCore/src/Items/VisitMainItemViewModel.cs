@@ -12,7 +12,7 @@ namespace EvbeNex.Core.ViewModels.Items
     {
         private readonly ShortVisit _visit;
         private bool JumpFromReceivedReport { get; set; }
-        public VisitMainItemViewModel(ShortVisit visit, bool _isStatusShown, bool jumpFromReceivedReport)
+        public VisitMainItemViewModel(ShortVisit visit, bool _isStatusShown = false, bool jumpFromReceivedReport = false)
         {
             _visit = visit;
             if (_isStatusShown)

@@ -13,10 +13,10 @@ namespace EvbeNex.Droid.Converters
         {
             return value switch
             {
-                AppColor.Light => ColorHelper.LightGray,
-                AppColor.Dark => ColorHelper.DarkGray,
-                AppColor.DarkVariant => ColorHelper.DarkerGray,
-                AppColor.Gray => ColorHelper.Gray,
+                AppColor.LightGray => ColorHelper.LightGray,
+                AppColor.DarkGray => ColorHelper.DarkGray,
+                AppColor.DarkerGray => ColorHelper.DarkerGray,
+                AppColor.PlaceHolder => ColorHelper.Gray,
                 AppColor.Green => ColorHelper.Green,
                 AppColor.Blue => ColorHelper.Blue,
                 AppColor.Red => ColorHelper.Red,

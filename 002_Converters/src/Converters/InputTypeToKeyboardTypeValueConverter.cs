@@ -18,9 +18,9 @@ namespace EvbeNex.Droid.Converters
                     return InputTypes.ClassPhone;
                 case InputType.Email:
                     return InputTypes.TextVariationEmailAddress;
-                case InputType.Plaintext:
+                case InputType.Password:
                     return InputTypes.ClassText;
-                case InputType.Numeric:
+                case InputType.Number:
                     return InputTypes.ClassNumber;
                 default:
                     return InputTypes.ClassText;

@@ -14,7 +14,7 @@ namespace EvbeNex.Droid.Converters
         {
             return value switch
             {
-                SearchBoxIconType.Cross => GetDrawable(Resource.Drawable.ic_cross),
+                SearchBoxIconType.Clear => GetDrawable(Resource.Drawable.ic_cross),
                 SearchBoxIconType.Tick => GetDrawable(Resource.Drawable.ic_check),
                 _ => default
             };

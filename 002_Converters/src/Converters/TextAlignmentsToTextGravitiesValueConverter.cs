@@ -17,7 +17,7 @@ namespace EvbeNex.Droid.Converters
         {
             switch (textAlignment)
             {
-                case TextAlignment.Justified:
+                case TextAlignment.Center:
                     return GravityFlags.Center;
                 case TextAlignment.Left:
                     return GravityFlags.Left;

@@ -112,6 +112,22 @@ namespace MvvmCross.Binding.BindingContext
         }
     }
 
+    /// <summary>Makes the context the current one while inflating; one context is current here at a time, so it only marks the scope.</summary>
+    public sealed class MvxBindingContextStackRegistration<TBindingContext> : IDisposable
+    {
+        public MvxBindingContextStackRegistration(TBindingContext toRegister)
+        {
+            Current = toRegister;
+        }
+
+        public TBindingContext Current { get; private set; }
+
+        public void Dispose()
+        {
+            Current = default;
+        }
+    }
+
     public static class MvxBindingContextOwnerExtensions
     {
         public static MvxFluentBindingDescriptionSet<TOwningTarget, TSource> CreateBindingSet<TOwningTarget, TSource>(this TOwningTarget view)
@@ -227,23 +243,13 @@ namespace MvvmCross.Binding.BindingContext
             return WithConversion(converter, converterParameter);
         }
 
-        public MvxFluentBindingDescription<TTarget, TSource> WithFallback(object fallback)
-        {
-            _description.FallbackValue = fallback;
-            return this;
-        }
-
         public MvxFluentBindingDescription<TTarget, TSource> Mode(MvxBindingMode mode)
         {
             _description.Mode = mode;
             return this;
         }
 
-        public MvxFluentBindingDescription<TTarget, TSource> OneWay() => Mode(MvxBindingMode.OneWay);
-
         public MvxFluentBindingDescription<TTarget, TSource> TwoWay() => Mode(MvxBindingMode.TwoWay);
-
-        public MvxFluentBindingDescription<TTarget, TSource> OneTime() => Mode(MvxBindingMode.OneTime);
 
         public void Apply()
         {
@@ -315,6 +321,28 @@ namespace MvvmCross.Binding.BindingContext
         private static object Evaluate(Expression expression)
         {
             return Expression.Lambda(expression).Compile().DynamicInvoke();
+        }
+    }
+}
+
+namespace MvvmCross.Base
+{
+    public static class MvxObjectExtensions
+    {
+        /// <summary>Disposes the object if it is IDisposable (for an array: each item).</summary>
+        public static void DisposeIfDisposable(this object thing)
+        {
+            if (thing is Array items)
+            {
+                foreach (var item in items)
+                {
+                    item.DisposeIfDisposable();
+                }
+
+                return;
+            }
+
+            (thing as IDisposable)?.Dispose();
         }
     }
 }

@@ -15,11 +15,11 @@ namespace MvvmCross.Platforms.Android.Core
 {
     public abstract class MvxAndroidSetup : MvxSetup
     {
-        /// <summary>The assemblies whose value converters are registered by name (default: the app's Setup's own).</summary>
-        protected virtual IEnumerable<Assembly> ValueConverterAssemblies => new[] { GetType().Assembly };
+        /// <summary>The assemblies whose value converters are registered by name (default: those of the app's Setup and the classes derived from it).</summary>
+        protected virtual IEnumerable<Assembly> ValueConverterAssemblies => SetupAssemblies();
 
-        /// <summary>The assemblies holding the activities of the view models (default: the app's Setup's own).</summary>
-        protected virtual IEnumerable<Assembly> AndroidViewAssemblies => new[] { GetType().Assembly };
+        /// <summary>The assemblies holding the activities of the view models (default: those of the app's Setup and the classes derived from it).</summary>
+        protected virtual IEnumerable<Assembly> AndroidViewAssemblies => SetupAssemblies();
 
         protected override string GetFileStoreRootFolder() => Application.Context.FilesDir.AbsolutePath;
 
@@ -54,6 +54,20 @@ namespace MvvmCross.Platforms.Android.Core
 
         protected virtual void FillTargetFactories(IMvxTargetBindingFactoryRegistry registry)
         {
+        }
+
+        private IEnumerable<Assembly> SetupAssemblies()
+        {
+            var assemblies = new List<Assembly>();
+            for (var type = GetType(); type != null && type.Assembly != typeof(MvxAndroidSetup).Assembly; type = type.BaseType)
+            {
+                if (!assemblies.Contains(type.Assembly))
+                {
+                    assemblies.Add(type.Assembly);
+                }
+            }
+
+            return assemblies;
         }
     }
 

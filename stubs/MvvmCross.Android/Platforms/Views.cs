@@ -9,6 +9,8 @@ using Android.Content;
 using Android.OS;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Core;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding.Views;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Platforms.Android.Views;
@@ -23,11 +25,16 @@ namespace MvvmCross.Platforms.Android.Views
         object DataContext { get; set; }
     }
 
-    public class MvxActivity : Activity, IMvxAndroidView
+    public class MvxActivity : global::Android.Support.V4.App.FragmentActivity, IMvxAndroidView, IMvxLayoutInflaterHolder
     {
         private IMvxViewModel _viewModel;
 
-        public IMvxBindingContext BindingContext { get; set; } = new MvxBindingContext();
+        public MvxActivity()
+        {
+            BindingContext = new MvxAndroidBindingContext(this, this);
+        }
+
+        public IMvxBindingContext BindingContext { get; set; }
 
         public object DataContext
         {

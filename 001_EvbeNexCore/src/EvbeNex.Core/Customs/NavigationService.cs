@@ -59,24 +59,24 @@ namespace EvbeNex.Core.Customs
             }
         }
 
-        public Task<bool> Navigate<TViewModel>() where TViewModel : IMvxViewModel
+        public Task<bool> Navigate<TViewModel>(IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel
         {
-            return _navigationService.Navigate(GetViewModelType<TViewModel>());
+            return _navigationService.Navigate(GetViewModelType<TViewModel>(), presentationBundle: presentationBundle);
         }
 
-        public Task<bool> Navigate<TViewModel, TParameter>(TParameter param) where TViewModel : IMvxViewModel<TParameter>
+        public Task<bool> Navigate<TViewModel, TParameter>(TParameter param, IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel<TParameter>
         {
-            return _navigationService.Navigate<TParameter>(GetViewModelType<TViewModel>(), param);
+            return _navigationService.Navigate<TParameter>(GetViewModelType<TViewModel>(), param, presentationBundle);
         }
 
-        public Task<TResult> Navigate<TViewModel, TResult>() where TViewModel : IMvxViewModelResult<TResult>
+        public Task<TResult> Navigate<TViewModel, TResult>(IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModelResult<TResult>
         {
-            return _navigationService.Navigate<TResult>(GetViewModelType<TViewModel>());
+            return _navigationService.Navigate<TResult>(GetViewModelType<TViewModel>(), presentationBundle: presentationBundle);
         }
 
-        public Task<TResult> Navigate<TViewModel, TParameter, TResult>(TParameter param) where TViewModel : IMvxViewModel<TParameter, TResult>
+        public Task<TResult> Navigate<TViewModel, TParameter, TResult>(TParameter param, IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel<TParameter, TResult>
         {
-            return _navigationService.Navigate<TParameter, TResult>(GetViewModelType<TViewModel>(), param);
+            return _navigationService.Navigate<TParameter, TResult>(GetViewModelType<TViewModel>(), param, presentationBundle);
         }
 
         public Task<bool> Close(IMvxViewModel viewModel)

@@ -553,14 +553,12 @@ namespace EvbeNex.Core.ViewModels
         }
 
         /// <summary>
-        /// Load what the shell shows: left menu categories, hotline, order flags, unread notifications
+        /// Load what the shell shows (left menu categories, hotline, order flags, unread notifications), then register the device for push
         /// </summary>
         private void LoadData()
         {
             Task.Run(async () =>
             {
-                _accountService.RegisterDeviceIfNeeded();
-
                 if (DataModel.CategoriesForLeftMenu == null)
                 {
                     DataModel.CategoriesForLeftMenu = await _productService.GetCategoriesForLeftMenu();
@@ -576,6 +574,7 @@ namespace EvbeNex.Core.ViewModels
                 }
 
                 GetUnreadPromotion();
+                _accountService.RegisterDeviceIfNeeded();
             });
         }
 

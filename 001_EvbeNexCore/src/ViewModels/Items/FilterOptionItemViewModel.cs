@@ -1,5 +1,4 @@
 using System;
-using EvbeNex.Core.Extensions;
 namespace EvbeNex.Core.ViewModels.Items
 {
     public class FilterOptionItemViewModel : BaseItemViewModel

@@ -5,16 +5,13 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Util;
 using Android.Views;
-using EvbeNex.Core.ViewModels.Info;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Views.Base;
-using MvvmCross.Binding.ExtensionMethods;
 using Android.Webkit;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using EvbeNex.Core.ViewModels.Info.Items;
 using EvbeNex.Core.ViewModels.Popups;
 
 namespace EvbeNex.Droid.Views.Popups

@@ -1,4 +1,5 @@
 using EvbeNex.Core.ViewModels.Popups;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace EvbeNex.Droid.Views.Popups

@@ -5,7 +5,7 @@ using EvbeNex.Droid.Controls;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Droid.Views.Base;
 using MvvmCross.Droid.Support.V7.AppCompat;
-using MvvmCross.Droid.Support.V7.RecyclerView;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using System;
 using Android.Views;

@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Runtime;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Droid.Controls;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 

@@ -1,5 +1,4 @@
 using EvbeNex.Core.DataModels;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Models;
 

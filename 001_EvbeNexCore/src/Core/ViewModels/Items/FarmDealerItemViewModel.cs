@@ -1,4 +1,3 @@
-using EvbeNex.Core.Extensions;
 using EvbeNex.Core.ViewModels.MyCustomer;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Models;

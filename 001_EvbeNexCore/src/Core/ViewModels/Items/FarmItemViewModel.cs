@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using EvbeNex.Core.Customs;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Shared.Models;
 namespace EvbeNex.Core.ViewModels.Items
 {

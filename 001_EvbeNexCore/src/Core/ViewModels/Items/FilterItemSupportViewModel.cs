@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Enums;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Core.ViewModels.Popups;
 using MvvmCross.ViewModels;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Enums;
-using EvbeNex.Core.Extensions;
 using MvvmCross.ViewModels;
 
 namespace EvbeNex.Core.ViewModels.Items

@@ -1,4 +1,3 @@
-using EvbeNex.Core.Extensions;
 namespace EvbeNex.Core.ViewModels.Items
 {
     public class FilterOptionTutorialItemViewModel : BaseItemViewModel

@@ -1,5 +1,4 @@
 using System;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Core.ViewModels.Popups;
 
 namespace EvbeNex.Core.ViewModels.Items

@@ -1,6 +1,5 @@
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Enums;
-using EvbeNex.Core.Extensions;
 
 namespace EvbeNex.Core.ViewModels.Items
 {

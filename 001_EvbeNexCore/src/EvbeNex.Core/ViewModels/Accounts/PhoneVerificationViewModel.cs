@@ -6,6 +6,7 @@ using EvbeNex.Core.Helpers.Interface;
 using EvbeNex.Core.Messages;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Shared.Enums;
+using EvbeNex.Shared.Helpers;
 using MvvmCross;
 using MvvmCross.ViewModels;
 

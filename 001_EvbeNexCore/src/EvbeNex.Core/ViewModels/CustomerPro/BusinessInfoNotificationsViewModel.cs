@@ -11,8 +11,6 @@ using EvbeNex.Core.Helpers.Interface;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Items;
-using EvbeNex.Core.ViewModels.Profile;
-using EvbeNex.Core.ViewModels.Views;
 using EvbeNex.Shared.Models;
 using EvbeNex.Core.Enums;
 

@@ -12,7 +12,6 @@ using EvbeNex.Shared.Enums;
 using MvvmCross.Commands;
 using System.Threading.Tasks;
 using MvvmCross;
-using EvbeNex.Core.ViewModels.Profile;
 using EvbeNex.Shared.Models;
 using EvbeNex.Core.Services;
 #endregion

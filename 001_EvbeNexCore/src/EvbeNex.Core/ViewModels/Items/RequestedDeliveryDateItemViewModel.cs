@@ -30,8 +30,6 @@ namespace EvbeNex.Core.ViewModels.Items
             {
                 int.TryParse(value, out var quantity);
                 RequestedDeliveryDateItem.Quantity = quantity;
-                RaisePropertyChanged(() => Quantity);
-                RaisePropertyChanged(() => Weight);
             }
         }
 
@@ -47,6 +45,13 @@ namespace EvbeNex.Core.ViewModels.Items
             _packageWeight = packageWeight;
             RequestedDeliveryDateItem = requestedDeliveryDateItem;
             RequestedDeliveryDateItem.RequestedDeliveryDateChanged += OnRequestedDeliveryDateChanged;
+            RequestedDeliveryDateItem.QuantityChanged += OnQuantityChanged;
+        }
+
+        private void OnQuantityChanged(object sender, int e)
+        {
+            RaisePropertyChanged(() => Quantity);
+            RaisePropertyChanged(() => Weight);
         }
 
         private void OnRequestedDeliveryDateChanged(object sender, DateTime? e)
@@ -62,6 +67,7 @@ namespace EvbeNex.Core.ViewModels.Items
         {
             base.UnRegisterEvent();
             RequestedDeliveryDateItem.RequestedDeliveryDateChanged -= OnRequestedDeliveryDateChanged;
+            RequestedDeliveryDateItem.QuantityChanged -= OnQuantityChanged;
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using EvbeNex.Core.Customs;
 using EvbeNex.Core.Enums;
 using EvbeNex.Core.Helpers;
-using EvbeNex.Core.Messenger;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Popups;

@@ -4,7 +4,6 @@ using MvvmCross.Commands;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Items;
 using EvbeNex.Core.Messages;
-using EvbeNex.Core.ViewModels.Account;
 
 namespace EvbeNex.Core.ViewModels.Popups
 {

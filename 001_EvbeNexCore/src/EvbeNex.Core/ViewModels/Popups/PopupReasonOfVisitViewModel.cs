@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvbeNex.Core.DataModels.Responses;
 using EvbeNex.Core.ViewModels.Base;
-using EvbeNex.Core.ViewModels.Interfaces;
 using EvbeNex.Core.ViewModels.Items;
 using EvbeNex.Core.Services.Inteface;
 

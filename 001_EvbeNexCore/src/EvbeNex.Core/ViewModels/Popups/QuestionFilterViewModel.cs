@@ -239,9 +239,9 @@ namespace EvbeNex.Core.ViewModels.Popups
                 item.FilterValue = Strings["All"];
                 item.FilterId = default;
             }
-            DataModel.FilterStatus = FilterStatus.All;
-            DataModel.FilterTime = FilterTime.All;
-            DataModel.FilterVote = FilterVote.All;
+            DataModel.FilterStatus = Enums.FilterStatus.All;
+            DataModel.FilterTime = Enums.FilterTime.All;
+            DataModel.FilterVote = Enums.FilterVote.All;
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Linq;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Core.Messages;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;

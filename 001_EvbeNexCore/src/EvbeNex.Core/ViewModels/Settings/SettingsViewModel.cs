@@ -5,7 +5,6 @@ using MvvmCross.Commands;
 using EvbeNex.Core.Constants;
 using EvbeNex.Core.Customs;
 using EvbeNex.Core.Enums;
-using EvbeNex.Core.NavigationActions;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Shared.Enums;

@@ -1,7 +1,6 @@
 using EvbeNex.Core.Customs;
 using System;
 using System.Windows.Input;
-using EvbeNex.Core.DataModels.Common;
 using EvbeNex.Core.DataModels.Responses;
 using EvbeNex.Core.Enums;
 using EvbeNex.Core.Helpers;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using EvbeNex.Core.Crosscutting;
 using EvbeNex.Core.Enums;
 using EvbeNex.Core.Messages;
 using EvbeNex.Core.Models;

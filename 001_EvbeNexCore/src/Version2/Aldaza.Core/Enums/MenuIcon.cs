@@ -3,6 +3,8 @@ namespace EvbeNex.Core.Enums
     public enum MenuIcon
     {
         Hamburger,
-        Back
+        Back,
+        Share,
+        Calendar
     }
 }

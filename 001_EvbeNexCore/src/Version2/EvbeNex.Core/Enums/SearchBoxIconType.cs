@@ -3,6 +3,7 @@ namespace EvbeNex.Core.Enums
     public enum SearchBoxIconType
     {
         Search,
-        Clear
+        Clear,
+        Tick
     }
 }

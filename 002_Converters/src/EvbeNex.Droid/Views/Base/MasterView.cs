@@ -1,13 +1,12 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using EvbeNex.Core.ViewModels.Base;
 using MvvmCross.Platforms.Android.Views;
 
 namespace EvbeNex.Droid.Views.Base
 {
     [Activity(Theme = "@style/AppTheme.Base", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
-    public class MasterView : MvxActivity<IMasterViewModel>
+    public class MasterView : MvxActivity
     {
         /// <summary>Whether the main shell is in front (push messages then go to it instead of the splash screen).</summary>
         public static bool IsAppInForeground { get; private set; }

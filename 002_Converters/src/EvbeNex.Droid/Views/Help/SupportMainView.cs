@@ -4,15 +4,12 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Core.ViewModels;
-using EvbeNex.Core.ViewModels.Help;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Helpers;
 using EvbeNex.Droid.Views.Base;
 using MvvmCross.Platforms.Android.Binding.Views;
 using Java.Lang;
-using EvbeNex.Core.ViewModels.Shared;
 
 namespace EvbeNex.Droid.Views.Support
 {

@@ -10,9 +10,7 @@ using EvbeNex.Core.ViewModels.SalesVolumes;
 using MvvmCross.Platforms.Android.Binding.Views;
 using EvbeNex.Droid.Controls;
 
-using MvvmCross.Binding.ExtensionMethods;
 using Android.Webkit;
-using MvvmCross.Platforms.Android.Presenters.Attributes;
 
 namespace EvbeNex.Droid.Views.Popups
 {

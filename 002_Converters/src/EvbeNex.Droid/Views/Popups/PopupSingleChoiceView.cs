@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using Android.Text;
-using Android.Text.Style;
 using Android.Views;
 
 using EvbeNex.Core.ViewModels.Popups;

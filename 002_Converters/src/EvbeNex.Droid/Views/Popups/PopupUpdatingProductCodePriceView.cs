@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.OS;
 
-using Java.Text;
 using Android.Views;
 using EvbeNex.Droid.Views.Base;
 

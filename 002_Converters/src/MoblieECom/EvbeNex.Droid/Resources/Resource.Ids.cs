@@ -321,6 +321,8 @@ namespace EvbeNex.Droid
 
             public const int rlPartialPopupContainer = 2131231551;
 
+            public const int selectrow_content = 2131231596;
+
             public const int sendText = 2131231552;
 
             public const int shareIconLayout = 2131231553;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using EvbeNex.Core.Enums;
-using EvbeNex.Core.Extensions;
 using EvbeNex.Core.Messages;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Items;

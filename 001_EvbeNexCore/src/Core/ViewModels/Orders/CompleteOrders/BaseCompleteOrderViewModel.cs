@@ -10,7 +10,6 @@ using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Core.ViewModels.Orders.OrderDetails;
 using EvbeNex.Core.ViewModels.Popups;
-using EvbeNex.Core.Works;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Helpers;
 using EvbeNex.Shared.Models;

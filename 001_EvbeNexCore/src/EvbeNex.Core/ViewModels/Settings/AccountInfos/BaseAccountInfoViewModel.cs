@@ -1,4 +1,3 @@
-using EvbeNex.Core.Utils;
 using EvbeNex.Core.Customs;
 using EvbeNex.Core.Models;
 using EvbeNex.Core.Messages;

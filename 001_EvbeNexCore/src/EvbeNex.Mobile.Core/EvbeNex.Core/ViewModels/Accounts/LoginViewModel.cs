@@ -9,7 +9,6 @@ using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using EvbeNex.Core.Models;
-using EvbeNex.Node.Helpers;
 using EvbeNex.Shared.Models;
 using EvbeNex.Core.Enums;
 using EvbeNex.Core.Customs.Interface;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvbeNex.Core.DataModels;
 using EvbeNex.Core.Enums;
-using EvbeNex.Core.Extensions.Resource;
 using EvbeNex.Core.Messages;
 using EvbeNex.Core.Services;
 using MvvmCross.Commands;
@@ -68,7 +67,7 @@ namespace EvbeNex.Core.ViewModels.Base
         {
             base.ShowMenu();
 
-            if (!MasterViewModel.Instance.IsMenuShown && MasterViewModel.Instance.LeftIconType == LeftIconType.Back)
+            if (!MasterViewModel.Instance.IsMenuShown && MasterViewModel.Instance.LeftIconType == MenuIcon.Back)
             {
                 MasterViewModel.Instance.IsMenuShown =  true;
             }

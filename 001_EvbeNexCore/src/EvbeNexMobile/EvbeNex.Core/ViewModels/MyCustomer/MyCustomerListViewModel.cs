@@ -15,7 +15,6 @@ using EvbeNex.Shared.Models;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using EvbeNex.Core.Services;
-using EvbeNex.Core.ViewModels.Quotes;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using EvbeNex.Shared.Helpers;

@@ -7,7 +7,6 @@ using EvbeNex.Core.Enums;
 using EvbeNex.Core.Helpers;
 using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
-using EvbeNex.Core.Business;
 using EvbeNex.Shared.Enums;
 using EvbeNex.Shared.Models;
 using EvbeNex.Core.ViewModels.Popups;

@@ -17,7 +17,6 @@ namespace EvbeNex.Core.ViewModels.Support
     using System.Threading;
     using System.Linq;
     using EvbeNex.Core.Enums;
-    using EvbeNex.Core.ViewModels.Edges;
 
     public class QuestionsUserViewModel : ChildDetailViewModel
     {

@@ -15,7 +15,6 @@ namespace EvbeNex.Core.ViewModels.Support
     using EvbeNex.Core.ViewModels.Tools;
     using EvbeNex.Shared.Models;
 
-    using EvbeNex.Core.ViewModels.Edges;
     using EvbeNex.Core.Enums;
     using EvbeNex.Core.Helpers;
 

@@ -1,4 +1,3 @@
-using EvbeNex.Core.Bootstrap;
 using EvbeNex.Core.Customs;
 using MvvmCross.Commands;
 using EvbeNex.Core.ViewModels.Base;

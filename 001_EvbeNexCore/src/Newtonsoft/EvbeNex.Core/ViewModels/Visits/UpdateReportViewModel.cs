@@ -1,4 +1,3 @@
-using EvbeNex.Core.Bootstrap;
 using MvvmCross.ViewModels;
 using System;
 using EvbeNex.Core.ViewModels.Base;
@@ -12,13 +11,11 @@ using Newtonsoft.Json;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using EvbeNex.Core.ViewModels.Items;
-using EvbeNex.Core.ViewModels.Contacts;
 using EvbeNex.Core.Models;
 using System.Collections.Generic;
 using MvvmCross.Plugin.File;
 using System.Linq;
 using EvbeNex.Core.Enums;
-using Extensions = EvbeNex.Core.Bootstrap.Extensions;
 using System.IO;
 
 namespace EvbeNex.Core.ViewModels.Visits

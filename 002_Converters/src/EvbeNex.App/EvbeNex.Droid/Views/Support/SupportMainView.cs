@@ -1,5 +1,4 @@
 using Android.Runtime;
-using EvbeNex.Core.Base.ViewModels;
 using EvbeNex.Core.ViewModels.Items;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Helpers;

@@ -2,7 +2,6 @@ using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Webkit;
 using Android.Widget;
-using EvbeNex.Core.Base.ViewModels;
 using EvbeNex.Core.ViewModels.Items;
 using EvbeNex.Core.ViewModels.Support;
 using EvbeNex.Droid.Controls;

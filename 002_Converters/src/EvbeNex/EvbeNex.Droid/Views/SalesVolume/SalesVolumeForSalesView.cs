@@ -11,7 +11,6 @@ using MvvmCross.Binding.BindingContext;
 using EvbeNex.Core.ViewModels.SalesVolumes;
 
 using System.Linq.Expressions;
-using Java.Interop;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Helpers;
 

@@ -1,10 +1,7 @@
 using Android.Widget;
-using EvbeNex.Core.ViewModels.Customers;
 using EvbeNex.Droid.Controls;
-using EvbeNex.Droid.Managers.Font;
 using EvbeNex.Droid.Views.Base;
 using MvvmCross.Binding.BindingContext;
-using MapResource = Resource;
 using Android.Views;
 using EvbeNex.Core.ViewModels.Orders;
 

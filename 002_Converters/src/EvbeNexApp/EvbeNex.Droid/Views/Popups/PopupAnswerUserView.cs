@@ -1,5 +1,4 @@
 using Android.Views;
-using EvbeNex.Droid.Fragments.DetailViews.VisitFragments;
 using EvbeNex.Droid.Views.Base;
 
 namespace EvbeNex.Droid.Views.Popups

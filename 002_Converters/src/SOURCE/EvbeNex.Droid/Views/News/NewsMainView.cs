@@ -7,7 +7,6 @@ using Android.Widget;
 using EvbeNex.Core.ViewModels.Analytics;
 using EvbeNex.Core.ViewModels.Items;
 using EvbeNex.Core.ViewModels.NewsCore;
-using EvbeNex.Core.ViewModels.Shared;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Helpers;
 using EvbeNex.Droid.Views.Base;

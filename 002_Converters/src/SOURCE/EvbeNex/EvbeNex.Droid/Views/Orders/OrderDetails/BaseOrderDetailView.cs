@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Widget;
-using EvbeNex.Core.Repositories.Initializations.Db;
 using EvbeNex.Core.ViewModels.Orders.OrderDetails;
 using EvbeNex.Droid.Controls.OrderItemLine;
 using EvbeNex.Droid.Helpers;

@@ -1,5 +1,4 @@
 using Android.Views;
-using EvbeNex.Core.Repositories.Initializations.Db;
 using EvbeNex.Droid.Views.Base;
 
 namespace EvbeNex.Droid.Views.Orders.OrderLists

@@ -5,7 +5,6 @@ using Android.Net;
 using Android.OS;
 using Android.Provider;
 using Android.Views;
-using EvbeNex.Core.Repositories.Initializations.Db;
 using EvbeNex.Core.ViewModels.Orders.SalesOrders;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Controls.OrderItemLine;

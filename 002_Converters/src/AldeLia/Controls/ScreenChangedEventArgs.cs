@@ -1,0 +1,8 @@
+using System;
+
+namespace EvbeNex.Droid.Controls
+{
+    public class ScreenChangedEventArgs : EventArgs
+    {
+    }
+}

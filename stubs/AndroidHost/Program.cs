@@ -1,0 +1,192 @@
+// Stand-in for the Android device and MvvmCross's Android platform at launch: runs the app's own Setup, shows view models on the console and plays typed taps.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Input;
+using EvbeNex.Core.Messages;
+using EvbeNex.Droid;
+using MvvmCross;
+using MvvmCross.Navigation;
+using MvvmCross.Plugin.Messenger;
+using MvvmCross.Presenters;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// Lines read from standard input: show [path] | set &lt;Property.Path&gt; &lt;text&gt; | run &lt;Command.Path&gt; [argument or @Path] | back | quit
+    /// </summary>
+    public static class Program
+    {
+        private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | back | quit";
+
+        private static WorkTracker _tracker;
+        private static ConsolePresenter _presenter;
+        private static MvxSubscriptionToken _toastToken;
+
+        public static int Main(string[] args)
+        {
+            _tracker = new WorkTracker();
+            _presenter = new ConsolePresenter(_tracker);
+            _tracker.IsAppBusy = _presenter.IsIndicatorShown;
+            _tracker.ReportError = e => _presenter.Note("error: " + Describe(e));
+
+            var setup = new Setup();
+            _tracker.Run(() =>
+            {
+                setup.Initialize();
+                Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(_presenter);
+                _toastToken = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<ToastMessage>(message => _presenter.NoteToast(message.ToastText));
+                setup.StartAsync().ContinueWith(task => _presenter.Note("error: " + Describe(task.Exception)), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
+            });
+            _presenter.Report();
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+
+                if (Console.IsInputRedirected)
+                {
+                    Console.WriteLine("> " + line);
+                }
+
+                if (line == "quit")
+                {
+                    break;
+                }
+
+                var showTop = Play(line);
+                _presenter.Report(showTop);
+            }
+
+            // background work of the app (timers, requests) must not keep the device stand-in alive
+            Environment.Exit(0);
+            return 0;
+        }
+
+        /// <summary>
+        /// Plays one line; true when the top view model should be printed in full
+        /// </summary>
+        private static bool Play(string line)
+        {
+            var space = line.IndexOf(' ');
+            var verb = space < 0 ? line : line.Substring(0, space);
+            var rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+            var top = _presenter.Top;
+            if (top == null && verb != "quit")
+            {
+                Console.WriteLine("(no view model on the screen)");
+                return false;
+            }
+
+            try
+            {
+                switch (verb)
+                {
+                    case "show":
+                        if (rest.Length > 0)
+                        {
+                            var target = ViewModelPrinter.Resolve(top, rest);
+                            ViewModelPrinter.Print(target, rest);
+                            return false;
+                        }
+
+                        return true;
+
+                    case "set":
+                        var split = rest.IndexOf(' ');
+                        var path = split < 0 ? rest : rest.Substring(0, split);
+                        var text = split < 0 ? string.Empty : rest.Substring(split + 1);
+                        var property = ViewModelPrinter.ResolveProperty(top, path, out var owner);
+                        if (property.SetMethod == null || !property.SetMethod.IsPublic)
+                        {
+                            Console.WriteLine($"{path} cannot be set");
+                            return false;
+                        }
+
+                        var value = ViewModelPrinter.Convert(text, property.PropertyType);
+                        _tracker.Run(() => property.SetValue(owner, value));
+                        return false;
+
+                    case "run":
+                        split = rest.IndexOf(' ');
+                        path = split < 0 ? rest : rest.Substring(0, split);
+                        var argumentText = split < 0 ? null : rest.Substring(split + 1);
+                        RunCommand(top, path, argumentText);
+                        return false;
+
+                    case "back":
+                        if (ViewModelPrinter.Read(top, "BackCommand") is ICommand back)
+                        {
+                            _tracker.Run(() => back.Execute(null));
+                        }
+                        else
+                        {
+                            _tracker.Run(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Close(top));
+                        }
+
+                        return false;
+
+                    default:
+                        Console.WriteLine(Help);
+                        return false;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + Describe(e));
+                return false;
+            }
+        }
+
+        private static void RunCommand(object top, string path, string argumentText)
+        {
+            if (!(ViewModelPrinter.Resolve(top, path) is ICommand command))
+            {
+                Console.WriteLine($"{path} is not a command");
+                return;
+            }
+
+            object argument = argumentText;
+            if (argumentText != null && argumentText.StartsWith("@"))
+            {
+                argument = ViewModelPrinter.Resolve(top, argumentText.Substring(1));
+            }
+            else if (argumentText != null)
+            {
+                var parameterType = command.GetType().IsGenericType ? command.GetType().GetGenericArguments().FirstOrDefault() : null;
+                if (parameterType != null)
+                {
+                    argument = ViewModelPrinter.Convert(argumentText, parameterType);
+                }
+            }
+
+            if (!command.CanExecute(argument))
+            {
+                Console.WriteLine($"{path} cannot execute now");
+                return;
+            }
+
+            _tracker.Run(() => command.Execute(argument));
+        }
+
+        /// <summary>
+        /// The exception in one line: its type and message (inner ones too) and where it was thrown in the app
+        /// </summary>
+        public static string Describe(Exception e)
+        {
+            while ((e is TargetInvocationException || e is AggregateException) && e.InnerException != null)
+            {
+                e = e.InnerException;
+            }
+
+            var frame = e.StackTrace?.Split('\n').Select(x => x.Trim()).FirstOrDefault(x => x.Contains("EvbeNex"));
+            var inner = e.InnerException != null ? $" ({e.InnerException.GetType().Name}: {e.InnerException.Message})" : string.Empty;
+            return $"{e.GetType().Name}: {e.Message}{inner}" + (frame != null ? $" [{frame}]" : string.Empty);
+        }
+    }
+}
