@@ -172,6 +172,11 @@ namespace Android.App
         {
         }
 
+        internal void DeliverNewIntent(Intent intent)
+        {
+            OnNewIntent(intent);
+        }
+
         protected virtual void OnNewIntent(Intent intent)
         {
             Intent = intent;

@@ -48,8 +48,6 @@ namespace Android.Content
 
         public virtual Java.IO.File FilesDir => new Java.IO.File(Device.EnsureFolder(Path.Combine(Device.DataFolder, "files")));
 
-        public virtual Java.IO.File CacheDir => new Java.IO.File(Device.EnsureFolder(Path.Combine(Device.DataFolder, "cache")));
-
         public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new TypedArray(attrs);
 
         public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(attrs);
@@ -148,8 +146,6 @@ namespace Android.Content
 
         public ActivityFlags Flags { get; private set; }
 
-        public Bundle Extras => _extras;
-
         public static Intent CreateChooser(Intent target, string title)
         {
             var chooser = new Intent("android.intent.action.CHOOSER");
@@ -199,11 +195,6 @@ namespace Android.Content
         public string GetStringExtra(string name)
         {
             return _extras.GetString(name);
-        }
-
-        public bool HasExtra(string name)
-        {
-            return _extras.ContainsKey(name);
         }
     }
 

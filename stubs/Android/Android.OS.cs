@@ -23,10 +23,6 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        public ICollection<string> KeySet() => _values.Keys;
-
-        public bool ContainsKey(string key) => _values.ContainsKey(key);
-
         public void PutString(string key, string value) => _values[key] = value;
 
         public string GetString(string key) => _values.TryGetValue(key, out var value) ? value as string : null;

@@ -264,17 +264,6 @@ namespace Android.Views
 
         public View FindViewById(int id) => FindViewById<View>(id);
 
-        public bool RequestFocus()
-        {
-            if (!HasFocus)
-            {
-                HasFocus = true;
-                OnFocusChanged(true, FocusSearchDirection.Forward, null);
-            }
-
-            return true;
-        }
-
         public virtual void ClearFocus()
         {
             if (HasFocus)
@@ -383,8 +372,6 @@ namespace Android.Views
         {
         }
 
-        public int ChildCount => _children.Count;
-
         public bool DisallowInterceptTouchEvent { get; private set; }
 
         public void RequestDisallowInterceptTouchEvent(bool disallowIntercept)
@@ -424,14 +411,6 @@ namespace Android.Views
             public int RightMargin { get; set; }
 
             public int BottomMargin { get; set; }
-
-            public void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
-            }
         }
 
         public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;

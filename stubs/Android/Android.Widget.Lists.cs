@@ -197,8 +197,6 @@ namespace Android.Webkit
 
         public WebViewClient WebViewClient { get; private set; }
 
-        public string Url { get; private set; }
-
         public string Data { get; private set; }
 
         public string BaseUrl { get; private set; }
@@ -218,15 +216,5 @@ namespace Android.Webkit
             Data = data;
         }
 
-        /// <summary>Loads the url, unless the WebViewClient takes it (as it does for a tapped link).</summary>
-        public void LoadUrl(string url)
-        {
-            if (WebViewClient != null && WebViewClient.ShouldOverrideUrlLoading(this, url))
-            {
-                return;
-            }
-
-            Url = url;
-        }
     }
 }

@@ -160,10 +160,6 @@ namespace Android.Widget
 
         public InputTypes InputType { get; set; }
 
-        public string Hint { get; set; }
-
-        public Color TextColor { get; private set; } = Color.Black;
-
         public Color HintTextColor { get; private set; }
 
         public Typeface Typeface { get; private set; }
@@ -181,11 +177,6 @@ namespace Android.Widget
         public void SetText(ISpanned text, BufferType type)
         {
             Text = text?.ToString();
-        }
-
-        public void SetTextColor(Color color)
-        {
-            TextColor = color;
         }
 
         public void SetHintTextColor(Color color)

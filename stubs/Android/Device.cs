@@ -95,6 +95,19 @@ namespace Android
                 return;
             }
 
+            lock (Activities)
+            {
+                var top = Activities.Count > 0 ? Activities[Activities.Count - 1] : null;
+                var singleTop = (intent.Flags & ActivityFlags.SingleTop) != 0
+                                || (intent.ComponentType.GetCustomAttributes(typeof(ActivityAttribute), true) is ActivityAttribute[] attributes
+                                    && attributes.Length > 0 && attributes[0].LaunchMode == LaunchMode.SingleTop);
+                if (singleTop && top != null && top.GetType() == intent.ComponentType)
+                {
+                    top.DeliverNewIntent(intent);
+                    return;
+                }
+            }
+
             var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
             activity.Intent = intent;
             activity.Launch();

@@ -20,8 +20,6 @@ namespace Android.Support.V4.Widget
 {
     public class SwipeRefreshLayout : ViewGroup
     {
-        private bool _refreshing;
-
         public SwipeRefreshLayout(Context context) : base(context)
         {
         }
@@ -32,14 +30,6 @@ namespace Android.Support.V4.Widget
 
         protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-        }
-
-        public event EventHandler Refresh;
-
-        public bool Refreshing
-        {
-            get => _refreshing;
-            set => _refreshing = value;
         }
     }
 }
@@ -97,7 +87,6 @@ namespace Android.Support.V7.Widget
     public class StaggeredGridLayoutManager : RecyclerView.LayoutManager
     {
         public const int Horizontal = 0;
-        public const int Vertical = 1;
 
         public StaggeredGridLayoutManager(int spanCount, int orientation)
         {

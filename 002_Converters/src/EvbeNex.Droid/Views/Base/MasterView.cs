@@ -1,20 +1,37 @@
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using MvvmCross.Platforms.Android.Views;
+using EvbeNex.Core;
+using EvbeNex.Core.Helpers.Interface;
+using EvbeNex.Core.Helpers.Static;
+using EvbeNex.Shared.Models;
+using MvvmCross;
 
 namespace EvbeNex.Droid.Views.Base
 {
+    /// <summary>
+    /// The main shell. A tapped push notification (its data under ConstVariables.NotificationDataObjectKey) is handed to the
+    /// view model through IEventDataTransferHelper.NotificationClickHandler.
+    /// </summary>
     [Activity(Theme = "@style/AppTheme.Base", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
-    public class MasterView : MvxActivity
+    public class MasterView : UtilityView
     {
         /// <summary>Whether the main shell is in front (push messages then go to it instead of the splash screen).</summary>
         public static bool IsAppInForeground { get; private set; }
 
+        protected override int LayoutId => Resource.Layout.MasterView;
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            SetContentView(Resource.Layout.MasterView);
+            HandleRemoteNotification(Intent);
+        }
+
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            HandleRemoteNotification(intent);
         }
 
         protected override void OnResume()
@@ -27,6 +44,17 @@ namespace EvbeNex.Droid.Views.Base
         {
             IsAppInForeground = false;
             base.OnPause();
+        }
+
+        private void HandleRemoteNotification(Intent intent)
+        {
+            var json = intent?.GetStringExtra(ConstVariables.NotificationDataObjectKey);
+            if (string.IsNullOrEmpty(json) || !Mvx.IoCProvider.TryResolve<IEventDataTransferHelper>(out var eventDataTransferHelper))
+            {
+                return;
+            }
+
+            eventDataTransferHelper.NotificationClickHandler?.Invoke(this, JsonHelper.Deserialize<NotificationInfoDto>(json));
         }
     }
 }
