@@ -22,6 +22,11 @@ namespace AndroidHost
         private readonly List<string> _changedOfTop = new List<string>();
         private readonly List<string> _toastsSinceReport = new List<string>();
 
+        /// <summary>
+        /// Every event since the start (shown, closed, toasts, errors), for a script or a test to read
+        /// </summary>
+        public List<string> History { get; } = new List<string>();
+
         public ConsolePresenter(WorkTracker tracker)
         {
             _tracker = tracker;
@@ -67,6 +72,7 @@ namespace AndroidHost
                 _stack.Add(viewModel);
                 _shownSinceReport.Add(viewModel);
                 _events.Add($"[shown] {viewModel.GetType().Name} ({KindOf(viewModel)})");
+                History.Add($"[shown] {viewModel.GetType().Name} ({KindOf(viewModel)})");
             }
 
             _tracker.MarkActivity();
@@ -100,6 +106,7 @@ namespace AndroidHost
 
                 _stack.RemoveAt(index);
                 _events.Add($"[closed] {viewModel.GetType().Name}");
+                History.Add($"[closed] {viewModel.GetType().Name}");
                 if (index == _stack.Count && !IsPopup(viewModel))
                 {
                     uncovered = _stack.LastOrDefault();
@@ -133,6 +140,7 @@ namespace AndroidHost
             lock (_lock)
             {
                 _events.Add(text);
+                History.Add(text);
             }
         }
 
@@ -145,6 +153,7 @@ namespace AndroidHost
             {
                 _toastsSinceReport.Add(text);
                 _events.Add($"toast: {text}");
+                History.Add($"toast: {text}");
             }
         }
 
@@ -194,7 +203,7 @@ namespace AndroidHost
                 ViewModelPrinter.PrintProperties(top, changed);
             }
 
-            if (showTop || shown.Count > 0)
+            if (showTop || events.Any(x => x.StartsWith("[shown]") || x.StartsWith("[closed]")))
             {
                 Console.WriteLine("stack: " + string.Join(" > ", Stack.Select(x => x.GetType().Name)));
             }
@@ -218,6 +227,7 @@ namespace AndroidHost
                     if (!string.IsNullOrEmpty(text) && !_toastsSinceReport.Remove(text))
                     {
                         _events.Add($"toast: {text}");
+                History.Add($"toast: {text}");
                     }
                 }
 

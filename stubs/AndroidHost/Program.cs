@@ -20,26 +20,16 @@ namespace AndroidHost
         private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | back | quit";
 
         private static WorkTracker _tracker;
-        private static ConsolePresenter _presenter;
         private static MvxSubscriptionToken _toastToken;
+
+        /// <summary>
+        /// The screen: the view models shown, and what happened
+        /// </summary>
+        public static ConsolePresenter Presenter { get; private set; }
 
         public static int Main(string[] args)
         {
-            _tracker = new WorkTracker();
-            _presenter = new ConsolePresenter(_tracker);
-            _tracker.IsAppBusy = _presenter.IsIndicatorShown;
-            _tracker.ReportError = e => _presenter.Note("error: " + Describe(e));
-
-            var setup = new Setup();
-            _tracker.Run(() =>
-            {
-                setup.Initialize();
-                Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(_presenter);
-                _toastToken = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<ToastMessage>(message => _presenter.NoteToast(message.ToastText));
-                setup.StartAsync().ContinueWith(task => _presenter.Note("error: " + Describe(task.Exception)), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
-            });
-            _presenter.Report();
-
+            Start();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -60,7 +50,7 @@ namespace AndroidHost
                 }
 
                 var showTop = Play(line);
-                _presenter.Report(showTop);
+                Presenter.Report(showTop);
             }
 
             // background work of the app (timers, requests) must not keep the device stand-in alive
@@ -69,14 +59,35 @@ namespace AndroidHost
         }
 
         /// <summary>
+        /// Launches the app as the device does: the app's own Setup, this console as its presenter, then the app start
+        /// </summary>
+        public static void Start()
+        {
+            _tracker = new WorkTracker();
+            Presenter = new ConsolePresenter(_tracker);
+            _tracker.IsAppBusy = Presenter.IsIndicatorShown;
+            _tracker.ReportError = e => Presenter.Note("error: " + Describe(e));
+
+            var setup = new Setup();
+            _tracker.Run(() =>
+            {
+                setup.Initialize();
+                Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(Presenter);
+                _toastToken = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<ToastMessage>(message => Presenter.NoteToast(message.ToastText));
+                setup.StartAsync().ContinueWith(task => Presenter.Note("error: " + Describe(task.Exception)), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
+            });
+            Presenter.Report();
+        }
+
+        /// <summary>
         /// Plays one line; true when the top view model should be printed in full
         /// </summary>
-        private static bool Play(string line)
+        public static bool Play(string line)
         {
             var space = line.IndexOf(' ');
             var verb = space < 0 ? line : line.Substring(0, space);
             var rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
-            var top = _presenter.Top;
+            var top = Presenter.Top;
             if (top == null && verb != "quit")
             {
                 Console.WriteLine("(no view model on the screen)");

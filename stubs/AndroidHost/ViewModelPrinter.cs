@@ -18,6 +18,7 @@ namespace AndroidHost
         private const int MaxItems = 40;
         private const int MaxItemProperties = 8;
         private const int MaxText = 60;
+        private const string BaseViewModelNamespace = "EvbeNex.Core.ViewModels.Base";
         private static readonly Regex Segment = new Regex(@"^(\w+)((?:\[\d+\])*)$");
 
         #region printing
@@ -87,7 +88,7 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// One line: the item's simple properties, then its command names
+        /// One line: the item's own simple properties (not the labels of the view model bases), then its command names
         /// </summary>
         private static string Brief(object item)
         {
@@ -96,7 +97,9 @@ namespace AndroidHost
                 return Format(item);
             }
 
-            var properties = ReadableProperties(item.GetType()).ToList();
+            var properties = ReadableProperties(item.GetType())
+                .Where(x => x.DeclaringType.Namespace != BaseViewModelNamespace && !(x.DeclaringType.Namespace ?? string.Empty).StartsWith("MvvmCross"))
+                .ToList();
             var values = properties.Where(x => IsSimple(x.PropertyType))
                 .Select(x => $"{x.Name}={Format(Get(item, x, out var error) ?? (error != null ? $"<{error}>" : null))}")
                 .Take(MaxItemProperties);
