@@ -38,6 +38,15 @@ namespace EvbeNex.Api
             return JsonConvert.DeserializeObject<Store>(File.ReadAllText(seedPath));
         }
 
+        /// <summary>
+        /// An area's own data, read from Seed/&lt;area&gt;.json beside this assembly (each server gets its own copy)
+        /// </summary>
+        public static T LoadSeed<T>(string area)
+        {
+            var folder = Path.GetDirectoryName(typeof(Store).Assembly.Location);
+            return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(folder, "Seed", area + ".json")));
+        }
+
         public Account UserOfToken(string token)
         {
             lock (Lock)
