@@ -17,7 +17,7 @@ namespace AndroidHost
     /// </summary>
     public static class Program
     {
-        private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | back | quit";
+        private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | back | on <ViewModel> <command> | quit";
 
         private static WorkTracker _tracker;
         private static MvxSubscriptionToken _toastToken;
@@ -88,6 +88,17 @@ namespace AndroidHost
             var verb = space < 0 ? line : line.Substring(0, space);
             var rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
             var top = Presenter.Top;
+            if (verb == "on")
+            {
+                // "on <ViewModel> <line>": the line played on a view model lower in the stack that stays on screen (the shell's top bar)
+                var name = rest.Split(' ')[0];
+                top = Presenter.Stack.LastOrDefault(x => x.GetType().Name == name);
+                line = rest.Substring(name.Length).Trim();
+                space = line.IndexOf(' ');
+                verb = space < 0 ? line : line.Substring(0, space);
+                rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+            }
+
             if (top == null && verb != "quit")
             {
                 Console.WriteLine("(no view model on the screen)");

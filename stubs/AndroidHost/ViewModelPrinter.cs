@@ -1,3 +1,4 @@
+// Stand-in for the Android device (stubs/AndroidHost): part of the console host that starts the app and plays taps.
 using System;
 using System.Collections;
 using System.Collections.Generic;

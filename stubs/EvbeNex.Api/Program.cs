@@ -29,6 +29,17 @@ namespace EvbeNex.Api
 
             AccountRoutes.Map(app, store);
             SettingRoutes.Map(app, store);
+            OrderRoutes.Map(app, store);
+            SupportRoutes.Map(app, store);
+            TutorialRoutes.Map(app, store);
+            NewsRoutes.Map(app, store);
+            VisitRoutes.Map(app, store);
+            MyCustomerRoutes.Map(app, store);
+            ProductRoutes.Map(app, store);
+            ProductCodeRoutes.Map(app, store);
+            PromotionRoutes.Map(app, store);
+            ProCustomerRoutes.Map(app, store);
+            AboutRoutes.Map(app, store);
             return app;
         }
 

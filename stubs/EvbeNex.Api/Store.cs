@@ -1,3 +1,4 @@
+// Stand-in for the company's web API (stubs/EvbeNex.Api): part of the server that serves the core's ApiConfig URLs.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -19,6 +19,8 @@ namespace EvbeNex.Tests
 
         public Phone()
         {
+            // a server a test: none may keep watching its settings files (the machine allows few watchers)
+            Environment.SetEnvironmentVariable("DOTNET_hostBuilder__reloadConfigOnChange", "false");
             _server = EvbeNex.Api.Program.CreateApp(new[] { "--urls", "http://127.0.0.1:0" });
             _server.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("EVBENEX_API_URL", _server.Urls.First() + "/");
@@ -57,6 +59,10 @@ namespace EvbeNex.Tests
         /// </summary>
         public void Relaunch() => Host.Start();
 
-        public void Dispose() => _server.StopAsync().GetAwaiter().GetResult();
+        public void Dispose()
+        {
+            _server.StopAsync().GetAwaiter().GetResult();
+            _server.DisposeAsync().AsTask().GetAwaiter().GetResult();
+        }
     }
 }

@@ -101,7 +101,13 @@ namespace MvvmCross.Navigation
         #region private methods
 
         private static IMvxViewModel CreateViewModel(Type viewModelType)
-            => (IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModelType);
+        {
+            var viewModel = (IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModelType);
+
+            // the view model locator runs a created view model's old-style parameterless Init() before Prepare
+            viewModelType.GetMethod("Init", Type.EmptyTypes)?.Invoke(viewModel, null);
+            return viewModel;
+        }
 
         private async Task<TResult> NavigateForResult<TResult>(IMvxViewModelResult<TResult> viewModel, Action prepare, IMvxBundle presentationBundle, CancellationToken cancellationToken)
         {

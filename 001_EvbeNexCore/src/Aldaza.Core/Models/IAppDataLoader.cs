@@ -18,6 +18,7 @@ namespace EvbeNex.Core.Models
         void UpdateTokenData(string token);
         void UpdateDeviceId(string id);
         void UpdateHistorySearch(string keyword, SearchType searchType);
+        void UpdateAboutInformation(AboutInformation latestAbout);
         void UpdateOrder(OrderModel orderModel);
         void SaveNotificationData(NotificationInfoDto notificationData);
         void UpdateAppVersion(string version);

@@ -104,7 +104,7 @@ namespace EvbeNex.Core.Services
 
         public async Task<bool> UpdateQuestionStatus(Guid questionId, SupportStatus supportStatus, string answerContent = null)
         {
-            var result = await ApiHelper.Post(string.Format(_apiConfig.UpdateQuestionStatus, questionId, (int)supportStatus, answerContent), null);
+            var result = await ApiHelper.Post(string.Format(_apiConfig.UpdateQuestionStatus, questionId, (int)supportStatus, Uri.EscapeDataString(answerContent ?? string.Empty)), null);
            return PreHandleResponse(result) && result.Success;
         }
 

@@ -114,6 +114,7 @@ namespace EvbeNex.Core.ViewModels
         private MvxCommand _myOrderClickCommand;
         private MvxCommand _orderClickCommand;
         private MvxCommand _appInfoClickCommand;
+        private MvxCommand _hotlineClickCommand;
         private MvxCommand _accountInfoClickCommand;
         private MvxCommand _termOfUseClickCommand;
         private MvxCommand _vnClickCommand;
@@ -465,6 +466,11 @@ namespace EvbeNex.Core.ViewModels
 
         public MvxCommand AppInfoClickCommand => _appInfoClickCommand ?? (_appInfoClickCommand = new MvxLockedButtonCommand(() => OpenFromLeftMenu<AboutViewModel>()));
 
+        /// <summary>
+        /// Dials the hotline of the left menu
+        /// </summary>
+        public MvxCommand HotlineClickCommand => _hotlineClickCommand ?? (_hotlineClickCommand = new MvxLockedButtonCommand(() => Mvx.IoCProvider.Resolve<MvvmCross.Plugin.PhoneCall.IMvxPhoneCallTask>().MakePhoneCall(Hotline, HotlineNumber)));
+
         public MvxCommand AccountInfoClickCommand => _accountInfoClickCommand ?? (_accountInfoClickCommand = new MvxLockedButtonCommand(() => OpenFromLeftMenu<BaseAccountInfoViewModel>()));
 
         public MvxCommand TermOfUseClickCommand => _termOfUseClickCommand ?? (_termOfUseClickCommand = new MvxLockedButtonCommand(OnTermOfUseClick));
@@ -528,7 +534,7 @@ namespace EvbeNex.Core.ViewModels
 
         private void InitMenuItems()
         {
-            var menuTypes = DataModel.CurrentUser?.Role == UserRole.Sales
+            var menuTypes = DataModel.CurrentUser?.Role is UserRole.Sales or UserRole.Rep
                 ? new[] { MenuType.MyCustomer, MenuType.Visit, MenuType.News, MenuType.Product, MenuType.Setting }
                 : new[] { MenuType.Customer, MenuType.News, MenuType.Product, MenuType.Support, MenuType.Setting };
 
@@ -696,7 +702,7 @@ namespace EvbeNex.Core.ViewModels
 
         private void OnOpenCreateCustomerView()
         {
-            NavigationService.Navigate<CreateMyCustomerViewModel>();
+            NavigationService.Navigate<CreateMyCustomerViewModel, CustomerInfoDto>(null);
         }
 
         /// <summary>

@@ -293,7 +293,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 MasterViewModel.Instance.HideIndicator();
                 if (topic != null)
                 {
-                    _guidanceTopic = new GuidanceTopic() { Name = topic.Name, Type = topic.Type };
+                    _guidanceTopic = new GuidanceTopic() { Id = topic.Id, Name = topic.Name, Type = topic.Type };
                 }
                 isGetFromApi = true;
             }

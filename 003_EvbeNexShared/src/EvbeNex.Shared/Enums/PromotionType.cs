@@ -2,6 +2,7 @@ namespace EvbeNex.Shared.Enums
 {
     public enum PromotionType
     {
+        PROMOTION,
         DISCOUNT_DEBT
     }
 }

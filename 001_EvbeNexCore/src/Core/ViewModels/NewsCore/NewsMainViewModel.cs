@@ -119,6 +119,9 @@ namespace EvbeNex.Core.ViewModels.NewsCore
                                             : DbConstants.WARNING_TOPIC_ID_VN;
             DataModel.WarningTopic = topics.FirstOrDefault(x => x.Id == warningTopicId);
             DataModel.NewsTopics = topics.Where(x => x.Id != warningTopicId).ToList();
+            DataModel.MostSearchedNews = await _newsService.GetMostSearched(DataModel.Language);
+            DataModel.AllNewsTitles = await _newsService.GetAllNewsTitles(DataModel.Language);
+            MostSearchedViewModels = DataModel.MostSearchedNews?.Select(k => new SearchHistoryItemViewModel(k)).ToList();
             if (DataModel.WarningTopic != null)
             {
                 DataModel.WarningTopic.News = await _newsService.GetHighLightNewsByLanguage(EnumHelper.GetDisplayValue(DataModel.Language));

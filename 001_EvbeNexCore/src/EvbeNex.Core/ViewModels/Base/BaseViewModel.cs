@@ -124,12 +124,14 @@ namespace EvbeNex.Core.ViewModels.Base
         {
             base.ViewAppeared();
             DataModel.LanguageUpdated += OnLanguageChanged;
+            OnActive();
         }
 
         public override void ViewDisappeared()
         {
             base.ViewDisappeared();
             DataModel.LanguageUpdated -= OnLanguageChanged;
+            OnDeactive();
         }
 
         protected abstract void UnRegisterEvent();

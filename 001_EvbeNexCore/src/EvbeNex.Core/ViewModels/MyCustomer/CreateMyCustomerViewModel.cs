@@ -250,7 +250,8 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
                 info = new CustomerInfoDto
                 {
                     Id = Guid.NewGuid(),
-                    PotentialCode = GeneratePotentialCode()
+                    PotentialCode = GeneratePotentialCode(),
+                    CustomerType = CustomerCodeType.Potential
                 };
             }
             // update

@@ -203,6 +203,13 @@ namespace EvbeNex.Core.ViewModels.Products
 
                     if (DataModel.LowerSubCategorys == null)
                         DataModel.LowerSubCategorys = await _productService.GetAllLowerSubCategories();
+
+                    if (DataModel.AllProductsTitles == null)
+                        DataModel.AllProductsTitles = await _productService.GetAllProductTitles();
+
+                    if (DataModel.MostSearchedProducts == null)
+                        DataModel.MostSearchedProducts = await _productService.GetMostSearched();
+                    MostSearchedViewModels = DataModel.MostSearchedProducts?.Select(k => new SearchHistoryItemViewModel(k))?.ToList();
                 }
                 catch (Exception)
                 {
@@ -360,7 +367,7 @@ namespace EvbeNex.Core.ViewModels.Products
             ProductNameText = FilterData.Name;
             DataModel.FilterData = FilterData;
             BrandName = message.FilterData.BrandName;
-            MasterViewModel.Instance.UpdateTitle(BrandName);
+            MasterViewModel.Instance.UpdateTitle(BrandName, false);
             MasterViewModel.Instance.SearchKey = null;
             await _productService.GetProductAdvanceFilter(FilterData);
         }

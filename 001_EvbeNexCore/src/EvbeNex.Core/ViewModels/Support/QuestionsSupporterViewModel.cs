@@ -47,6 +47,12 @@ namespace EvbeNex.Core.ViewModels.Support
             _questionMessageToken = Messenger.Subscribe<QuestionMessage>(OnQuestionMessage);
             _supportService = supportService;
             _questionCancellation = new CancellationTokenSource();
+            FilterItemViewModels = new ObservableCollection<FilterItemSupportViewModel>
+            {
+                new FilterItemSupportViewModel(null, SupportFilter.Status, null),
+                new FilterItemSupportViewModel(null, SupportFilter.Time, null),
+                new FilterItemSupportViewModel(null, SupportFilter.Vote, null)
+            };
         }
 
         #region Tab header

@@ -99,11 +99,6 @@ namespace EvbeNex.Core.ViewModels.Support
 
         protected override async void OnScrollToBottomCommand()
         {
-            if (DataModel.TutorialFilter != null)
-            {
-                return;
-            }
-
             await _lock.WaitAsync();
             try
             {

@@ -117,10 +117,10 @@ namespace EvbeNex.Core.ViewModels.Tools
                 if (_product?.MaxFcr == null || _product.MinFcr == null)
                     return Rate.None;
 
-                if (_fcr > _product.MaxFcr)
+                if (_fcr < _product.MinFcr)
                     return Rate.VeryGood;
 
-                if (_fcr < _product.MinFcr)
+                if (_fcr > _product.MaxFcr)
                     return Rate.NeedToImprove;
 
                 return Rate.Good;

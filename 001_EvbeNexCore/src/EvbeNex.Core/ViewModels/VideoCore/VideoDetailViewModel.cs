@@ -6,6 +6,8 @@ using EvbeNex.Core.Services.Inteface;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Shared.Models;
 using MvvmCross.Commands;
+using Plugin.Share;
+using Plugin.Share.Abstractions;
 
 
 namespace EvbeNex.Core.ViewModels.VideoCore
@@ -38,6 +40,18 @@ namespace EvbeNex.Core.ViewModels.VideoCore
         {
             MasterViewModel.Instance.Title = Strings["VideoDetail"].ToUpper();
             _newsService = newsService;
+            ShareCommand = new MvxCommand(OnShareCommand);
+            PlayVideoCommand = new MvxCommand(() => NavigationService.Navigate<VideoFullScreenViewModel, string>(_video.YoutubeId));
+        }
+
+        private void OnShareCommand()
+        {
+            CrossShare.Current.Share(new ShareMessage
+            {
+                Title = _news.Title,
+                Text = VideoDescription.SubStringWithEllipsis(500),
+                Url = _news.YoutubeUrl
+            });
         }
 
         public string YoutubeImage
@@ -62,6 +76,11 @@ namespace EvbeNex.Core.ViewModels.VideoCore
         public string VideoShareLabel => Strings["VideoShare"];
 
         public MvxCommand ShareCommand { get; private set; }
+
+        /// <summary>
+        /// Tap on the video: plays it full screen
+        /// </summary>
+        public MvxCommand PlayVideoCommand { get; private set; }
 
 
         public override async void Prepare(News news)

@@ -582,6 +582,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 				StartDate = visitDetail.StartDate;
 				TypeOfVisit = visitDetail.VisitTypeText;
 				VisitTypeOtherText = visitDetail.VisitTypeOtherText;
+				IsVisitTypeOther = !string.IsNullOrEmpty(visitDetail.VisitTypeOtherText);
 				_keyValueTypeOfVisitResponse.Key = visitDetail.VisitTypeId.ToString();
 				_keyValueReasonOfVisitResponse.Key = visitDetail.VisitReasonId.ToString();
 				_keyValueCustomerResponse.Key = visitDetail.CustomerId.ToString();
@@ -591,6 +592,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 				_keyValueCustomerResponse.CustomerCode = visitDetail.CustomerCode;
 				ReasonOfVisit = visitDetail.VisitReasonText;
 				VisitReasonOtherText = visitDetail.VisitReasonOtherText;
+				IsVisitReasonOther = !string.IsNullOrEmpty(visitDetail.VisitReasonOtherText);
 				Location = visitDetail.Location;
 				Participant = visitDetail.Participants;
 			}

@@ -9,6 +9,8 @@ using EvbeNex.Shared.Helpers;
 using MvvmCross;
 using MvvmCross.Commands;
 using System;
+using System.Threading.Tasks;
+using EvbeNex.Core.Services.Inteface;
 using MvvmCross.Plugin.Messenger;
 
 namespace EvbeNex.Core.ViewModels
@@ -28,6 +30,7 @@ namespace EvbeNex.Core.ViewModels
         private bool _isShowVelveniaLogo;
         private bool _isLatestVersion;
         private bool _gotoStore;
+        private readonly IAboutService _aboutService;
 
         public string AboutScreenHeaderText => Strings["AboutScreenHeaderText"];
         public string VersionText => Strings["VersionText"];
@@ -139,18 +142,39 @@ namespace EvbeNex.Core.ViewModels
 
         public string VelveniaIntroductionText => Strings["VelveniaIntroductionText"];
 
-        public AboutViewModel()
+        public AboutViewModel(IAboutService aboutService)
         {
+            _aboutService = aboutService;
             IsShowSendQuestion = DataModel.CurrentUser.Role == UserRole.Customer;
+        }
+
+        /// <summary>
+        /// Loads the latest about information (the saved one when it cannot be loaded), then shows it
+        /// </summary>
+        public override async Task Initialize()
+        {
+            await base.Initialize();
+            var about = await _aboutService.GetAboutScreenInfo() ?? AppDataLoader.AppData.AboutInformation;
+            if (about != null)
+            {
+                DataModel.UpdateAboutScreenInformation(about);
+                AppDataLoader.UpdateAboutInformation(about);
+            }
+
+            ShowAboutInformation();
+        }
+
+        private void ShowAboutInformation()
+        {
             AboutEvbeNexAppText = DataModel.AboutInformation?.NameApp;
-            ContactInfoTextValue = DataModel.AboutInformation.ContactInformation;
-            FaxTextValue = DataModel.AboutInformation.Fax;
-            PhoneTextValue = DataModel.AboutInformation.Phone;
-            EmailTextValue = DataModel.AboutInformation.Email;
+            ContactInfoTextValue = DataModel.AboutInformation?.ContactInformation;
+            FaxTextValue = DataModel.AboutInformation?.Fax;
+            PhoneTextValue = DataModel.AboutInformation?.Phone;
+            EmailTextValue = DataModel.AboutInformation?.Email;
             IsShowVelveniaLogo = DataModel.AboutInformation?.IsShow ?? false;
             VersionTextValue = Mvx.IoCProvider.Resolve<IVersionHelper>().GetVersion();
 
-            var latestVersion = DataModel.AboutInformation.LatestVersion;
+            var latestVersion = DataModel.AboutInformation?.LatestVersion;
             var releaseDay = (DataModel.AboutInformation == null) ? "" : DataModel.AboutInformation.ReleaseDay.ToString("dd/MM/yyyy");
             IsLatestVersion = VersionHelper.CompareVersion(VersionTextValue, latestVersion) >= 0;
             if (IsLatestVersion)

@@ -172,6 +172,10 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
             {
                 await GetInitialData();
             }
+            else
+            {
+                CustomerInfos_CollectionChanged(DataModel.MyCustomers, null);
+            }
         }
 
         private void CustomerInfos_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -77,9 +77,9 @@ namespace EvbeNex.Core.ViewModels.Popups
         {
         }
 
-        protected override void OnOkClickHandler()
+        protected override async void OnOkClickHandler()
         {
-            OnConfirmPopupCommandAsync();
+            await OnConfirmPopupCommandAsync();
             base.OnOkClickHandler();
         }
 

@@ -293,7 +293,7 @@ namespace EvbeNex.Core.ViewModels.Orders.Orders
             UpdateTotalWeight();
 
             var count = OrderItemLineViewModels?.Select(i => i.OrderItemLineModel.ProductCode).Distinct().Count() ?? 0;
-            NumberOfProducts = string.Format(Strings["NumberOfOrderProducts"], count, DataModel.Language == LanguageType.Vietnamese ? count > 1 ? "s" : "" : "");
+            NumberOfProducts = string.Format(Strings["NumberOfOrderProducts"], count, DataModel.Language == LanguageType.English ? count > 1 ? "s" : "" : "");
             IsProductListShown = !CheckEmptyOrder();
         }
 

@@ -1,0 +1,233 @@
+using System.Linq;
+using EvbeNex.Core.ViewModels;
+using EvbeNex.Core.ViewModels.Base;
+using EvbeNex.Core.ViewModels.CustomerPro;
+using EvbeNex.Core.ViewModels.CustomerPro.Items;
+using EvbeNex.Core.ViewModels.Orders.OrderDetails;
+using EvbeNex.Core.ViewModels.Popups;
+using EvbeNex.Core.ViewModels.SalesVolumes;
+using EvbeNex.Core.ViewModels.Support;
+using EvbeNex.Core.ViewModels.Tools;
+using I18NPortable;
+using MvvmCross;
+using MvvmCross.Plugin.PhoneCall;
+using MvvmCross.Plugin.WebBrowser;
+using Xunit;
+
+namespace EvbeNex.Tests
+{
+    /// <summary>
+    /// Jobs A19–A28: the Customer tab (Pro request, Pro dashboard and its notification lists), About, the feed tool, the hotline
+    /// </summary>
+    public class CustomerProJobsTests
+    {
+        private const string CustomerTab = "run MenuItemViewModels[0].ItemClickCommand";
+
+        private static ProCustomerViewModel Dashboard(Phone phone) => (ProCustomerViewModel)phone.Top;
+
+        [Fact]
+        public void A19_NotYetProUsersContactEvbeNexAndGuestsMustLogIn()
+        {
+            using (var phone = new Phone())
+            {
+                phone.LogIn("vnfarmer", "Farmer123").Play(CustomerTab, "run RefreshCommand");
+                Assert.IsType<CustomerProRequestViewModel>(phone.Top);
+
+                phone.Play("run ContactEvbeNexCommand");
+                Assert.IsType<QuestionNewViewModel>(phone.Top);
+            }
+
+            using (var phone = new Phone())
+            {
+                phone.Play("run GuestLoginByUsernameCommand", CustomerTab, "run ContactEvbeNexCommand");
+                Assert.IsType<CustomerProRequestViewModel>(phone.Top);
+                Assert.True(phone.Saw("toast: " + I18N.Current["LoginRequired"]));
+            }
+        }
+
+        [Fact]
+        public void A20_TheDashboardSumsTheCardsAndOpensTheirDetails()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vncustomer", "Customer123").Play(CustomerTab);
+            var items = Dashboard(phone).ProCustomerItemViewModels;
+            Assert.Equal("69.000.000 đ", ((CurrentAccountReceivableItemViewModel)items[0]).AccountReceivableValue);
+            Assert.Equal("3.300.000 đ", ((CustomerCodeDiscountItemViewModel)items[2]).MonthDiscountValue);
+
+            phone.Play("run ProCustomerItemViewModels[0].ItemClickCommand");
+            Assert.IsType<PopupAccountReceivableDetailsViewModel>(phone.Top);
+            phone.Play("back", "run ProCustomerItemViewModels[2].ItemClickCommand");
+            Assert.Equal(2, ((PopupCustomerCodeDiscountDetailsViewModel)phone.Top).CustomerCodeDiscountDetailsItemViewModels.Count);
+            phone.Play("back", "run ProCustomerItemViewModels[1].ItemClickCommand");
+            Assert.IsType<SalesVolumeForCustomerViewModel>(phone.Top);
+        }
+
+        [Fact]
+        public void TheDashboardShowsOnlyWhatTheCustomerMayView()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vndealer", "Dealer123").Play(CustomerTab);
+            var items = Dashboard(phone).ProCustomerItemViewModels;
+
+            Assert.DoesNotContain(items, x => x is CurrentAccountReceivableItemViewModel || x is CustomerCodeDiscountItemViewModel);
+            Assert.Single(items.OfType<SalesVolumeItemViewModel>());
+            Assert.Equal(new[] { "BusinessInfo", "EInvoice" },
+                items.OfType<NotificationListItemViewModel>().Select(x => x.NotificationListItemType.ToString()));
+        }
+
+        [Fact]
+        public void A21_BusinessInfoListsPromotionsByTensAndOpensOne()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vncustomer", "Customer123").Play(CustomerTab, "run ProCustomerItemViewModels[4].ItemClickCommand");
+            var list = (BusinessInfoNotificationsViewModel)phone.Top;
+            Assert.Equal(10, list.PromotionItemViewModels.Count);
+
+            phone.Play("run ScrollToBottomCommand");
+            Assert.True(list.PromotionItemViewModels.Count > 10);
+
+            phone.Play("run PromotionItemViewModels[0].ItemClickCommand");
+            Assert.IsType<PromotionDetailViewModel>(phone.Top);
+        }
+
+        [Fact]
+        public void A22_AccountReceivableChangesAreAppendedNewestFirst()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vncustomer", "Customer123").Play(CustomerTab, "run ProCustomerItemViewModels[6].ItemClickCommand");
+            var list = (AccountReceivableNotificationsViewModel)phone.Top;
+            Assert.Equal(10, list.AccountReceivableItemViewModels.Count);
+            var newest = list.AccountReceivableItemViewModels[0].ItemContent;
+            Assert.Contains("VN1000001", newest);
+
+            phone.Play("run ScrollToBottomCommand");
+            Assert.Equal(12, list.AccountReceivableItemViewModels.Count);
+            Assert.Equal(newest, list.AccountReceivableItemViewModels[0].ItemContent);
+        }
+
+        [Fact]
+        public void A23_EInvoicesPageByFifteenAndOpenInTheBrowser()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vncustomer", "Customer123").Play(CustomerTab, "run ProCustomerItemViewModels[5].ItemClickCommand");
+            var list = (EInvoiceNotificationsViewModel)phone.Top;
+            Assert.Equal(15, list.EInvoiceItemViewModels.Count);
+            Assert.Equal("0000123", list.EInvoiceItemViewModels[0].InvoiceNumber);
+
+            phone.Play("run ScrollToBottomCommand", "run EInvoiceItemViewModels[16].ItemClickCommand");
+            Assert.Equal(17, list.EInvoiceItemViewModels.Count);
+            Assert.Equal(list.EInvoiceItemViewModels[16].Link, ((MvxWebBrowserTask)Mvx.IoCProvider.Resolve<IMvxWebBrowserTask>()).ShownPages.Last());
+        }
+
+        [Fact]
+        public void ACustomerWithoutEInvoicesSeesTheEmptyText()
+        {
+            using var phone = new Phone();
+            phone.LogIn("camdealer", "Dealer123").Play(CustomerTab, "run ProCustomerItemViewModels[2].ItemClickCommand");
+            var list = (EInvoiceNotificationsViewModel)phone.Top;
+            Assert.Empty(list.EInvoiceItemViewModels);
+            Assert.False(list.IsEInvoiceListShown);
+        }
+
+        [Fact]
+        public void A24_ReadingAllOrOneOrderUpdateClearsTheUnreadCount()
+        {
+            using (var phone = new Phone())
+            {
+                phone.LogIn("camcustomer", "Customer123").Play(CustomerTab, "run ProCustomerItemViewModels[7].ReadAllCommand");
+                Assert.IsType<BasePopupViewModel>(phone.Top);
+                phone.Play("run OkClickCommand");
+                Assert.Equal(0, ((NotificationHeaderItemViewModel)Dashboard(phone).ProCustomerItemViewModels[7]).NumberOfUnreadOrderUpdates);
+            }
+
+            using (var phone = new Phone())
+            {
+                phone.LogIn("vncustomer", "Customer123").Play(CustomerTab);
+                var header = (NotificationHeaderItemViewModel)Dashboard(phone).ProCustomerItemViewModels[7];
+                Assert.Equal(1, header.NumberOfUnreadOrderUpdates);
+
+                phone.Play("run ProCustomerItemViewModels[8].ItemClickCommand");
+                Assert.IsAssignableFrom<BaseOrderDetailViewModel>(phone.Top);
+                Assert.Equal(0, header.NumberOfUnreadOrderUpdates);
+            }
+        }
+
+        [Fact]
+        public void A25_AboutShowsTheCountrysContactAndVersionAndOnlyCustomersAsk()
+        {
+            using (var phone = new Phone())
+            {
+                phone.LogIn("vncustomer", "Customer123").Play("run AppInfoClickCommand");
+                var about = (AboutViewModel)phone.Top;
+                Assert.Equal("02723800000", about.PhoneTextValue);
+                Assert.True(about.IsLatestVersion);
+
+                phone.Play("run ListQuestionCommand");
+                Assert.IsType<QuestionNewViewModel>(phone.Top);
+            }
+
+            using (var phone = new Phone())
+            {
+                phone.LogIn("camfarmer", "Farmer123").Play("run AppInfoClickCommand");
+                var about = (AboutViewModel)phone.Top;
+                Assert.Equal("contact@evbenex.com.kh", about.EmailTextValue);
+                Assert.False(about.IsShowSendQuestion);
+            }
+        }
+
+        private static readonly string[] ToolInputs =
+        {
+            "run MenuItemViewModels[3].ItemClickCommand", "run GoToToolScreenCommand",
+            "run ChooseCattleCommand", "run OkClickCommand", "run ChooseAnimalSubTypeCommand", "run OkClickCommand",
+            "run ChoosePhaseCommand", "run OkClickCommand", "run ChooseFoodCommand", "run OkClickCommand",
+            "set TotalNumberValue 100",
+            "run CalendarStartedCommand", "run DoneCalendarCommand 2026-11-01",
+            "run CalendarFinishedCommand", "run DoneCalendarCommand 2026-11-29",
+            "set TotalToExamineValue 20", "set TotalProductUsedValue 300", "set TotalWeightBefore 160"
+        };
+
+        [Fact]
+        public void A26_A27_TheToolRatesTheTestAndFarmersAskForSupport()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vnfarmer", "Farmer123").Play(ToolInputs).Play("run CountCommand");
+            Assert.IsType<ToolsViewModel>(phone.Top);
+            Assert.True(phone.Saw("toast: "));
+
+            phone.Play("set TotalWeightAfter 360", "run CountCommand");
+            var result = (ToolsResultViewModel)phone.Top;
+            Assert.Equal("28", result.NumberOfExperimentDatesValue);
+            Assert.Equal("357", result.ADGValue);
+            Assert.Equal("NeedToImprove", result.ADGRate.ToString());
+            Assert.Equal("VeryGood", result.FCRRate.ToString());
+
+            phone.Play("run SupportCommand");
+            Assert.IsType<QuestionNewViewModel>(phone.Top);
+        }
+
+        [Fact]
+        public void OnlyFarmersSendTheToolResultToSupport()
+        {
+            using var phone = new Phone();
+            phone.LogIn("vndealer", "Dealer123").Play(ToolInputs).Play("set TotalWeightAfter 360", "run CountCommand", "run SupportCommand");
+            Assert.IsType<ToolsResultViewModel>(phone.Top);
+            Assert.True(phone.Saw("toast: " + I18N.Current["SendSupportAsSupporterError"]));
+        }
+
+        [Fact]
+        public void A28_TheHotlineDialsTheCountrysNumber()
+        {
+            using (var phone = new Phone())
+            {
+                phone.LogIn("vncustomer", "Customer123").Play("run HotlineClickCommand");
+                Assert.Equal("19001234", ((MvxPhoneCallTask)Mvx.IoCProvider.Resolve<IMvxPhoneCallTask>()).CalledNumbers.Last());
+            }
+
+            using (var phone = new Phone())
+            {
+                phone.LogIn("camcustomer", "Customer123").Play("run HotlineClickCommand");
+                Assert.Equal("023900123", ((MvxPhoneCallTask)Mvx.IoCProvider.Resolve<IMvxPhoneCallTask>()).CalledNumbers.Last());
+            }
+        }
+    }
+}
