@@ -189,6 +189,23 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         }
     }
 
+    /// <summary>Puts a new adapter on a list or grid view; it keeps the old adapter's items and template unless it has its own.</summary>
+    internal static class MvxListAdapterSwap
+    {
+        public static void SetAdapter(AbsListView view, IMvxAdapter value)
+        {
+            var old = view.Adapter as IMvxAdapter;
+            var itemsSource = old?.ItemsSource;
+            var templateId = old?.ItemTemplateId ?? 0;
+            view.Adapter = value;
+            if (value != null)
+            {
+                value.ItemTemplateId = value.ItemTemplateId == 0 ? templateId : value.ItemTemplateId;
+                value.ItemsSource = value.ItemsSource ?? itemsSource;
+            }
+        }
+    }
+
     public class MvxListView : ListView, ViewTreeObserver.IOnGlobalLayoutListener
     {
         public MvxListView(Context context, IAttributeSet attrs) : this(context, attrs, new MvxAdapter(context))
@@ -208,17 +225,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public new IMvxAdapter Adapter
         {
             get => base.Adapter as IMvxAdapter;
-            set
-            {
-                var itemsSource = Adapter?.ItemsSource;
-                var templateId = Adapter?.ItemTemplateId ?? 0;
-                base.Adapter = value;
-                if (value != null)
-                {
-                    value.ItemTemplateId = value.ItemTemplateId == 0 ? templateId : value.ItemTemplateId;
-                    value.ItemsSource = value.ItemsSource ?? itemsSource;
-                }
-            }
+            set => MvxListAdapterSwap.SetAdapter(this, value);
         }
 
         public IEnumerable ItemsSource
@@ -257,17 +264,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public new IMvxAdapter Adapter
         {
             get => base.Adapter as IMvxAdapter;
-            set
-            {
-                var itemsSource = Adapter?.ItemsSource;
-                var templateId = Adapter?.ItemTemplateId ?? 0;
-                base.Adapter = value;
-                if (value != null)
-                {
-                    value.ItemTemplateId = value.ItemTemplateId == 0 ? templateId : value.ItemTemplateId;
-                    value.ItemsSource = value.ItemsSource ?? itemsSource;
-                }
-            }
+            set => MvxListAdapterSwap.SetAdapter(this, value);
         }
 
         public IEnumerable ItemsSource

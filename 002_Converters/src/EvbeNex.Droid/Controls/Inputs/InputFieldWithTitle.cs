@@ -1,49 +1,17 @@
-using System;
 using Android.Content;
 using Android.Util;
-using Android.Views;
-using Android.Widget;
 
 namespace EvbeNex.Droid.Controls
 {
-    public class InputFieldWithTitle : LinearLayout
+    public class InputFieldWithTitle : ContentInputView
     {
-        private EditText _contentEditText;
-
-        public event EventHandler ContentChanged;
-
-        public InputFieldWithTitle(Context context) : base(context)
+        public InputFieldWithTitle(Context context) : this(context, null)
         {
-            Init();
         }
 
-        public InputFieldWithTitle(Context context, IAttributeSet attrs) : base(context, attrs)
+        public InputFieldWithTitle(Context context, IAttributeSet attrs)
+            : base(context, attrs, Resource.Layout.InputFieldWithTitle, Resource.Id.inputfieldwithtitle_content)
         {
-            Init();
-        }
-
-        public string Content
-        {
-            get => _contentEditText.Text;
-            set => _contentEditText.Text = value;
-        }
-
-        public void Unsubscribe()
-        {
-            _contentEditText.TextChanged -= OnContentTextChanged;
-        }
-
-        private void Init()
-        {
-            var inflater = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
-            inflater.Inflate(Resource.Layout.InputFieldWithTitle, this);
-            _contentEditText = FindViewById<EditText>(Resource.Id.inputfieldwithtitle_content);
-            _contentEditText.TextChanged += OnContentTextChanged;
-        }
-
-        private void OnContentTextChanged(object sender, Android.Text.TextChangedEventArgs e)
-        {
-            ContentChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }
