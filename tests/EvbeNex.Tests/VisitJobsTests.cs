@@ -71,7 +71,12 @@ namespace EvbeNex.Tests
             Assert.True(phone.Saw("toast: Please choose a customer"));
 
             phone.Play("run ChooseCustomerCommand", "set SearchCode Bình");
-            Thread.Sleep(1500); // the search waits 0.9 s after the last key
+            var popup = (PopupSelectCustomerViewModel)phone.Top;
+            for (var i = 0; i < 50 && popup.SelectCustomerItemViewModels == null; i++)
+            {
+                Thread.Sleep(100); // the search waits 0.9 s after the last key
+            }
+
             phone.Play("run SelectCustomerItemViewModels[0].ItemClickCommand", "run OkClickCommand",
                 "run SelectStartDateCommand", "run DateSelectedCommand", $"run DoneCalendarCommand {DateTime.Today.AddDays(3):yyyy-MM-dd}");
             Pick(phone, "ChooseTypeOfVisitCommand", 3);
