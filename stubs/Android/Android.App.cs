@@ -115,7 +115,7 @@ namespace Android.App
             ContentFrame.AddView(view);
         }
 
-        /// <summary>The view with this id in the content; layouts are not inflated here, so a view of the asked type is made the first time.</summary>
+        /// <summary>The view with this id in the content; a view of the asked type is made the first time when the layout has none.</summary>
         public virtual T FindViewById<T>(int id) where T : View
         {
             if (id == Android.Resource.Id.Content)

@@ -68,6 +68,7 @@ namespace Android.Content
         public virtual void SendBroadcast(Intent intent)
         {
             Device.Broadcasts.Add(intent);
+            Device.Said($"[device] {intent.Action} {intent.Data}");
         }
 
         public virtual void StartActivity(Intent intent)

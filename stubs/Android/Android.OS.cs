@@ -91,6 +91,7 @@ namespace Android.Util
 {
     public interface IAttributeSet
     {
+        string GetAttributeValue(string namespaceUri, string name);
     }
 
     public class DisplayMetrics : Java.Lang.Object

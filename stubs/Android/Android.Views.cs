@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android's Android.Views and Android.Views.InputMethods: views hold their state, nothing draws.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -251,7 +252,7 @@ namespace Android.Views
             MeasuredHeight = Math.Max(0, LayoutParameters?.Height ?? 0);
         }
 
-        /// <summary>The view with this id (this one or, in a group, one of its views); layouts are not inflated here, so a group makes a view of the asked type the first time.</summary>
+        /// <summary>The view with this id (this one or, in a group, one of its views); a group makes a view of the asked type the first time when its layout has none.</summary>
         public T FindViewById<T>(int id) where T : View
         {
             if (Id == id)
@@ -325,23 +326,19 @@ namespace Android.Views
         public float TranslationZ { get; set; }
 
         /// <summary>A view of this type made as the layout inflater would (with no attributes).</summary>
-        internal static T Make<T>(Context context) where T : View
+        internal static T Make<T>(Context context) where T : View => (T)Make(typeof(T), context, null);
+
+        /// <summary>A view of this type made as the layout inflater makes it (with the layout's attributes, when given).</summary>
+        internal static View Make(Type type, Context context, IAttributeSet attrs)
         {
-            var type = typeof(T);
             var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var withContext = type.GetConstructor(flags, null, new[] { typeof(Context) }, null);
-            T view;
-            if (withContext != null)
-            {
-                view = (T)withContext.Invoke(new object[] { context });
-                view.LayoutParameters ??= new ViewGroup.MarginLayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
-                return view;
-            }
-
             var withAttributes = type.GetConstructor(flags, null, new[] { typeof(Context), typeof(IAttributeSet) }, null);
-            view = withAttributes != null
-                ? (T)withAttributes.Invoke(new object[] { context, null })
-                : (T)Activator.CreateInstance(type, flags, null, new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
+            var view = withAttributes != null && (attrs != null || withContext == null)
+                ? (View)withAttributes.Invoke(new object[] { context, attrs })
+                : withContext != null
+                    ? (View)withContext.Invoke(new object[] { context })
+                    : (View)Activator.CreateInstance(type, flags, null, new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
             view.LayoutParameters ??= new ViewGroup.MarginLayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             return view;
         }
@@ -452,7 +449,7 @@ namespace Android.Views
             return found as T;
         }
 
-        private static View Find(View view, int id)
+        internal static View Find(View view, int id)
         {
             if (view.Id == id)
             {
@@ -489,10 +486,16 @@ namespace Android.Views
             return new LayoutInflater(context);
         }
 
-        /// <summary>Layouts are not there to inflate: gives an empty group that keeps the layout id, added to the root when asked.</summary>
+        private static readonly System.Xml.Linq.XNamespace AndroidNamespace = "http://schemas.android.com/apk/res/android";
+
+        /// <summary>Told of each view made from a layout file, with its attributes (how a binding layer reads the views' bindings).</summary>
+        public Action<View, IAttributeSet> ViewInflated { get; set; }
+
+        /// <summary>Inflates the app's layout file (Resources/layout/&lt;name&gt;.xml beside the app) into its views; a layout not shipped gives an empty group that keeps the layout id.</summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var view = new Android.Widget.FrameLayout(Context) { LayoutId = resource };
+            var file = LayoutFile(resource);
+            var view = file != null ? Create(System.Xml.Linq.XElement.Load(file)) : new Android.Widget.FrameLayout(Context) { LayoutId = resource };
             if (root != null && attachToRoot)
             {
                 root.AddView(view);
@@ -505,6 +508,59 @@ namespace Android.Views
         public View Inflate(int resource, ViewGroup root)
         {
             return Inflate(resource, root, root != null);
+        }
+
+        /// <summary>The file of the layout with this id, or null when the app doesn't ship it.</summary>
+        public static string LayoutFile(int resource)
+        {
+            var name = ResourceField("Layout", f => (int)f.GetValue(null) == resource)?.Name;
+            var path = name == null ? null : System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "layout", name + ".xml");
+            return path != null && System.IO.File.Exists(path) ? path : null;
+        }
+
+        private View Create(System.Xml.Linq.XElement element)
+        {
+            var name = element.Name.LocalName;
+            var type = (name.Contains('.') ? new[] { name } : new[] { "Android.Widget." + name, "Android.Views." + name, "Android.Webkit." + name })
+                .SelectMany(x => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(x))).First(x => x != null);
+            var attributes = new XmlAttributeSet(element);
+            var view = View.Make(type, Context, attributes);
+            ViewInflated?.Invoke(view, attributes);
+            var id = (string)element.Attribute(AndroidNamespace + "id");
+            if (id != null)
+            {
+                view.Id = (int)ResourceField("Id", f => f.Name == id.Substring(id.IndexOf('/') + 1)).GetValue(null);
+            }
+
+            foreach (var child in element.Elements())
+            {
+                ((ViewGroup)view).AddView(Create(child));
+            }
+
+            return view;
+        }
+
+        /// <summary>A constant of the app's Resource class (its kind: Layout, Id …).</summary>
+        private static System.Reflection.FieldInfo ResourceField(string kind, Func<System.Reflection.FieldInfo, bool> match)
+        {
+            return ResourceTypes.Value.Where(t => t.Name == kind).SelectMany(t => t.GetFields()).FirstOrDefault(f => f.IsLiteral && match(f));
+        }
+
+        private static readonly Lazy<List<Type>> ResourceTypes = new Lazy<List<Type>>(() =>
+            AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(View).Assembly.GetName().Name))
+                .SelectMany(a => a.GetTypes().Where(t => t.DeclaringType?.Name == "Resource")).ToList());
+
+        /// <summary>The attributes of a layout file's element.</summary>
+        private class XmlAttributeSet : Java.Lang.Object, IAttributeSet
+        {
+            private readonly System.Xml.Linq.XElement _element;
+
+            public XmlAttributeSet(System.Xml.Linq.XElement element)
+            {
+                _element = element;
+            }
+
+            public string GetAttributeValue(string namespaceUri, string name) => (string)_element.Attribute(System.Xml.Linq.XName.Get(name, namespaceUri ?? string.Empty));
         }
     }
 }

@@ -21,6 +21,11 @@ namespace Android
         public static readonly List<Intent> StartedIntents = new List<Intent>();
         public static readonly List<Activity> Activities = new List<Activity>();
 
+        /// <summary>Where the device tells what it did outside the app (another app opened, a picker waiting): the console unless the host takes it.</summary>
+        public static Action<string> Said = Console.WriteLine;
+
+        private static Action<Result, Intent> _waitingForResult;
+
         public static readonly PackageManager PackageManager = new PackageManager();
         public static readonly Resources Resources = new Resources();
         public static readonly AssetManager Assets = new AssetManager();
@@ -59,6 +64,22 @@ namespace Android
 
         public static string ExternalStorageFolder => EnsureFolder(Path.Combine(RootFolder, "sdcard"));
 
+        /// <summary>The address a url is fetched from: ANDROID_HOSTS ("name=http://host:port;…", as a hosts file) points a server's name at this machine.</summary>
+        public static string Resolve(string url)
+        {
+            var uri = new System.Uri(url);
+            foreach (var entry in (System.Environment.GetEnvironmentVariable("ANDROID_HOSTS") ?? string.Empty).Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var pair = entry.Split('=', 2, StringSplitOptions.TrimEntries);
+                if (pair.Length == 2 && pair[0] == uri.Host)
+                {
+                    return pair[1].TrimEnd('/') + uri.PathAndQuery;
+                }
+            }
+
+            return url;
+        }
+
         public static string EnsureFolder(string path)
         {
             Directory.CreateDirectory(path);
@@ -92,6 +113,7 @@ namespace Android
 
             if (intent.ComponentType == null || !typeof(Activity).IsAssignableFrom(intent.ComponentType))
             {
+                Said($"[device] opens {intent.Data?.ToString() ?? intent.Action}");
                 return;
             }
 
@@ -111,6 +133,35 @@ namespace Android
             var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
             activity.Intent = intent;
             activity.Launch();
+        }
+
+        /// <summary>Starts another app for a result (the file picker of a chooser): it waits for the user's answer, given to Answer.</summary>
+        public static void StartActivityForResult(Intent intent, Action<Result, Intent> onResult)
+        {
+            _waitingForResult = onResult;
+            Said($"[device] picker open: {intent.GetStringExtra("android.intent.extra.TITLE") ?? intent.Action} (answer: pick <file>, or pick alone to cancel)");
+        }
+
+        /// <summary>The user's answer in the picker: the file picked, or none (cancelled); false when no picker waits.</summary>
+        public static bool Answer(string path)
+        {
+            var onResult = _waitingForResult;
+            _waitingForResult = null;
+            if (onResult == null)
+            {
+                return false;
+            }
+
+            if (string.IsNullOrEmpty(path))
+            {
+                onResult(Result.Canceled, null);
+            }
+            else
+            {
+                onResult(Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(Path.GetFullPath(path)))));
+            }
+
+            return true;
         }
 
         internal class AppManifest

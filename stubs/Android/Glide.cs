@@ -36,7 +36,7 @@ namespace Bumptech.Glide
             {
                 try
                 {
-                    var bytes = await Http.GetByteArrayAsync(_url);
+                    var bytes = await Http.GetByteArrayAsync(Android.Device.Resolve(_url));
                     var bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
                     if (bitmap != null)
                     {

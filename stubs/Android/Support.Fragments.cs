@@ -1,4 +1,4 @@
-// Stand-in for the Android Support fragments (Android.Support.V4.App): the fragment life-cycle methods (nothing here hosts fragments).
+// Stand-in for the Android Support fragments (Android.Support.V4.App): the fragment life-cycle methods; the console host (stubs/AndroidHost) creates the fragments it shows.
 using System;
 using System.Collections.Generic;
 using Android.App;
@@ -68,7 +68,7 @@ namespace Android.Support.V4.App
 
         public void StartActivityForResult(Intent intent, int requestCode)
         {
-            Activity.StartActivity(intent);
+            Device.StartActivityForResult(intent, (result, data) => OnActivityResult(requestCode, result, data));
         }
     }
 

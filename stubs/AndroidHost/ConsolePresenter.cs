@@ -33,6 +33,11 @@ namespace AndroidHost
             _tracker = tracker;
         }
 
+        /// <summary>
+        /// The app's fragment views of the view models shown
+        /// </summary>
+        public FragmentViews Views { get; } = new FragmentViews();
+
         public IMvxViewModel Top
         {
             get
@@ -89,6 +94,12 @@ namespace AndroidHost
             }
 
             Call(viewModel, nameof(IMvxViewModel.ViewCreated), viewModel.ViewCreated);
+            var viewError = Views.Create(viewModel);
+            if (viewError != null)
+            {
+                Note(viewError);
+            }
+
             Call(viewModel, nameof(IMvxViewModel.ViewAppearing), viewModel.ViewAppearing);
             Call(viewModel, nameof(IMvxViewModel.ViewAppeared), viewModel.ViewAppeared);
             return Task.FromResult(true);
@@ -118,6 +129,7 @@ namespace AndroidHost
             Call(viewModel, nameof(IMvxViewModel.ViewDisappearing), viewModel.ViewDisappearing);
             Call(viewModel, nameof(IMvxViewModel.ViewDisappeared), viewModel.ViewDisappeared);
             Call(viewModel, nameof(IMvxViewModel.ViewDestroy), () => viewModel.ViewDestroy(true));
+            Views.Destroy(viewModel);
             if (viewModel is INotifyPropertyChanged notifying)
             {
                 notifying.PropertyChanged -= OnPropertyChanged;

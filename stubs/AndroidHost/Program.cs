@@ -13,11 +13,11 @@ using MvvmCross.Presenters;
 namespace AndroidHost
 {
     /// <summary>
-    /// Lines read from standard input: show [path] | set &lt;Property.Path&gt; &lt;text&gt; | run &lt;Command.Path&gt; [argument or @Path] | back | quit
+    /// Lines read from standard input: show [path] | set &lt;Property.Path&gt; &lt;text&gt; | run &lt;Command.Path&gt; [argument or @Path] | tap &lt;view id&gt; | pick [file] | back | quit
     /// </summary>
     public static class Program
     {
-        private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | back | on <ViewModel> <command> | quit";
+        private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | tap <view id> | pick [file] | back | on <ViewModel> <command> | quit";
 
         private static WorkTracker _tracker;
         private static MvxSubscriptionToken _toastToken;
@@ -67,6 +67,7 @@ namespace AndroidHost
             Presenter = new ConsolePresenter(_tracker);
             _tracker.IsAppBusy = Presenter.IsIndicatorShown;
             _tracker.ReportError = e => Presenter.Note("error: " + Describe(e));
+            Android.Device.Said = Presenter.Note;
 
             var setup = new Setup();
             _tracker.Run(() =>
@@ -139,6 +140,27 @@ namespace AndroidHost
                         path = split < 0 ? rest : rest.Substring(0, split);
                         var argumentText = split < 0 ? null : rest.Substring(split + 1);
                         RunCommand(top, path, argumentText);
+                        return false;
+
+                    case "tap":
+                        var view = Presenter.Views.Find(top, rest);
+                        if (view == null)
+                        {
+                            Console.WriteLine($"{rest}: no such view on {top.GetType().Name}'s screen");
+                            return false;
+                        }
+
+                        _tracker.Run(() => view.PerformClick());
+                        return false;
+
+                    case "pick":
+                        _tracker.Run(() =>
+                        {
+                            if (!Android.Device.Answer(rest))
+                            {
+                                Console.WriteLine("(no picker is open)");
+                            }
+                        });
                         return false;
 
                     case "back":

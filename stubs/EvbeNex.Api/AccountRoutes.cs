@@ -14,7 +14,7 @@ using Microsoft.AspNetCore.Http;
 namespace EvbeNex.Api
 {
     /// <summary>
-    /// AccountApiConfig: log-in (username, phone with an SMS code, guest), token check, user info, logout, devices
+    /// AccountApiConfig: log-in (username, phone with an SMS code, guest), token check, user info, logout, devices; the CMS's Pro approval
     /// </summary>
     public static class AccountRoutes
     {
@@ -52,6 +52,22 @@ namespace EvbeNex.Api
             app.MapApi("GET", config.GetSalesManageOrdersPermission, true, store, request => ApiRoute.Json(StaffRoles.Contains(request.User.User.Role)));
             app.MapApi("POST", config.UpdateNotificationSetting, true, store, request => UpdateNotificationSetting(store, request.User, request.Body<NotificationSetting>()));
             app.MapApi("POST", config.ChangLanguage, true, store, request => ApiRoute.Json(true));
+
+            // the company's CMS, where staff approve a pending Pro request (no app URL does it): POST /cms/prorequests/<username>/approve
+            app.MapPost("/cms/prorequests/{username}/approve", (string username) =>
+            {
+                lock (store.Lock)
+                {
+                    var account = store.Users.FirstOrDefault(x => x.User.Username == username && x.User.ProRequestStatus == ProRequestStatus.Pending);
+                    if (account == null)
+                    {
+                        return Results.NotFound();
+                    }
+
+                    account.User.ProRequestStatus = ProRequestStatus.Approved;
+                    return Results.Ok();
+                }
+            });
         }
 
         #region log-in

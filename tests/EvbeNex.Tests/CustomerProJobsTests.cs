@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Base;
@@ -26,8 +27,19 @@ namespace EvbeNex.Tests
         private static ProCustomerViewModel Dashboard(Phone phone) => (ProCustomerViewModel)phone.Top;
 
         [Fact]
-        public void A19_NotYetProUsersContactEvbeNexAndGuestsMustLogIn()
+        public void A19_APendingRequestOnceApprovedOpensTheDashboardOthersContactEvbeNexAndGuestsMustLogIn()
         {
+            using (var phone = new Phone())
+            {
+                phone.LogIn("vnpending", "Pending123").Play(CustomerTab, "run RefreshCommand");
+                Assert.IsType<CustomerProRequestViewModel>(phone.Top);
+
+                var cms = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(System.Environment.GetEnvironmentVariable("EVBENEX_API_URL")) };
+                Assert.True(cms.PostAsync("cms/prorequests/vnpending/approve", null).Result.IsSuccessStatusCode);
+                phone.Play("run RefreshCommand");
+                Assert.IsType<ProCustomerViewModel>(phone.Top);
+            }
+
             using (var phone = new Phone())
             {
                 phone.LogIn("vnfarmer", "Farmer123").Play(CustomerTab, "run RefreshCommand");
@@ -153,7 +165,7 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void A25_AboutShowsTheCountrysContactAndVersionAndOnlyCustomersAsk()
+        public void A25_AboutShowsTheCountrysContactAndVersionUpdatesAndOnlyCustomersAsk()
         {
             using (var phone = new Phone())
             {
@@ -172,6 +184,16 @@ namespace EvbeNex.Tests
                 var about = (AboutViewModel)phone.Top;
                 Assert.Equal("contact@evbenex.com.kh", about.EmailTextValue);
                 Assert.False(about.IsShowSendQuestion);
+            }
+
+            var newerVersion = Phone.File("seed.json", System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "seed.json")).Replace("\"AppVersion\": \"2.1.6\"", "\"AppVersion\": \"2.2.0\"")));
+            using (var phone = new Phone(newerVersion))
+            {
+                phone.LogIn("vnfarmer", "Farmer123").Play("run AppInfoClickCommand");
+                Assert.False(((AboutViewModel)phone.Top).IsLatestVersion);
+
+                phone.Play("run UpdateNewVersion");
+                Assert.True(phone.Saw("[device] opens market://details?id=evbenex.droidapp"));
             }
         }
 

@@ -17,13 +17,15 @@ namespace EvbeNex.Tests
     {
         private readonly WebApplication _server;
 
-        public Phone()
+        /// <param name="seedPath">the server's store (default: its seed.json)</param>
+        public Phone(string seedPath = null)
         {
             // a server a test: none may keep watching its settings files (the machine allows few watchers)
             Environment.SetEnvironmentVariable("DOTNET_hostBuilder__reloadConfigOnChange", "false");
-            _server = EvbeNex.Api.Program.CreateApp(new[] { "--urls", "http://127.0.0.1:0" });
+            _server = EvbeNex.Api.Program.CreateApp(new[] { "--urls", "http://127.0.0.1:0" }, seedPath);
             _server.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("EVBENEX_API_URL", _server.Urls.First() + "/");
+            Environment.SetEnvironmentVariable("ANDROID_HOSTS", "cms.example=" + _server.Urls.First());
             Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Directory.CreateTempSubdirectory("evbenex-device").FullName);
             Host.Start();
         }
@@ -58,6 +60,25 @@ namespace EvbeNex.Tests
         /// Launches the app again on the same device (what it saved stays), against the same server
         /// </summary>
         public void Relaunch() => Host.Start();
+
+        /// <summary>
+        /// A file on this machine for the device's picker: a small PNG picture, or the given bytes
+        /// </summary>
+        public static string File(string name, byte[] bytes = null)
+        {
+            var path = Path.Combine(Directory.CreateTempSubdirectory("evbenex-files").FullName, name);
+            using var stream = System.IO.File.Create(path);
+            if (bytes == null)
+            {
+                Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, stream);
+            }
+            else
+            {
+                stream.Write(bytes);
+            }
+
+            return path;
+        }
 
         public void Dispose()
         {

@@ -55,8 +55,8 @@ namespace EvbeNex.Tests
         public void C4_AskingAQuestionWithImagesStoresItAndListsIt()
         {
             using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run NotificationProCommand", "run SendQuestionCommand");
-            var form = Top<QuestionNewViewModel>(phone);
-            form.AttachmentStreamsValue = new[] { new MemoryStream(new byte[] { 1, 2, 3 }), new MemoryStream(new byte[] { 4, 5 }), null };
+            Top<QuestionNewViewModel>(phone);
+            phone.Play("tap addAttach", "pick " + Phone.File("cough.png"), "tap addAttach", "pick " + Phone.File("pen.png"), "tap addAttach", "pick");
 
             phone.Play("set QuestionContent My pigs cough at night, which feed helps?", "run OkClickCommand");
 
@@ -158,6 +158,7 @@ namespace EvbeNex.Tests
 
             phone.Play("run OkClickCommand");
             Assert.True(popup.GoToStore);
+            Assert.True(phone.Saw("[device] opens http://play.google.com/store/apps/details?id=evbenex.droidapp"));
             Assert.IsType<MasterViewModel>(phone.Top);
         }
 

@@ -6,7 +6,6 @@ using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.Visits;
 using EvbeNex.Shared.Enums;
-using EvbeNex.Shared.Models;
 using Xunit;
 
 namespace EvbeNex.Tests
@@ -124,8 +123,8 @@ namespace EvbeNex.Tests
         public void D9_D15_D10_D11_ReportWithAFileIsSentThenTheManagerApprovesIt()
         {
             using var phone = OnVisits("vnsales", "Sales123").Play("run ReportMainItemViewModels[0].ItemClickCommand", "run UpdateReportCommand");
-            var report = Assert.IsType<UpdateReportViewModel>(phone.Top);
-            report.AddFileCommand.Execute(new AttachmentInfo { FileName = "/sdcard/DCIM/farm.jpg", Content = Convert.ToBase64String(new byte[] { 1, 2, 3 }) });
+            Assert.IsType<UpdateReportViewModel>(phone.Top);
+            phone.Play("run AttachPhotoCommand", "pick " + Phone.File("farm.png"));
             phone.Play("set Result Khách đặt 3 tấn cám gà", "run UpdateReportCommand");
             Assert.True(phone.Saw("toast: The report was updated"));
 
@@ -135,7 +134,7 @@ namespace EvbeNex.Tests
 
             phone.Play("run ReceivedReportMainItemViewModels[0].ItemClickCommand");
             var detail = Assert.IsType<VisitDetailViewModel>(phone.Top);
-            Assert.Equal(("Khách đặt 3 tấn cám gà", "farm.jpg"), (detail.ReportContent, detail.AttachFileItemViewModels.Single().FileName));
+            Assert.Equal(("Khách đặt 3 tấn cám gà", "farm.png"), (detail.ReportContent, detail.AttachFileItemViewModels.Single().FileName));
             Assert.True(detail.IsOnlyFeedbackShown);
 
             phone.Play("run FeedbackCommand", "run SendCommand");
@@ -147,14 +146,18 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void D9_AReportNeedsContentAndANextVisitNotBeforeToday()
+        public void D9_AReportNeedsContentANextVisitNotBeforeTodayAndFilesUpTo10Mb()
         {
             using var phone = OnVisits("vnsales", "Sales123").Play("run ReportMainItemViewModels[0].ItemClickCommand", "run UpdateReportCommand", "run UpdateReportCommand");
             Assert.True(phone.Saw("toast: Please enter the content"));
 
             phone.Play("set Result Đã gặp khách", "run SelectNextVisitDateCommand", $"run DoneCalendarCommand {DateTime.Today.AddDays(-1):yyyy-MM-dd}", "run UpdateReportCommand");
             Assert.True(phone.Saw("toast: The next visit must be after today"));
-            Assert.IsType<UpdateReportViewModel>(phone.Top);
+            var report = Assert.IsType<UpdateReportViewModel>(phone.Top);
+
+            phone.Play("run AttachCommand", "pick " + Phone.File("video.mp4", new byte[(10 * 1024 * 1024) + 1]));
+            Assert.True(phone.Saw("toast: Wrong file type"));
+            Assert.Empty(report.AttachFileItemViewModels ?? new());
         }
 
         [Fact]

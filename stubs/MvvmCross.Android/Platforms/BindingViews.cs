@@ -36,10 +36,26 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
 
         public LayoutInflater LayoutInflater => LayoutInflaterHolder?.LayoutInflater ?? LayoutInflater.From(_droidContext);
 
-        /// <summary>Inflates the layout (into viewGroup when given). The layouts' xml bindings are not there to read.</summary>
+        /// <summary>Inflates the layout (into viewGroup when given) and binds each view's MvxBind attribute ("Target Source; …") to the data context.</summary>
         public View BindingInflate(int resourceId, ViewGroup viewGroup)
         {
-            return LayoutInflater.Inflate(resourceId, viewGroup, viewGroup != null);
+            var inflater = LayoutInflater;
+            var owner = new BindingOwner { BindingContext = this };
+            inflater.ViewInflated = (view, attributes) =>
+            {
+                var text = attributes.GetAttributeValue("http://schemas.android.com/apk/res-auto", "MvxBind") ?? string.Empty;
+                foreach (var clause in text.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+                {
+                    var parts = clause.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                    new MvxFluentBindingDescription<View, object>(owner, view).For(parts[0]).To(parts[1]).Apply();
+                }
+            };
+            return inflater.Inflate(resourceId, viewGroup, viewGroup != null);
+        }
+
+        private class BindingOwner : IMvxBindingContextOwner
+        {
+            public IMvxBindingContext BindingContext { get; set; }
         }
     }
 

@@ -1,0 +1,109 @@
+// Stand-in for the Android device (stubs/AndroidHost): the app's own views, created and bound for the view models the console shows.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Android.App;
+using Android.Views;
+using EvbeNex.Droid;
+using MvvmCross.Droid.Support.V4;
+using MvvmCross.Platforms.Android.Presenters;
+using MvvmCross.Platforms.Android.Views;
+using MvvmCross.ViewModels;
+using Plugin.CurrentActivity;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// The view of each view model shown whose view and layout the app ships: an activity is launched, a fragment is created in
+    /// the activity on top; its layout, InitView and bindings run, so that what the view itself does (open a picker, save a file,
+    /// open the store) happens. The view model's life cycle stays the presenter's: an activity gets the view model as its data context only.
+    /// </summary>
+    public class FragmentViews
+    {
+        private readonly MvxAndroidViewPresenter _viewFinder = new MvxAndroidViewPresenter(new[] { typeof(Setup).Assembly });
+        private readonly Activity _window = new Activity();
+        private readonly Dictionary<IMvxViewModel, (IMvxAndroidView View, View Root)> _views = new Dictionary<IMvxViewModel, (IMvxAndroidView, View)>();
+
+        /// <summary>
+        /// Creates and binds the view model's view, if the app has one with its layout; what went wrong, or null
+        /// </summary>
+        public string Create(IMvxViewModel viewModel)
+        {
+            var viewType = _viewFinder.FindViewType(viewModel.GetType());
+            if (viewType == null || viewType.IsAbstract)
+            {
+                return null;
+            }
+
+            try
+            {
+                var view = (IMvxAndroidView)Activator.CreateInstance(viewType);
+                if (!(viewType.GetProperty("LayoutId", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(view) is int layoutId)
+                    || LayoutInflater.LayoutFile(layoutId) == null)
+                {
+                    // a view whose layout the app doesn't ship is not shown
+                    return null;
+                }
+
+                View root;
+                if (view is MvxFragment fragment)
+                {
+                    fragment.Activity = CrossCurrentActivity.Current.Activity ?? _window;
+                    fragment.ViewModel = viewModel;
+                    root = fragment.OnCreateView(fragment.LayoutInflater, null, null);
+                }
+                else
+                {
+                    var activity = (MvxActivity)view;
+                    activity.DataContext = viewModel;
+                    activity.Launch();
+                    root = activity.FindViewById<View>(Android.Resource.Id.Content);
+                }
+
+                lock (_views)
+                {
+                    _views[viewModel] = (view, root);
+                }
+
+                return null;
+            }
+            catch (Exception e)
+            {
+                return $"error in {viewType.Name}: {Program.Describe(e)}";
+            }
+        }
+
+        public void Destroy(IMvxViewModel viewModel)
+        {
+            (IMvxAndroidView View, View Root) view;
+            lock (_views)
+            {
+                if (!_views.Remove(viewModel, out view))
+                {
+                    return;
+                }
+            }
+
+            if (view.View is Activity activity)
+            {
+                activity.Finish();
+            }
+            else
+            {
+                view.View.BindingContext.ClearAllBindings();
+            }
+        }
+
+        /// <summary>
+        /// The view with this id (a name of Resource.Id) in the view model's view, or null
+        /// </summary>
+        public View Find(IMvxViewModel viewModel, string idName)
+        {
+            var id = typeof(Resource.Id).GetField(idName)?.GetValue(null) as int?;
+            lock (_views)
+            {
+                return id != null && _views.TryGetValue(viewModel, out var view) && view.Root != null ? ViewGroup.Find(view.Root, id.Value) : null;
+            }
+        }
+    }
+}
