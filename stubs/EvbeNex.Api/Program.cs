@@ -40,6 +40,7 @@ namespace EvbeNex.Api
             PromotionRoutes.Map(app, store);
             ProCustomerRoutes.Map(app, store);
             AboutRoutes.Map(app, store);
+            CmsImageRoutes.Map(app);
             return app;
         }
 

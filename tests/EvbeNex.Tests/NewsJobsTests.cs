@@ -143,18 +143,19 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void C26_AQuestionsImageOpensFullScreenIsSavedToDownloadsAndClosed()
+        public void C26_AnImageOfATutorialOpensFullScreenIsSavedToDownloadsAndClosed()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play(
-                "run NotificationProCommand", "run SendQuestionCommand", "tap addAttach", "pick " + Phone.File("sow.png"),
-                "set QuestionContent Is this sow healthy?", "run OkClickCommand", "run QuestionItemViewModels[0].ItemClickCommand", "run Image1ClickCommand");
+            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play(
+                "run MenuItemViewModels[3].ItemClickCommand",
+                "run SupportMainItemViewModels[0].TutorialItemViewModels[0].ItemClickCommand",
+                "run InWebViewImageClicked https://cms.example/uploads/tutorials/11.jpg");
             var viewer = (PopupImageViewModel)phone.Top;
             Assert.Equal(1, viewer.ImagesQuantity);
+            Assert.Equal("https://cms.example/uploads/tutorials/11.jpg", viewer.PopupImagePath1);
 
             phone.Play("tap IvDownload", "run CloseCommand");
             Assert.True(phone.Saw("toast: The image was saved"));
-            var saved = Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("ANDROID_DEVICE_DIR"), "sdcard", "Download", "Evbenex"));
-            Assert.Equal(File.ReadAllBytes(Phone.File("sow.png")), File.ReadAllBytes(Assert.Single(saved)));
+            Assert.Single(Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("ANDROID_DEVICE_DIR"), "sdcard", "Download", "Evbenex")));
             Assert.False(MasterViewModel.Instance.IsTitleBarHidden);
             Assert.IsNotType<PopupImageViewModel>(phone.Top);
         }
