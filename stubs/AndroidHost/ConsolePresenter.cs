@@ -34,9 +34,9 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// The app's fragment views of the view models shown
+        /// The app's views of the view models shown
         /// </summary>
-        public FragmentViews Views { get; } = new FragmentViews();
+        public AppViews Views { get; } = new AppViews();
 
         public IMvxViewModel Top
         {

@@ -18,7 +18,7 @@ namespace AndroidHost
     /// the activity on top; its layout, InitView and bindings run, so that what the view itself does (open a picker, save a file,
     /// open the store) happens. The view model's life cycle stays the presenter's: an activity gets the view model as its data context only.
     /// </summary>
-    public class FragmentViews
+    public class AppViews
     {
         private readonly MvxAndroidViewPresenter _viewFinder = new MvxAndroidViewPresenter(new[] { typeof(Setup).Assembly });
         private readonly Activity _window = new Activity();
