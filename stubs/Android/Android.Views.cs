@@ -126,6 +126,9 @@ namespace Android.Views
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _listeners.Add(listener);
 
         public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _listeners.Remove(listener);
+
+        /// <summary>Tells the listeners that the view tree was laid out (the host does so once a view is shown).</summary>
+        internal void DispatchOnGlobalLayout() => _listeners.ToList().ForEach(x => x.OnGlobalLayout());
     }
 
     public class ViewConfiguration : Java.Lang.Object
@@ -409,6 +412,8 @@ namespace Android.Views
 
             public int BottomMargin { get; set; }
         }
+
+        public int ChildCount => _children.Count;
 
         public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
 
