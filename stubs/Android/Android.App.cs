@@ -29,8 +29,6 @@ namespace Android.App
 
         public bool IsResumed { get; private set; }
 
-        public int ContentViewLayoutId { get; private set; }
-
         public IWindowManager WindowManager { get; } = new WindowManagerImpl();
 
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
@@ -104,9 +102,7 @@ namespace Android.App
 
         public virtual void SetContentView(int layoutResID)
         {
-            ContentViewLayoutId = layoutResID;
-            ContentFrame.RemoveAllViews();
-            ContentFrame.AddView(new Android.Widget.FrameLayout(this) { LayoutId = layoutResID });
+            SetContentView(LayoutInflater.Inflate(layoutResID, null));
         }
 
         public virtual void SetContentView(View view)
@@ -115,16 +111,10 @@ namespace Android.App
             ContentFrame.AddView(view);
         }
 
-        /// <summary>The view with this id in the content; a view of the asked type is made the first time when the layout has none.</summary>
+        /// <summary>The view with this id in the content, or null.</summary>
         public virtual T FindViewById<T>(int id) where T : View
         {
-            if (id == Android.Resource.Id.Content)
-            {
-                return ContentFrame as T;
-            }
-
-            var content = ContentFrame.GetChildAt(0) as ViewGroup ?? ContentFrame;
-            return content.FindViewById<T>(id);
+            return ContentFrame.FindViewById<T>(id);
         }
 
         public View FindViewById(int id) => FindViewById<View>(id);

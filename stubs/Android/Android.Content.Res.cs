@@ -1,7 +1,8 @@
-// Stand-in for Mono.Android's Android.Content.Res: resources (no compiled values are there), styled attributes, assets, configuration.
+// Stand-in for Mono.Android's Android.Content.Res: resources (the app's values files), styled attributes, assets, configuration.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Android.Util;
 
 namespace Android.Content.Res
@@ -25,7 +26,7 @@ namespace Android.Content.Res
         }
     }
 
-    /// <summary>The app's resources: no compiled values are there, so a dimension reads as 0 and a colour as opaque black.</summary>
+    /// <summary>The app's resources: colours and dimensions from its values files (Resources/values/*.xml beside the app), ids by name from its Resource class.</summary>
     public class Resources : Java.Lang.Object
     {
         public Resources()
@@ -40,18 +41,52 @@ namespace Android.Content.Res
             DisplayMetrics = metrics;
         }
 
+        public class NotFoundException : Exception
+        {
+            public NotFoundException(string message) : base(message)
+            {
+            }
+        }
+
         public DisplayMetrics DisplayMetrics { get; }
 
         public Configuration Configuration { get; }
 
-        public float GetDimension(int id) => 0f;
+        /// <summary>A dimension of dimens.xml in pixels: dp and sp scaled by the screen's density.</summary>
+        public float GetDimension(int id)
+        {
+            var value = Value("Dimension", "dimen", id);
+            var number = float.Parse(value.TrimEnd('d', 'i', 'p', 's', 'x'), System.Globalization.CultureInfo.InvariantCulture);
+            return value.EndsWith("px") ? number : number * DisplayMetrics.Density;
+        }
 
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
 
-        public int GetColor(int id) => unchecked((int)0xFF000000);
+        /// <summary>A colour of colors.xml (#RGB, #ARGB, #RRGGBB or #AARRGGBB) as an ARGB integer.</summary>
+        public int GetColor(int id)
+        {
+            var hex = Value("Color", "color", id).TrimStart('#');
+            hex = hex.Length <= 4 ? string.Concat(hex.Select(c => new string(c, 2))) : hex;
+            return unchecked((int)Convert.ToUInt32(hex.Length == 6 ? "FF" + hex : hex, 16));
+        }
 
-        /// <summary>Ids by name are not known here (0: not found, as on a device for a name it lacks).</summary>
-        public int GetIdentifier(string name, string defType, string defPackage) => 0;
+        /// <summary>The id of the app's resource of this name and type ("layout", "id", "dimen" …), or 0 (the system's own are not here).</summary>
+        public int GetIdentifier(string name, string defType, string defPackage)
+        {
+            var kind = defType == "dimen" ? "Dimension" : char.ToUpperInvariant(defType[0]) + defType.Substring(1);
+            return defPackage == "android" ? 0 : (int?)Android.Views.LayoutInflater.ResourceField(kind, f => f.Name == name)?.GetValue(null) ?? 0;
+        }
+
+        private static string Value(string kind, string element, int id)
+        {
+            var name = Android.Views.LayoutInflater.ResourceField(kind, f => (int)f.GetValue(null) == id)?.Name;
+            var folder = Path.Combine(AppContext.BaseDirectory, "Resources", "values");
+            var value = Directory.Exists(folder)
+                ? Directory.GetFiles(folder, "*.xml").SelectMany(f => System.Xml.Linq.XElement.Load(f).Elements(element))
+                    .FirstOrDefault(x => (string)x.Attribute("name") == name)?.Value.Trim()
+                : null;
+            return value ?? throw new NotFoundException($"{element} {name ?? id.ToString()} is not in the app");
+        }
     }
 
     /// <summary>Attribute values of a view's xml (no layout xml is read here: each reads as its default).</summary>

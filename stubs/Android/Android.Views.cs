@@ -255,15 +255,10 @@ namespace Android.Views
             MeasuredHeight = Math.Max(0, LayoutParameters?.Height ?? 0);
         }
 
-        /// <summary>The view with this id (this one or, in a group, one of its views); a group makes a view of the asked type the first time when its layout has none.</summary>
+        /// <summary>The view with this id (this one or, in a group, one of its views), or null as on a device when the layout has none; a view of another type throws, as Xamarin's cast does.</summary>
         public T FindViewById<T>(int id) where T : View
         {
-            if (Id == id)
-            {
-                return this as T;
-            }
-
-            return this is ViewGroup group ? group.FindOrMake<T>(id) : null;
+            return (T)ViewGroup.Find(this, id);
         }
 
         public View FindViewById(int id) => FindViewById<View>(id);
@@ -327,9 +322,6 @@ namespace Android.Views
         public Android.Views.Animations.Animation Animation { get; private set; }
 
         public float TranslationZ { get; set; }
-
-        /// <summary>A view of this type made as the layout inflater would (with no attributes).</summary>
-        internal static T Make<T>(Context context) where T : View => (T)Make(typeof(T), context, null);
 
         /// <summary>A view of this type made as the layout inflater makes it (with the layout's attributes, when given).</summary>
         internal static View Make(Type type, Context context, IAttributeSet attrs)
@@ -441,19 +433,6 @@ namespace Android.Views
             _children.Clear();
         }
 
-        internal T FindOrMake<T>(int id) where T : View
-        {
-            var found = Find(this, id);
-            if (found == null)
-            {
-                found = Make<T>(Context);
-                found.Id = id;
-                AddView(found);
-            }
-
-            return found as T;
-        }
-
         internal static View Find(View view, int id)
         {
             if (view.Id == id)
@@ -496,11 +475,12 @@ namespace Android.Views
         /// <summary>Told of each view made from a layout file, with its attributes (how a binding layer reads the views' bindings).</summary>
         public Action<View, IAttributeSet> ViewInflated { get; set; }
 
-        /// <summary>Inflates the app's layout file (Resources/layout/&lt;name&gt;.xml beside the app) into its views; a layout not shipped gives an empty group that keeps the layout id.</summary>
+        /// <summary>Inflates the app's layout file (Resources/layout/&lt;name&gt;.xml beside the app) into its views; a layout the app doesn't ship throws, as on a device.</summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var file = LayoutFile(resource);
-            var view = file != null ? Create(System.Xml.Linq.XElement.Load(file)) : new Android.Widget.FrameLayout(Context) { LayoutId = resource };
+            var file = LayoutFile(resource)
+                       ?? throw new Android.Content.Res.Resources.NotFoundException($"layout {ResourceField("Layout", f => (int)f.GetValue(null) == resource)?.Name ?? resource.ToString()} is not in the app");
+            var view = Create(System.Xml.Linq.XElement.Load(file));
             if (root != null && attachToRoot)
             {
                 root.AddView(view);
@@ -546,7 +526,7 @@ namespace Android.Views
         }
 
         /// <summary>A constant of the app's Resource class (its kind: Layout, Id …).</summary>
-        private static System.Reflection.FieldInfo ResourceField(string kind, Func<System.Reflection.FieldInfo, bool> match)
+        internal static System.Reflection.FieldInfo ResourceField(string kind, Func<System.Reflection.FieldInfo, bool> match)
         {
             return ResourceTypes.Value.Where(t => t.Name == kind).SelectMany(t => t.GetFields()).FirstOrDefault(f => f.IsLiteral && match(f));
         }

@@ -1,5 +1,6 @@
-// Stand-in for Mono.Android's list widgets (adapter views) and Android.Webkit: they hold their state, nothing draws.
+// Stand-in for Mono.Android's list widgets (adapter views, which make their items' views) and Android.Webkit: they hold their state, nothing draws.
 using System;
+using System.Linq;
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -63,6 +64,7 @@ namespace Android.Widget
     public class AbsListView : AdapterView
     {
         private IOnScrollListener _scrollListener;
+        private IListAdapter _adapter;
 
         public AbsListView(Context context) : base(context)
         {
@@ -83,7 +85,43 @@ namespace Android.Widget
             void OnScrollStateChanged(AbsListView view, ScrollState scrollState);
         }
 
-        public virtual IListAdapter Adapter { get; set; }
+        /// <summary>The adapter whose items the list shows: each item's view is made, as a phone makes those on screen, when it is set and when its data change.</summary>
+        public virtual IListAdapter Adapter
+        {
+            get => _adapter;
+            set
+            {
+                if (_adapter is BaseAdapter old)
+                {
+                    old.DataSetChanged -= OnDataSetChanged;
+                }
+
+                _adapter = value;
+                if (_adapter is BaseAdapter adapter)
+                {
+                    adapter.DataSetChanged += OnDataSetChanged;
+                }
+
+                LayOutItems();
+            }
+        }
+
+        private void OnDataSetChanged(object sender, EventArgs e) => LayOutItems();
+
+        /// <summary>The items' views made anew (the views made before handed back for reuse); what goes wrong is told as the device tells an error</summary>
+        private void LayOutItems()
+        {
+            try
+            {
+                var views = Enumerable.Range(0, _adapter?.Count ?? 0).Select(i => _adapter.GetView(i, GetChildAt(i), this)).ToList();
+                RemoveAllViews();
+                views.ForEach(AddView);
+            }
+            catch (Exception e)
+            {
+                Device.Said($"error in the items of {GetType().Name} ({_adapter.GetType().Name}): {e.GetType().Name}: {e.Message}");
+            }
+        }
 
         public void SetOnScrollListener(IOnScrollListener listener)
         {

@@ -83,9 +83,6 @@ namespace Android.Widget
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
-
-        /// <summary>The layout resource this group stands for (layouts are not inflated here).</summary>
-        public int LayoutId { get; set; }
     }
 
     public class LinearLayout : ViewGroup

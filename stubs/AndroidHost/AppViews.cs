@@ -1,7 +1,6 @@
 // Stand-in for the Android device (stubs/AndroidHost): the app's own views, created and bound for the view models the console shows.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Android.App;
 using Android.Views;
 using EvbeNex.Droid;
@@ -14,9 +13,9 @@ using Plugin.CurrentActivity;
 namespace AndroidHost
 {
     /// <summary>
-    /// The view of each view model shown whose view and layout the app ships: an activity is launched, a fragment is created in
+    /// The view of each view model shown: an activity is launched, a fragment is created in
     /// the activity on top; its layout, InitView and bindings run, so that what the view itself does (open a picker, save a file,
-    /// open the store) happens. The view model's life cycle stays the presenter's: an activity gets the view model as its data context only.
+    /// open the store) happens. The view model's life cycle stays the presenter's.
     /// </summary>
     public class AppViews
     {
@@ -25,37 +24,33 @@ namespace AndroidHost
         private readonly Dictionary<IMvxViewModel, (IMvxAndroidView View, View Root)> _views = new Dictionary<IMvxViewModel, (IMvxAndroidView, View)>();
 
         /// <summary>
-        /// Creates and binds the view model's view, if the app has one with its layout; what went wrong, or null
+        /// Creates and binds the view model's view; what went wrong (no view, its layout missing, an exception), or null
         /// </summary>
         public string Create(IMvxViewModel viewModel)
         {
             var viewType = _viewFinder.FindViewType(viewModel.GetType());
             if (viewType == null || viewType.IsAbstract)
             {
-                return null;
+                return $"error: the app has no view for {viewModel.GetType().Name}";
             }
 
             try
             {
                 var view = (IMvxAndroidView)Activator.CreateInstance(viewType);
-                if (!(viewType.GetProperty("LayoutId", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(view) is int layoutId)
-                    || LayoutInflater.LayoutFile(layoutId) == null)
-                {
-                    // a view whose layout the app doesn't ship is not shown
-                    return null;
-                }
-
                 View root;
                 if (view is MvxFragment fragment)
                 {
-                    fragment.Activity = CrossCurrentActivity.Current.Activity ?? _window;
                     fragment.ViewModel = viewModel;
+                    fragment.OnAttach(fragment.Activity = CrossCurrentActivity.Current.Activity ?? _window);
+                    fragment.OnCreate(null);
                     root = fragment.OnCreateView(fragment.LayoutInflater, null, null);
+                    fragment.OnViewCreated(root, null);
+                    fragment.OnResume();
                 }
                 else
                 {
                     var activity = (MvxActivity)view;
-                    activity.DataContext = viewModel;
+                    activity.ViewModel = viewModel;
                     activity.Launch();
                     root = activity.FindViewById<View>(Android.Resource.Id.Content);
                 }
@@ -70,7 +65,7 @@ namespace AndroidHost
             }
             catch (Exception e)
             {
-                return $"error in {viewType.Name}: {Program.Describe(e)}";
+                return $"error in {viewType.Name}, the view of {viewModel.GetType().Name}: {Program.Describe(e)}";
             }
         }
 
@@ -86,24 +81,39 @@ namespace AndroidHost
             }
         }
 
-        public void Destroy(IMvxViewModel viewModel)
+        /// <summary>
+        /// Closes the view model's view; what went wrong, or null
+        /// </summary>
+        public string Destroy(IMvxViewModel viewModel)
         {
             (IMvxAndroidView View, View Root) view;
             lock (_views)
             {
                 if (!_views.Remove(viewModel, out view))
                 {
-                    return;
+                    return null;
                 }
             }
 
-            if (view.View is Activity activity)
+            try
             {
-                activity.Finish();
+                if (view.View is Activity activity)
+                {
+                    activity.Finish();
+                }
+                else if (view.View is MvxFragment fragment)
+                {
+                    fragment.OnPause();
+                    fragment.OnDestroyView();
+                    fragment.OnDestroy();
+                    fragment.OnDetach();
+                }
+
+                return null;
             }
-            else
+            catch (Exception e)
             {
-                view.View.BindingContext.ClearAllBindings();
+                return $"error in {view.View.GetType().Name}, the view of {viewModel.GetType().Name}: {Program.Describe(e)}";
             }
         }
 

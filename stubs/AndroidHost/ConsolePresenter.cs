@@ -129,7 +129,12 @@ namespace AndroidHost
             Call(viewModel, nameof(IMvxViewModel.ViewDisappearing), viewModel.ViewDisappearing);
             Call(viewModel, nameof(IMvxViewModel.ViewDisappeared), viewModel.ViewDisappeared);
             Call(viewModel, nameof(IMvxViewModel.ViewDestroy), () => viewModel.ViewDestroy(true));
-            Views.Destroy(viewModel);
+            var viewError = Views.Destroy(viewModel);
+            if (viewError != null)
+            {
+                Note(viewError);
+            }
+
             if (viewModel is INotifyPropertyChanged notifying)
             {
                 notifying.PropertyChanged -= OnPropertyChanged;

@@ -16,6 +16,7 @@ namespace EvbeNex.Tests
     public sealed class Phone : IDisposable
     {
         private readonly WebApplication _server;
+        private int _checkedEvents;
 
         /// <param name="seedPath">the server's store (default: its seed.json)</param>
         public Phone(string seedPath = null)
@@ -27,7 +28,7 @@ namespace EvbeNex.Tests
             Environment.SetEnvironmentVariable("EVBENEX_API_URL", _server.Urls.First() + "/");
             Environment.SetEnvironmentVariable("ANDROID_HOSTS", "cms.example=" + _server.Urls.First());
             Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Directory.CreateTempSubdirectory("evbenex-device").FullName);
-            Host.Start();
+            Relaunch();
         }
 
         /// <summary>
@@ -43,6 +44,7 @@ namespace EvbeNex.Tests
             foreach (var line in lines)
             {
                 Host.Play(line);
+                FailOnError(line);
             }
 
             return this;
@@ -59,7 +61,23 @@ namespace EvbeNex.Tests
         /// <summary>
         /// Launches the app again on the same device (what it saved stays), against the same server
         /// </summary>
-        public void Relaunch() => Host.Start();
+        public void Relaunch()
+        {
+            Host.Start();
+            _checkedEvents = 0;
+            FailOnError("(start)");
+        }
+
+        /// <summary>
+        /// Fails the test when what a line did printed an error: a screen whose view could not open, an exception in the app
+        /// </summary>
+        private void FailOnError(string line)
+        {
+            var events = Host.Presenter.History.ToArray();
+            var errors = events.Skip(_checkedEvents).Where(x => x.StartsWith("error")).ToList();
+            _checkedEvents = events.Length;
+            Assert.True(errors.Count == 0, $"{line}:\n{string.Join("\n", errors)}");
+        }
 
         /// <summary>
         /// A file on this machine for the device's picker: a small PNG picture, or the given bytes

@@ -208,6 +208,13 @@ namespace MvvmCross.Platforms.Android.Binding.Views
     /// <summary>Puts a new adapter on a list or grid view; it keeps the old adapter's items and template unless it has its own.</summary>
     internal static class MvxListAdapterSwap
     {
+        /// <summary>The layout of the layout's MvxItemTemplate attribute ("@layout/name"), or 0.</summary>
+        public static int ItemTemplateId(Context context, IAttributeSet attrs)
+        {
+            var template = attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "MvxItemTemplate");
+            return template == null ? 0 : context.Resources.GetIdentifier(template.Substring(template.IndexOf('/') + 1), "layout", null);
+        }
+
         public static void SetAdapter(AbsListView view, IMvxAdapter value)
         {
             var old = view.Adapter as IMvxAdapter;
@@ -231,6 +238,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public MvxListView(Context context, IAttributeSet attrs, IMvxAdapter adapter) : base(context, attrs)
         {
             base.Adapter = adapter;
+            adapter.ItemTemplateId = MvxListAdapterSwap.ItemTemplateId(context, attrs);
         }
 
         protected MvxListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
@@ -270,6 +278,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public MvxGridView(Context context, IAttributeSet attrs, IMvxAdapter adapter) : base(context, attrs)
         {
             base.Adapter = adapter;
+            adapter.ItemTemplateId = MvxListAdapterSwap.ItemTemplateId(context, attrs);
         }
 
         protected MvxGridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)

@@ -36,29 +36,9 @@ namespace MvvmCross.Droid.Support.V4
             }
         }
 
-        public override void OnCreate(Bundle savedInstanceState)
-        {
-            base.OnCreate(savedInstanceState);
-            ViewModel?.ViewCreated();
-        }
-
-        public override void OnResume()
-        {
-            base.OnResume();
-            ViewModel?.ViewAppearing();
-            ViewModel?.ViewAppeared();
-        }
-
-        public override void OnPause()
-        {
-            ViewModel?.ViewDisappearing();
-            base.OnPause();
-        }
-
+        /// <summary>The bindings go with the fragment (the view model's life cycle is run by the presenter that shows it)</summary>
         public override void OnDestroy()
         {
-            ViewModel?.ViewDisappeared();
-            ViewModel?.ViewDestroy(true);
             BindingContext.ClearAllBindings();
             base.OnDestroy();
         }

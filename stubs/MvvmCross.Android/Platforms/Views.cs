@@ -29,6 +29,9 @@ namespace MvvmCross.Platforms.Android.Views
     {
         private IMvxViewModel _viewModel;
 
+        /// <summary>The view model whose life cycle the activity runs: the one its intent brought (one set before the activity is created, by a host that runs its life cycle, is only bound)</summary>
+        private IMvxViewModel _presentedViewModel;
+
         public MvxActivity()
         {
             BindingContext = new MvxAndroidBindingContext(this, this);
@@ -57,36 +60,42 @@ namespace MvvmCross.Platforms.Android.Views
             base.OnCreate(savedInstanceState);
             if (ViewModel == null)
             {
-                ViewModel = MvxAndroidViewPresenter.TakeViewModel(Intent);
+                ViewModel = _presentedViewModel = MvxAndroidViewPresenter.TakeViewModel(Intent);
             }
 
             MvxAndroidViewPresenter.Shown(this);
-            ViewModel?.ViewCreated();
+            _presentedViewModel?.ViewCreated();
+        }
+
+        /// <summary>The layout inflated and bound to the view model, as the content view.</summary>
+        public override void SetContentView(int layoutResID)
+        {
+            SetContentView(this.BindingInflate(layoutResID, null));
         }
 
         protected override void OnResume()
         {
             base.OnResume();
-            ViewModel?.ViewAppearing();
-            ViewModel?.ViewAppeared();
+            _presentedViewModel?.ViewAppearing();
+            _presentedViewModel?.ViewAppeared();
         }
 
         protected override void OnPause()
         {
-            ViewModel?.ViewDisappearing();
+            _presentedViewModel?.ViewDisappearing();
             base.OnPause();
         }
 
         protected override void OnStop()
         {
-            ViewModel?.ViewDisappeared();
+            _presentedViewModel?.ViewDisappeared();
             base.OnStop();
         }
 
         protected override void OnDestroy()
         {
             MvxAndroidViewPresenter.Closed(this);
-            ViewModel?.ViewDestroy(IsFinishing);
+            _presentedViewModel?.ViewDestroy(IsFinishing);
             BindingContext.ClearAllBindings();
             base.OnDestroy();
         }
