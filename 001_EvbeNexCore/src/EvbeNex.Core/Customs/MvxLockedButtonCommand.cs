@@ -17,7 +17,8 @@ namespace EvbeNex.Core.Customs
 
         /// <summary>
         /// Runs the action once at a time. An async void action reports its start and end to the synchronization context
-        /// it started on, so the action runs on a context that unlocks when that action has ended.
+        /// it started on, so the action runs on a context that unlocks when that action has ended; what the action starts
+        /// in its turn (a view's async toast) runs on the outer context and does not hold the lock.
         /// </summary>
         private class CommandLock : SynchronizationContext
         {
@@ -56,6 +57,7 @@ namespace EvbeNex.Core.Customs
             {
                 Interlocked.Increment(ref _runningOperations);
                 _outerContext?.OperationStarted();
+                SetSynchronizationContext(_outerContext);
             }
 
             public override void OperationCompleted()
