@@ -20,7 +20,7 @@ namespace EvbeNex.Droid.Views.Popups
             get => _webViewContent;
             set
             {
-                _webViewContent = value.Replace("\n", "<br/>");
+                _webViewContent = value?.Replace("\n", "<br/>");
                 string data = "<html>" +
                               "<head>" +
                               "<style type=\"text/css\">" +
