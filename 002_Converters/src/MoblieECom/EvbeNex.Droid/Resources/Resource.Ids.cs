@@ -88,6 +88,8 @@ namespace EvbeNex.Droid
             public const int req_date_item_height = 2131034123;
 
             public const int single_layout_margin = 2131034124;
+
+            public const int einvoice_item_height = 2131099753;
         }
 
         public class Drawable
