@@ -186,7 +186,8 @@ namespace EvbeNex.Tests
             var popup = (PopupOrderProductViewModel)phone.Top;
             Assert.Equal(16, popup.ProductCodeItemViewModels.Count);
 
-            phone.Play("run ProductCodeItemViewModels[2].ItemClickCommand", "set RequestedDeliveryDateItemViewModels[0].Quantity 20", "run OkClickCommand");
+            phone.Play("run ProductCodeItemViewModels[2].ItemClickCommand", "run RequestedDeliveryDateAddedCommand", "tap imageview_productorderitem_remove",
+                "set RequestedDeliveryDateItemViewModels[0].Quantity 20", "run OkClickCommand");
             var order = (OrderViewModel)phone.Top;
             Assert.Equal("EV9024P4-25", order.OrderItemLineViewModels.Single().OrderItemLineModel.ProductCode);
             Assert.True(phone.Saw(Toast("ProductAddedToOrder")));
