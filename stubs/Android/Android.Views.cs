@@ -517,12 +517,32 @@ namespace Android.Views
                 view.Id = (int)ResourceField("Id", f => f.Name == id.Substring(id.IndexOf('/') + 1)).GetValue(null);
             }
 
+            var tag = (string)element.Attribute(AndroidNamespace + "tag");
+            if (tag != null)
+            {
+                view.Tag = new Java.Lang.String(tag);
+            }
+
+            var background = (string)element.Attribute(AndroidNamespace + "background");
+            if (background != null && background.StartsWith("@drawable/"))
+            {
+                view.Background = Drawable(background.Substring("@drawable/".Length));
+            }
+
             foreach (var child in element.Elements())
             {
                 ((ViewGroup)view).AddView(Create(child));
             }
 
             return view;
+        }
+
+        /// <summary>The app's drawable of this name (Resources/drawable/&lt;name&gt;.xml beside the app): a shape is a GradientDrawable; one it doesn't ship throws, as on a device.</summary>
+        private static Android.Graphics.Drawables.Drawable Drawable(string name)
+        {
+            var path = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "drawable", name + ".xml");
+            var root = System.IO.File.Exists(path) ? System.Xml.Linq.XElement.Load(path) : throw new Android.Content.Res.Resources.NotFoundException($"drawable {name} is not in the app");
+            return root.Name.LocalName == "shape" ? new Android.Graphics.Drawables.GradientDrawable() : new Android.Graphics.Drawables.Drawable();
         }
 
         /// <summary>A constant of the app's Resource class (its kind: Layout, Id …).</summary>

@@ -28,6 +28,19 @@ namespace Java.Lang
         }
     }
 
+    /// <summary>A Java string (e.g. a view's tag read from its layout).</summary>
+    public sealed class String : Object
+    {
+        private readonly string _value;
+
+        public String(string value)
+        {
+            _value = value;
+        }
+
+        public override string ToString() => _value;
+    }
+
     public static class JavaSystem
     {
         public static long CurrentTimeMillis()
