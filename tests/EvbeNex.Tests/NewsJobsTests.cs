@@ -58,7 +58,7 @@ namespace EvbeNex.Tests
             phone.Play("run ShareCommand");
             Assert.Equal("https://www.youtube.com/watch?v=kJQP7kiw5Fk", LastShared.Url);
 
-            phone.Play("run PlayVideoCommand");
+            phone.Play("tap videoImage");
             Assert.Equal("kJQP7kiw5Fk", ((VideoFullScreenViewModel)phone.Top).YoutubeId);
         }
 

@@ -260,7 +260,7 @@ namespace EvbeNex.Tests
 
             phone.Play("run InWebViewImageClicked https://cms.example/uploads/tutorials/1.jpg");
             Top<PopupImageViewModel>(phone);
-            phone.Play("back", "run TagItemViewModels[1].ItemClickCommand");
+            phone.Play("back", "tap tv_tag_1");
             var tagged = Top<TutorialTagListViewModel>(phone);
             Assert.Equal(10, tagged.TutorialItemViewModels.Count);
             phone.Play("run ScrollToBottomCommand");
