@@ -517,6 +517,8 @@ namespace EvbeNex.Droid
             public const int view_tutorial_detail = 2131427638;
 
             public const int view_tutorial_tag_list = 2131427639;
+
+            public const int SalesVolumeStatisticItemView = 2131427850;
         }
 
         public class Mipmap
