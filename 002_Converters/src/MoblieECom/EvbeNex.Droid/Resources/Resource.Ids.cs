@@ -519,6 +519,10 @@ namespace EvbeNex.Droid
             public const int view_tutorial_tag_list = 2131427639;
 
             public const int SalesVolumeStatisticItemView = 2131427850;
+
+            public const int TagSelectPopupItemView = 2131427851;
+
+            public const int TagSelectPopupView = 2131427852;
         }
 
         public class Mipmap
