@@ -186,9 +186,10 @@ namespace Android.Views
 
         public int ScrollY { get; set; }
 
-        public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 0;
+        /// <summary>The size it is laid out with: its own, its parent's (the screen's at the top) where it matches its parent, 0 where it wraps its content (nothing is measured here).</summary>
+        public int Width => LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent ? Parent?.Width ?? Android.App.Application.Context.Resources.DisplayMetrics.WidthPixels : Math.Max(0, LayoutParameters?.Width ?? 0);
 
-        public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 0;
+        public int Height => LayoutParameters?.Height == ViewGroup.LayoutParams.MatchParent ? Parent?.Height ?? Android.App.Application.Context.Resources.DisplayMetrics.HeightPixels : Math.Max(0, LayoutParameters?.Height ?? 0);
 
         public int MeasuredWidth { get; private set; }
 
@@ -510,6 +511,7 @@ namespace Android.Views
                 .SelectMany(x => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(x))).First(x => x != null);
             var attributes = new XmlAttributeSet(element);
             var view = View.Make(type, Context, attributes);
+            view.LayoutParameters = new ViewGroup.MarginLayoutParams(Size(element, "layout_width"), Size(element, "layout_height"));
             ViewInflated?.Invoke(view, attributes);
             var id = (string)element.Attribute(AndroidNamespace + "id");
             if (id != null)
@@ -543,6 +545,15 @@ namespace Android.Views
             var path = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "drawable", name + ".xml");
             var root = System.IO.File.Exists(path) ? System.Xml.Linq.XElement.Load(path) : throw new Android.Content.Res.Resources.NotFoundException($"drawable {name} is not in the app");
             return root.Name.LocalName == "shape" ? new Android.Graphics.Drawables.GradientDrawable() : new Android.Graphics.Drawables.Drawable();
+        }
+
+        /// <summary>A layout size attribute: match_parent, wrap_content (or none), or a size in dp or px.</summary>
+        private int Size(System.Xml.Linq.XElement element, string name)
+        {
+            var value = (string)element.Attribute(AndroidNamespace + name) ?? "wrap_content";
+            return value == "match_parent" || value == "fill_parent" ? ViewGroup.LayoutParams.MatchParent
+                : value == "wrap_content" ? ViewGroup.LayoutParams.WrapContent
+                : (int)(float.Parse(value.TrimEnd('d', 'i', 'p', 'x'), System.Globalization.CultureInfo.InvariantCulture) * (value.EndsWith("px") ? 1 : Context.Resources.DisplayMetrics.Density));
         }
 
         /// <summary>A constant of the app's Resource class (its kind: Layout, Id …).</summary>
