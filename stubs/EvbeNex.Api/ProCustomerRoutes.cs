@@ -28,7 +28,7 @@ namespace EvbeNex.Api
             var eInvoiceConfig = new EInvoiceApiConfig();
 
             app.MapApi("GET", proConfig.GetAvailableNotificationCategories, true, store, request =>
-                WithCustomer(store, data, request, customer => ApiRoute.Json(CategoriesOf(customer, request.User, promotions))));
+                WithCustomer(store, data, request, customer => ApiRoute.Json(CategoriesOf(store, customer, request.User, promotions))));
             app.MapApi("GET", proConfig.GetCustomerCodeDiscountDetailsList, true, store, request =>
                 WithCustomer(store, data, request, customer => ApiRoute.Json(customer.Discounts)));
 
@@ -81,9 +81,9 @@ namespace EvbeNex.Api
                 .ToList();
 
         /// <summary>
-        /// The cards' totals and the latest item of each notification list (business info: the promotions seed, which only the CMS changes)
+        /// The cards' totals (the sales volume's from the sales records) and the latest item of each notification list (business info: the promotions seed, which only the CMS changes)
         /// </summary>
-        private static ProCustomerNotificationCategoriesDto CategoriesOf(ProCustomer customer, Account user, PromotionsData promotions)
+        private static ProCustomerNotificationCategoriesDto CategoriesOf(Store store, ProCustomer customer, Account user, PromotionsData promotions)
         {
             var country = user.User.Country;
             var latestPromotion = promotions.VisibleTo(user).Select(x => x.Promotion).OrderByDescending(x => x.CreatedTime).FirstOrDefault();
@@ -96,8 +96,8 @@ namespace EvbeNex.Api
                 CanViewAccountReveivableValue = customer.CanViewAccountReceivable,
                 AccountReceivableValue = customer.CanViewAccountReceivable ? receivables.Sum(x => x.Value) : (double?)null,
                 AccountReceivableUpdatedTime = customer.CanViewAccountReceivable ? receivables.Max(x => x.UpdatedTime) : null,
-                CanViewCustomerSaleVolume = customer.SalesVolumeTotal != null,
-                SalesVolumeTotal = customer.SalesVolumeTotal,
+                CanViewCustomerSaleVolume = customer.CanViewSalesVolume,
+                SalesVolumeTotal = customer.CanViewSalesVolume ? SalesVolumesRoutes.TotalOfCurrentYearOfCustomerUser(store, user.User.Id) : null,
                 CanViewCustomerCodeDiscount = customer.Discounts.Any(),
                 CustomerCodeDiscountMonthValue = customer.Discounts.Any() ? customer.Discounts.Sum(x => x.MonthDiscount) : (double?)null,
                 CustomerCodeDiscountMonthUpdatedTime = customer.Discounts.Max(x => x.UpdatedTime),
@@ -118,7 +118,7 @@ namespace EvbeNex.Api
     }
 
     /// <summary>
-    /// What a Pro customer's dashboard shows; an empty list or a null total hides its card
+    /// What a Pro customer's dashboard shows; an empty list or a false flag hides its card
     /// </summary>
     public class ProCustomer
     {
@@ -128,7 +128,10 @@ namespace EvbeNex.Api
 
         public bool CanViewEInvoice { get; set; }
 
-        public SalesVolumeTotal SalesVolumeTotal { get; set; }
+        /// <summary>
+        /// The sales volume card, its figure the sales of the current year over the user's customer codes
+        /// </summary>
+        public bool CanViewSalesVolume { get; set; }
 
         public List<CustomerCodeDiscountDetailsDto> Discounts { get; set; } = new List<CustomerCodeDiscountDetailsDto>();
 

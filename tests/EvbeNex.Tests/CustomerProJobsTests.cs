@@ -65,13 +65,14 @@ namespace EvbeNex.Tests
             var items = Dashboard(phone).ProCustomerItemViewModels;
             Assert.Equal("69.000.000 đ", ((CurrentAccountReceivableItemViewModel)items[0]).AccountReceivableValue);
             Assert.Equal("3.300.000 đ", ((CustomerCodeDiscountItemViewModel)items[2]).MonthDiscountValue);
+            var salesVolume = ((SalesVolumeItemViewModel)items[1]).TotalSalesVolumesQuantity;
 
             phone.Play("run ProCustomerItemViewModels[0].ItemClickCommand");
             Assert.IsType<PopupAccountReceivableDetailsViewModel>(phone.Top);
             phone.Play("back", "run ProCustomerItemViewModels[2].ItemClickCommand");
             Assert.Equal(2, ((PopupCustomerCodeDiscountDetailsViewModel)phone.Top).CustomerCodeDiscountDetailsItemViewModels.Count);
             phone.Play("back", "run ProCustomerItemViewModels[1].ItemClickCommand");
-            Assert.IsType<SalesVolumeForCustomerViewModel>(phone.Top);
+            Assert.Equal(salesVolume, ((SalesVolumeForCustomerViewModel)phone.Top).TotalSalesVolumesQuantity);
         }
 
         [Fact]
