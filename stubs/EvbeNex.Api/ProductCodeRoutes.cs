@@ -87,12 +87,13 @@ namespace EvbeNex.Api
         }
 
         /// <summary>
-        /// Prices of the posted product code ids that have one, and the pricing strategy of the user's country
+        /// Prices per kg of the posted product code ids that have one for the user's country, customer code (url arg {0}) and
+        /// factory ({1}), and the pricing strategy of the user's country
         /// </summary>
         private static IResult Prices(Store store, ProductCodesData data, ApiRequest request)
         {
             var ids = request.Body<List<Guid>>();
-            if (ids == null || !Guid.TryParse(request.Args[1], out _))
+            if (ids == null || !Guid.TryParse(request.Args[1], out var factoryId))
             {
                 return Results.StatusCode(StatusCodes.Status400BadRequest);
             }
@@ -102,15 +103,16 @@ namespace EvbeNex.Api
                 return ApiRoute.Json(new ProductCodePriceDto
                 {
                     PricingStrategy = data.PricingStrategies.TryGetValue(request.User.User.Country.ToString(), out var strategy) ? strategy : PricingStrategy.NormalPricing,
-                    ProductCodePrices = data.ProductCodes.Where(x => ids.Contains(x.Dto.Id) && x.Price.HasValue)
-                        .Select(x => new ProductCodePrice { ProductCode = x.Dto.Code, Price = x.Price }).ToList()
+                    ProductCodePrices = data.ProductCodes.Where(x => ids.Contains(x.Dto.Id))
+                        .Select(x => new ProductCodePrice { ProductCode = x.Dto.Code, Price = x.PriceFor(request.User.User.Country, request.Args[0], factoryId) })
+                        .Where(x => x.Price.HasValue).ToList()
                 });
             }
         }
     }
 
     /// <summary>
-    /// Seed/ProductCodes.json: the product codes with their price and the customer codes that may not order them
+    /// Seed/ProductCodes.json: the product codes with their prices and the customer codes that may not order them
     /// </summary>
     public class ProductCodesData
     {
@@ -126,8 +128,31 @@ namespace EvbeNex.Api
     {
         public ProductCodeDto Dto { get; set; }
 
-        public double? Price { get; set; }
+        public List<ProductCodePriceRecord> Prices { get; set; } = new List<ProductCodePriceRecord>();
 
         public List<Guid> UnsupportedCustomerCodeIds { get; set; } = new List<Guid>();
+
+        /// <summary>
+        /// The price per kg in the country's currency for the customer code at the factory: of the country's prices whose customer
+        /// code and factory, where named, are these, the one naming the customer code first, then the factory; null when none
+        /// </summary>
+        public double? PriceFor(Country country, string customerCode, Guid factoryId)
+            => Prices.Where(x => x.Country == country && (x.CustomerCode == null || x.CustomerCode == customerCode) && (x.FactoryId == null || x.FactoryId == factoryId))
+                .OrderByDescending(x => (x.CustomerCode != null ? 2 : 0) + (x.FactoryId != null ? 1 : 0))
+                .FirstOrDefault()?.Price;
+    }
+
+    /// <summary>
+    /// A price per kg of a product code in a country's currency, for one customer code or factory where named
+    /// </summary>
+    public class ProductCodePriceRecord
+    {
+        public Country Country { get; set; }
+
+        public string CustomerCode { get; set; }
+
+        public Guid? FactoryId { get; set; }
+
+        public double Price { get; set; }
     }
 }

@@ -127,6 +127,7 @@ namespace EvbeNex.Tests
             Assert.Equal("Order EV000010", detail.OrderName);
             Assert.Equal("Giao buổi sáng", detail.OrderNote);
             Assert.Equal("Nhà máy Long An", detail.TakingArea);
+            Assert.Equal("12.400.000 đ", detail.EstimatedAmount);
             Assert.Empty(((OrderViewModel)phone.Play("back", "run OrderClickCommand").Top).OrderItemLineViewModels);
 
             var list = (VietOrderListViewModel)phone.Play("back", MyOrders).Top;
@@ -147,7 +148,8 @@ namespace EvbeNex.Tests
             phone.Play($"set DeliveryDate {WorkingDay(3, Country.CAM)}", "run SendOrderCommand");
             var detail = (CamOrderDetailViewModel)phone.Top;
             Assert.Equal("Kampong Speu Factory", detail.TakingArea);
-            Assert.EndsWith("$", detail.OrderItemLineItemViewModels[0].Contents.Last());
+            Assert.Equal("515.00 $", detail.EstimatedAmount);
+            Assert.Equal("0.48 $", detail.OrderItemLineItemViewModels.First(x => x.Contents[0] == "EV7010P4B").Contents.Last());
         }
 
         [Fact]
@@ -160,7 +162,7 @@ namespace EvbeNex.Tests
             phone.Play("run FactoryItemViewModels[1].ItemClickCommand", "run OkClickCommand");
             var complete = (VietCompleteOrderViewModel)phone.Top;
             Assert.Equal("Nhà máy Đồng Nai", complete.TakingArea);
-            Assert.EndsWith("đ", complete.TotalOriginalPrice);
+            Assert.Equal("12.425.000 đ", complete.TotalOriginalPrice);
         }
 
         [Fact]
