@@ -38,7 +38,8 @@ namespace EvbeNex.Api
             app.MapApi("GET", config.GetOrderById, true, store, request => Locked(store, () => OrderOf(data, request, x => ApiRoute.Json(ResponseOf(data, x)))));
             app.MapApi("GET", config.GetOrderHistories, true, store, request => Locked(store, () => OrderOf(data, request, x => ApiRoute.Json(x.Histories))));
             app.MapApi("GET", config.GetOrderNotes, true, store, request => Locked(store, () => OrderOf(data, request, x => ApiRoute.Json(x.Notes))));
-            app.MapApi("POST", config.UpdateIsReadFlagOnOrder, true, store, request => Locked(store, () => OrderOf(data, request, x => ApiRoute.Json(x.IsRead = true))));
+            // only the order's own customer (the owner of its customer code) reading it marks it read
+            app.MapApi("POST", config.UpdateIsReadFlagOnOrder, true, store, request => Locked(store, () => OrderOf(data, request, x => ApiRoute.Json(x.IsRead |= CodeOf(data, x.Dto.CustomerCodeId)?.IsOwner(request.User) == true))));
             app.MapApi("GET", config.GetUnreadOnMyOrders, true, store, request => Locked(store, () => ApiRoute.Json(data.Orders.Any(x => IsMine(data, x, request.User) && !x.IsRead))));
             app.MapApi("POST", config.CreateOrder, true, store, request => Locked(store, () => Save(data, request.User, request.Body<OrderResponseDto>(), false)));
             app.MapApi("POST", config.EditOrder, true, store, request => Locked(store, () => Save(data, request.User, request.Body<OrderResponseDto>(), true)));

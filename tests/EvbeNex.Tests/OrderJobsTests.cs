@@ -375,9 +375,12 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void B31_TheUnreadOrdersIconShowsUntilTheUnreadOrderIsOpened()
+        public void B31_TheUnreadOrdersIconShowsUntilTheUnreadOrderIsOpenedByItsCustomer()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123");
+            using var phone = new Phone().LogIn("vnsales", "Sales123").Play(MyOrders);
+            var order = ((SalesStaffOrderListViewModel)phone.Top).SalesStaffOrderItemViewModels.FindIndex(x => x.ConfirmCode == "EV000002");
+            phone.Play($"run SalesStaffOrderItemViewModels[{order}].ItemClickCommand", "back",
+                "on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand").LogIn("vncustomer", "Customer123");
             Assert.True(((MasterViewModel)phone.Top).IsUnReadOrderIconShown);
 
             phone.Play(MyOrders, "run OrderItemViewModels[1].ItemClickCommand");
