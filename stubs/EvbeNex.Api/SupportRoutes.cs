@@ -23,8 +23,9 @@ namespace EvbeNex.Api
         {
             var config = new SupportApiConfig();
             var data = Store.LoadSeed<SupportData>("Support");
+            var provinces = Store.LoadSeed<Dictionary<Country, List<Location>>>("Provinces");
 
-            app.MapApi("POST", config.PostSupportRequest, true, store, request => Post(store, data, request.User, request.Body<SupportRequest>()));
+            app.MapApi("POST", config.PostSupportRequest, true, store, request => Post(store, data, provinces, request.User, request.Body<SupportRequest>()));
             app.MapApi("POST", config.PostSupportRequestImages, true, store, request => PostImages(store, data, request.User, request.Body<SupportRequestImage>()));
             app.MapApi("GET", config.GetSupportsByCustomer, true, store, request => Page(store, request, data.Questions.Where(x => x.CustomerId == request.User.User.Id)));
             app.MapApi("GET", config.GetSupportsBySupporter, true, store, request => IsSupporter(request.User) ? Page(store, request, QueueOf(store, data, request.User)) : Results.StatusCode(StatusCodes.Status403Forbidden));
@@ -62,9 +63,9 @@ namespace EvbeNex.Api
         }
 
         /// <summary>
-        /// A new question of the user: 400 without content; the answer is the stored question (its id for the images)
+        /// A new question of the user, with the region of its LocationId: 400 without content; the answer is the stored question (its id for the images)
         /// </summary>
-        private static IResult Post(Store store, SupportData data, Account user, SupportRequest question)
+        private static IResult Post(Store store, SupportData data, Dictionary<Country, List<Location>> provinces, Account user, SupportRequest question)
         {
             if (question == null || string.IsNullOrWhiteSpace(question.Content))
             {
@@ -75,6 +76,7 @@ namespace EvbeNex.Api
             {
                 question.Id = Guid.NewGuid();
                 question.CustomerId = user.User.Id;
+                question.Location = question.LocationId.HasValue ? ProvinceRoutes.Find(provinces, question.LocationId.Value) : null;
                 question.Status = SupportStatus.New;
                 question.CreatedTime = DateTime.Now;
                 question.AnswerContent = null;

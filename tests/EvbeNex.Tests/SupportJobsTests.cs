@@ -130,11 +130,13 @@ namespace EvbeNex.Tests
         public void C8_C9_AQuestionAskedIsTakenOnAnsweredAndThenRatedByItsAsker()
         {
             using var phone = new Phone().LogIn("camcustomer", "Customer123").Play("run NotificationProCommand", "run SendQuestionCommand");
-            phone.Play("set QuestionContent Is the starter feed fine for ducks?", "run OkClickCommand");
+            phone.Play("run SelectRegionCommand", "run LocationItemViewModels[2].ItemClickCommand", "run OkClickCommand",
+                "set QuestionContent Is the starter feed fine for ducks?", "run OkClickCommand");
 
             SwitchUser(phone, "camsupport", "Support123").Play("run MenuItemViewModels[0].ItemClickCommand", "run QuestionItemViewModels[0].ItemClickCommand");
             var details = Top<QuestionDetailsSupporterViewModel>(phone);
             Assert.Equal("Is the starter feed fine for ducks?", details.Content);
+            Assert.Equal("Battambang", details.RegionValue);
             phone.Play("run PickQuestionCommand", "run OkClickCommand");
             Assert.True(phone.Saw("toast: The question was taken"));
             Assert.Equal((SupportStatus.Received, "Answer the question"), (details.Status, details.Answered));
