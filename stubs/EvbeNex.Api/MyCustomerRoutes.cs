@@ -185,7 +185,7 @@ namespace EvbeNex.Api
 
         /// <summary>
         /// The staff's customers (a manager's: those of the staff he leads) whose name, customer code, potential code or
-        /// ERP code holds the text
+        /// ERP code holds the text; each named by its customer code, else its potential code
         /// </summary>
         private static IResult SearchMyCustomer(Store store, MyCustomerData data, ApiRequest request)
         {
@@ -202,7 +202,7 @@ namespace EvbeNex.Api
                 var found = data.Customers.Where(x => staffIds.Contains(x.StaffId)).Select(x => x.Info)
                     .Where(x => new[] { x.Name, x.CustomerCode, x.PotentialCode }.Concat((x.CustomerCodes ?? new List<CustomerCodeDto>()).Select(c => c.ERPCustomerCode))
                         .Any(value => value != null && value.Contains(text.Trim(), StringComparison.OrdinalIgnoreCase)))
-                    .Select(x => new ShortCustomer(x.Id, CodesOf(x), x.Name, x.Address, x.Phone, x.CustomerType, x.CustomerCode, x.CustomerType.ToString()))
+                    .Select(x => new ShortCustomer(x.Id, CodesOf(x), x.Name, x.Address, x.Phone, x.CustomerType, CodesOf(x), x.CustomerType.ToString()))
                     .ToList();
                 return ApiRoute.Json(found);
             }

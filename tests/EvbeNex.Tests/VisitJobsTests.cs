@@ -69,7 +69,7 @@ namespace EvbeNex.Tests
             using var phone = OnVisits("vnsales", "Sales123").Play("run SeeMoreCommand", "run CreateVisitCommand", "run CreateVisitCommand");
             Assert.True(phone.Saw("toast: Please choose a customer"));
 
-            phone.Play("run ChooseCustomerCommand", "set SearchCode Bình");
+            phone.Play("run ChooseCustomerCommand", "set SearchCode Hoa");
             var popup = (PopupSelectCustomerViewModel)phone.Top;
             for (var i = 0; i < 50 && popup.SelectCustomerItemViewModels == null; i++)
             {
@@ -79,14 +79,14 @@ namespace EvbeNex.Tests
             phone.Play("run SelectCustomerItemViewModels[0].ItemClickCommand", "run OkClickCommand",
                 "run SelectStartDateCommand", "run DateSelectedCommand", $"run DoneCalendarCommand {DateTime.Today.AddDays(3):yyyy-MM-dd}");
             Pick(phone, "ChooseTypeOfVisitCommand", 3);
-            Pick(phone, "ReasonOfVisitCommand", 1).Play("set VisitTypeOtherText Khảo sát trại", "set ContactPerson Chị Bình", "run CreateVisitCommand");
+            Pick(phone, "ReasonOfVisitCommand", 1).Play("set VisitTypeOtherText Khảo sát trại", "set ContactPerson Chị Hoa", "run CreateVisitCommand");
             Assert.True(phone.Saw("toast: Please enter the place"));
 
             phone.Play("set Location Trại gà Đồng Nai", "run CreateVisitCommand");
             Assert.True(phone.Saw("toast: The visit was created"));
             var list = Assert.IsType<VisitListViewModel>(phone.Top);
             var created = list.VisitMainItemViewModels[1];
-            Assert.Equal(("CDN0002 - Trần Thị Bình", "Khảo sát trại"), (created.CodeName, created.TypeOfVisit));
+            Assert.Equal(("40001233 - Ngô Thị Hoa", "Khảo sát trại"), (created.CodeName, created.TypeOfVisit));
 
             phone.Play("run VisitMainItemViewModels[1].ItemClickCommand", "run EditVisitCommand", "set Location Cửa hàng Biên Hòa", "run CreateVisitCommand");
             Assert.True(phone.Saw("toast: The visit was updated"));
