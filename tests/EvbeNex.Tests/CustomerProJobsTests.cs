@@ -222,6 +222,7 @@ namespace EvbeNex.Tests
             Assert.Equal("28", result.NumberOfExperimentDatesValue);
             Assert.Equal("357", result.ADGValue);
             Assert.Equal("NeedToImprove", result.ADGRate.ToString());
+            Assert.Equal("NeedToImprove", result.DFIRate.ToString());
             Assert.Equal("VeryGood", result.FCRRate.ToString());
 
             phone.Play("run SupportCommand");
