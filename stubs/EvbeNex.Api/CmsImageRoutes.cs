@@ -14,21 +14,22 @@ using Microsoft.AspNetCore.Http;
 namespace EvbeNex.Api
 {
     /// <summary>
-    /// The CMS's pictures that the seeds name (products, promotions, news, tutorials): the pictures themselves are not
-    /// here, so each is drawn as a plain PNG picture of a colour of its own
+    /// The CMS's pictures and files that the seeds name (products, promotions, news, tutorials): they are not here, so each
+    /// picture is drawn as a plain PNG picture of a colour of its own, and each other file is a line of plain text
     /// </summary>
     public static class CmsImageRoutes
     {
         private const int Width = 64;
         private const int Height = 48;
-        private static readonly Regex ImagePath = new Regex(@"(?<=[""/])(?:images|files|uploads)/[^""\\\s]+\.(?:jpg|jpeg|png)");
+        private static readonly Regex FilePath = new Regex(@"(?<=[""/])(?:images|files|uploads)/[^""\\\s]+\.\w+");
 
         public static void Map(WebApplication app)
         {
             var folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             var paths = Directory.GetFiles(Path.Combine(folder, "Seed"), "*.json").Append(Path.Combine(folder, "seed.json"))
-                .SelectMany(file => ImagePath.Matches(File.ReadAllText(file)).Select(x => x.Value)).ToHashSet();
-            app.MapGet("/{**path}", (string path) => paths.Contains(path) ? Results.Bytes(Picture(path), "image/png") : Results.NotFound());
+                .SelectMany(file => FilePath.Matches(File.ReadAllText(file)).Select(x => x.Value)).ToHashSet();
+            app.MapGet("/{**path}", (string path) => !paths.Contains(path) ? Results.NotFound()
+                : Regex.IsMatch(path, @"\.(?:jpg|jpeg|png)$") ? Results.Bytes(Picture(path), "image/png") : Results.Text(Path.GetFileName(path), "text/plain"));
         }
 
         private static byte[] Picture(string path)

@@ -243,6 +243,13 @@ namespace EvbeNex.Api
             app.MapApi("POST", config.ApproveReport, true, store, request => Locked(store, () => Feedback(data, request, VisitReportStatus.Approved)));
             app.MapApi("POST", config.RejectReport, true, store, request => Locked(store, () => Feedback(data, request, VisitReportStatus.Rejected)));
 
+            // a report's file, at the path it was given
+            app.MapGet("/Uploads/Visits/{id}/{name}", (string id, string name) => Locked(store, () =>
+            {
+                var file = Find(data, id)?.Attachments.FirstOrDefault(x => x.AttachmentName == name);
+                return file == null ? Results.NotFound() : Results.Bytes(Convert.FromBase64String(file.Base64String), "application/octet-stream");
+            }));
+
             #endregion
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 using Host = AndroidHost.Program;
@@ -15,6 +16,11 @@ namespace EvbeNex.Tests
     /// </summary>
     public sealed class Phone : IDisposable
     {
+        /// <summary>
+        /// The names of the servers of the app's pictures and files, which the device's hosts file points at the server
+        /// </summary>
+        private static readonly string[] CmsHosts = { "cms.example", "cms.portal.example", "cms.feedportal.example" };
+
         private readonly WebApplication _server;
 
         /// <param name="seedPath">the server's store (default: its seed.json)</param>
@@ -25,7 +31,7 @@ namespace EvbeNex.Tests
             _server = EvbeNex.Api.Program.CreateApp(new[] { "--urls", "http://127.0.0.1:0" }, seedPath);
             _server.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("EVBENEX_API_URL", _server.Urls.First() + "/");
-            Environment.SetEnvironmentVariable("ANDROID_HOSTS", "cms.example=" + _server.Urls.First());
+            Environment.SetEnvironmentVariable("ANDROID_HOSTS", string.Join(";", CmsHosts.Select(x => x + "=" + _server.Urls.First())));
             Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Directory.CreateTempSubdirectory("evbenex-device").FullName);
             Host.Start();
         }
@@ -60,6 +66,17 @@ namespace EvbeNex.Tests
         /// Launches the app again on the same device (what it saved stays), against the same server
         /// </summary>
         public void Relaunch() => Host.Start();
+
+        /// <summary>
+        /// What the device downloads at a url of the app's pictures and files (an error when the server has nothing there)
+        /// </summary>
+        public byte[] Download(string url)
+        {
+            var uri = new Uri(url);
+            Assert.Contains(uri.Host, CmsHosts);
+            using var http = new HttpClient();
+            return http.GetByteArrayAsync(_server.Urls.First() + uri.PathAndQuery).Result;
+        }
 
         /// <summary>
         /// A file on this machine for the device's picker: a small PNG picture, or the given bytes

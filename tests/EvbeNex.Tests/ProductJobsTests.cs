@@ -220,6 +220,8 @@ namespace EvbeNex.Tests
             phone.Play("run OkClickCommand");
             var detail = (PromotionDetailViewModel)phone.Top;
             Assert.Equal(2, detail.AttachFileItemViewModels.Count);
+            phone.Play("run AttachFileItemViewModels[0].OpenFileCommand");
+            Assert.NotEmpty(phone.Download(MasterViewModel.Instance.CurrentFileUrl));
             Assert.True(detail.IsConfirmShown);
             phone.Play("run ConfirmReceivedFileCommand", "back", "run PromotionItemViewModels[1].ItemClickCommand");
             Assert.True(phone.Saw(Toast("ConfirmReceivedFileSuccess")));

@@ -124,7 +124,8 @@ namespace EvbeNex.Tests
         {
             using var phone = OnVisits("vnsales", "Sales123").Play("run ReportMainItemViewModels[0].ItemClickCommand", "run UpdateReportCommand");
             Assert.IsType<UpdateReportViewModel>(phone.Top);
-            phone.Play("run AttachPhotoCommand", "pick " + Phone.File("farm.png"));
+            var farm = Phone.File("farm.png");
+            phone.Play("run AttachPhotoCommand", "pick " + farm);
             phone.Play("set Result Khách đặt 3 tấn cám gà", "run UpdateReportCommand");
             Assert.True(phone.Saw("toast: The report was updated"));
 
@@ -136,6 +137,8 @@ namespace EvbeNex.Tests
             var detail = Assert.IsType<VisitDetailViewModel>(phone.Top);
             Assert.Equal(("Khách đặt 3 tấn cám gà", "farm.png"), (detail.ReportContent, detail.AttachFileItemViewModels.Single().FileName));
             Assert.True(detail.IsOnlyFeedbackShown);
+            phone.Play("run AttachFileItemViewModels[0].OpenFileCommand");
+            Assert.Equal(System.IO.File.ReadAllBytes(farm), phone.Download(MasterViewModel.Instance.CurrentFileUrl));
 
             phone.Play("run FeedbackCommand", "run SendCommand");
             Assert.True(phone.Saw("toast: Please enter the response"));
