@@ -1,5 +1,6 @@
 // Stand-in for the Android device (stubs/AndroidHost): part of the console host that starts the app and plays taps.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
@@ -30,7 +31,7 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// The "main thread" context: what is posted to it runs on the thread pool, counted as work
+        /// The "main thread" context: what is posted to it runs on the host's main thread, one at a time, counted as work
         /// </summary>
         public SynchronizationContext Context { get; }
 
@@ -44,26 +45,12 @@ namespace AndroidHost
         public void MarkActivity() => Interlocked.Exchange(ref _lastActivityTicks, DateTime.UtcNow.Ticks);
 
         /// <summary>
-        /// Runs the action on the calling thread with the host context, then waits until its work is over
+        /// Runs the action on the main thread, as a tap is, then waits until its work is over
         /// </summary>
         public void Run(Action action)
         {
-            var previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(Context);
             MarkActivity();
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                ReportError(e);
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(previous);
-            }
-
+            Context.Post(unused => action(), null);
             WaitUntilIdle();
         }
 
@@ -145,25 +132,36 @@ namespace AndroidHost
     }
 
     /// <summary>
-    /// Stands in for the UI thread's context: posted continuations run on the thread pool with this context set,
-    /// so that async void commands keep coming back here and their exceptions are reported instead of ending the process
+    /// Stands in for the UI thread's context, a phone's main looper: what is posted to it runs on one thread, one callback at a
+    /// time in the order posted, with this context set, so that async void commands keep coming back here and their exceptions
+    /// are reported instead of ending the process
     /// </summary>
     public class HostSynchronizationContext : SynchronizationContext
     {
         private readonly WorkTracker _tracker;
+        private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _queue = new BlockingCollection<(SendOrPostCallback, object)>();
 
         public HostSynchronizationContext(WorkTracker tracker)
         {
             _tracker = tracker;
+            new Thread(Loop) { IsBackground = true, Name = "main" }.Start();
         }
 
         public override void Post(SendOrPostCallback callback, object state)
         {
             _tracker.BeginCallback();
-            ThreadPool.QueueUserWorkItem(unused =>
+            _queue.Add((callback, state));
+        }
+
+        public override void Send(SendOrPostCallback callback, object state) => callback(state);
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        private void Loop()
+        {
+            SetSynchronizationContext(this);
+            foreach (var (callback, state) in _queue.GetConsumingEnumerable())
             {
-                var previous = Current;
-                SetSynchronizationContext(this);
                 try
                 {
                     callback(state);
@@ -174,14 +172,9 @@ namespace AndroidHost
                 }
                 finally
                 {
-                    SetSynchronizationContext(previous);
                     _tracker.EndCallback();
                 }
-            });
+            }
         }
-
-        public override void Send(SendOrPostCallback callback, object state) => callback(state);
-
-        public override SynchronizationContext CreateCopy() => this;
     }
 }

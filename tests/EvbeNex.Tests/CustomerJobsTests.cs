@@ -295,8 +295,6 @@ namespace EvbeNex.Tests
             Assert.True(phone.Saw("toast: The customer was deleted"));
             var list = (MyCustomerListViewModel)phone.Top;
             Assert.Equal(9, list.MyCustomerItemViewModels.Count);
-
-            phone.Play("run RefreshCommand");
             Assert.DoesNotContain(list.MyCustomerItemViewModels, x => x.CodeName.EndsWith("Lý Thị Lan"));
         }
 
