@@ -171,6 +171,20 @@ namespace AndroidHost
         }
 
         /// <summary>
+        /// True when something happened since the last report
+        /// </summary>
+        public bool HasNews
+        {
+            get
+            {
+                lock (_lock)
+                {
+                    return _events.Count > 0 || _changedOfTop.Count > 0;
+                }
+            }
+        }
+
+        /// <summary>
         /// True while a view model on the screen shows its busy indicator
         /// </summary>
         public bool IsIndicatorShown()

@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Input;
 using EvbeNex.Core.Messages;
 using EvbeNex.Droid;
@@ -19,6 +20,7 @@ namespace AndroidHost
     {
         private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | tap <view id> | pick [file] | back | on <ViewModel> <command> | quit";
 
+        private static readonly object Screen = new object();
         private static WorkTracker _tracker;
         private static MvxSubscriptionToken _toastToken;
 
@@ -30,6 +32,7 @@ namespace AndroidHost
         public static int Main(string[] args)
         {
             Start();
+            new Thread(ReportBetweenLines) { IsBackground = true }.Start();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -39,18 +42,21 @@ namespace AndroidHost
                     continue;
                 }
 
-                if (Console.IsInputRedirected)
+                lock (Screen)
                 {
-                    Console.WriteLine("> " + line);
-                }
+                    if (Console.IsInputRedirected)
+                    {
+                        Console.WriteLine("> " + line);
+                    }
 
-                if (line == "quit")
-                {
-                    break;
-                }
+                    if (line == "quit")
+                    {
+                        break;
+                    }
 
-                var showTop = Play(line);
-                Presenter.Report(showTop);
+                    var showTop = Play(line);
+                    Presenter.Report(showTop);
+                }
             }
 
             // background work of the app (timers, requests) must not keep the device stand-in alive
@@ -78,6 +84,26 @@ namespace AndroidHost
                 setup.StartAsync().ContinueWith(task => Presenter.Note("error: " + Describe(task.Exception)), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
             });
             Presenter.Report();
+        }
+
+        /// <summary>
+        /// What happens while the host waits for a line (timers: a search after the last key, a popup closing itself) is
+        /// printed once its work is over
+        /// </summary>
+        private static void ReportBetweenLines()
+        {
+            while (true)
+            {
+                Thread.Sleep(200);
+                lock (Screen)
+                {
+                    if (Presenter.HasNews)
+                    {
+                        _tracker.WaitUntilIdle();
+                        Presenter.Report();
+                    }
+                }
+            }
         }
 
         /// <summary>

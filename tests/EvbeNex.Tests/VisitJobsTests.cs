@@ -169,6 +169,12 @@ namespace EvbeNex.Tests
             using var phone = OnVisits("vnsales", "Sales123").Play("run VisitMainItemViewModels[0].ItemClickCommand", "run ShowHistoryCommand");
 
             Assert.True(phone.Saw("toast: No report history yet"));
+            for (var i = 0; i < 50 && phone.Top is PopupVisitReportHistoryViewModel; i++)
+            {
+                Thread.Sleep(100); // the popup closes itself after 3 s
+            }
+
+            Assert.IsType<VisitDetailViewModel>(phone.Top);
         }
 
         [Fact]
