@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Input;
 using EvbeNex.Core.Messages;
+using EvbeNex.Core.ViewModels;
+using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Droid;
 using MvvmCross;
 using MvvmCross.Navigation;
@@ -190,7 +192,7 @@ namespace AndroidHost
                         return false;
 
                     case "back":
-                        if (ViewModelPrinter.Read(top, "BackCommand") is ICommand back)
+                        if ((ViewModelPrinter.Read(top, "BackCommand") ?? PhoneBackButtonOf(top)) is ICommand back)
                         {
                             _tracker.Run(() => back.Execute(null));
                         }
@@ -211,6 +213,15 @@ namespace AndroidHost
                 Console.WriteLine("error: " + Describe(e));
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The phone's back button (the shell's BackCommand) when it closes the popup: the popup is the last of the shell's back list
+        /// </summary>
+        private static ICommand PhoneBackButtonOf(object popup)
+        {
+            var shell = Presenter.Stack.OfType<MasterViewModel>().LastOrDefault();
+            return popup is IPopupViewModel && shell?.BackObjectList.Count > 0 && shell.BackObjectList.Peek() == popup ? shell.BackCommand : null;
         }
 
         private static void RunCommand(object top, string path, string argumentText)

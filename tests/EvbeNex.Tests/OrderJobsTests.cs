@@ -163,6 +163,9 @@ namespace EvbeNex.Tests
             var complete = (VietCompleteOrderViewModel)phone.Top;
             Assert.Equal("Nhà máy Đồng Nai", complete.TakingArea);
             Assert.Equal("12.425.000 đ", complete.TotalOriginalPrice);
+
+            phone.Play("run SelectFactoryCommand", "back", "on MasterViewModel back");
+            Assert.IsType<OrderViewModel>(phone.Top);
         }
 
         [Fact]
