@@ -2,8 +2,11 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Input;
 using EvbeNex.Core.Messages;
+using EvbeNex.Core.ViewModels;
+using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Droid;
 using MvvmCross;
 using MvvmCross.Navigation;
@@ -19,6 +22,7 @@ namespace AndroidHost
     {
         private const string Help = "commands: show [Path] | set <Path> <text> | run <Path> [argument | @Path] | tap <view id> | pick [file] | back | on <ViewModel> <command> | quit";
 
+        private static readonly object Screen = new object();
         private static WorkTracker _tracker;
         private static MvxSubscriptionToken _toastToken;
 
@@ -30,6 +34,7 @@ namespace AndroidHost
         public static int Main(string[] args)
         {
             Start();
+            new Thread(ReportBetweenLines) { IsBackground = true }.Start();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -39,18 +44,21 @@ namespace AndroidHost
                     continue;
                 }
 
-                if (Console.IsInputRedirected)
+                lock (Screen)
                 {
-                    Console.WriteLine("> " + line);
-                }
+                    if (Console.IsInputRedirected)
+                    {
+                        Console.WriteLine("> " + line);
+                    }
 
-                if (line == "quit")
-                {
-                    break;
-                }
+                    if (line == "quit")
+                    {
+                        break;
+                    }
 
-                var showTop = Play(line);
-                Presenter.Report(showTop);
+                    var showTop = Play(line);
+                    Presenter.Report(showTop);
+                }
             }
 
             // background work of the app (timers, requests) must not keep the device stand-in alive
@@ -78,6 +86,26 @@ namespace AndroidHost
                 setup.StartAsync().ContinueWith(task => Presenter.Note("error: " + Describe(task.Exception)), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
             });
             Presenter.Report();
+        }
+
+        /// <summary>
+        /// What happens while the host waits for a line (timers: a search after the last key, a popup closing itself) is
+        /// printed once its work is over
+        /// </summary>
+        private static void ReportBetweenLines()
+        {
+            while (true)
+            {
+                Thread.Sleep(200);
+                lock (Screen)
+                {
+                    if (Presenter.HasNews)
+                    {
+                        _tracker.WaitUntilIdle();
+                        Presenter.Report();
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -164,7 +192,7 @@ namespace AndroidHost
                         return false;
 
                     case "back":
-                        if (ViewModelPrinter.Read(top, "BackCommand") is ICommand back)
+                        if ((ViewModelPrinter.Read(top, "BackCommand") ?? PhoneBackButtonOf(top)) is ICommand back)
                         {
                             _tracker.Run(() => back.Execute(null));
                         }
@@ -185,6 +213,15 @@ namespace AndroidHost
                 Console.WriteLine("error: " + Describe(e));
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The phone's back button (the shell's BackCommand) when it closes the popup: the popup is the last of the shell's back list
+        /// </summary>
+        private static ICommand PhoneBackButtonOf(object popup)
+        {
+            var shell = Presenter.Stack.OfType<MasterViewModel>().LastOrDefault();
+            return popup is IPopupViewModel && shell?.BackObjectList.Count > 0 && shell.BackObjectList.Peek() == popup ? shell.BackCommand : null;
         }
 
         private static void RunCommand(object top, string path, string argumentText)
