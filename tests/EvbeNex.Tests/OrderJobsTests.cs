@@ -15,6 +15,7 @@ using MvvmCross;
 using MvvmCross.Plugin.PhoneCall;
 using MvvmCross.Plugin.WebBrowser;
 using Xunit;
+using Host = AndroidHost.Program;
 
 namespace EvbeNex.Tests
 {
@@ -120,10 +121,11 @@ namespace EvbeNex.Tests
             phone.Play("run SendOrderCommand");
             Assert.True(phone.Saw("toast: Please choose a factory"));
 
-            phone.Play("run SelectFactoryCommand", "run FactoryItemViewModels[0].ItemClickCommand", "run OkClickCommand",
+            phone.Play("run SelectFactoryCommand", "back", "run SelectFactoryCommand", "run FactoryItemViewModels[0].ItemClickCommand", "run OkClickCommand",
                 "set OrderNote Giao buổi sáng", "run SendOrderCommand");
             var detail = (VietOrderDetailViewModel)phone.Top;
             Assert.True(phone.Saw("toast: The order was placed"));
+            Assert.DoesNotContain(Host.Presenter.Stack, x => x is OrderViewModel || x is VietCompleteOrderViewModel);
             Assert.Equal("Order EV000010", detail.OrderName);
             Assert.Equal("Giao buổi sáng", detail.OrderNote);
             Assert.Equal("Nhà máy Long An", detail.TakingArea);

@@ -261,7 +261,10 @@ namespace EvbeNex.Core.ViewModels.Orders.CompleteOrders
         protected internal override void OnBackMessage(BackMessage targetBackObject)
         {
             base.OnBackMessage(targetBackObject);
-            ChildMasterViewModel.PopViewModelFromRecentStackOfCompletingOrder(this);
+            if (targetBackObject?.ViewModel == this)
+            {
+                ChildMasterViewModel.PopViewModelFromRecentStackOfCompletingOrder(this);
+            }
         }
         #endregion
 

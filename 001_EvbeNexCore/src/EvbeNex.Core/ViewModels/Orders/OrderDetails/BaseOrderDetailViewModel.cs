@@ -305,7 +305,10 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
         protected internal override void OnBackMessage(BackMessage obj)
         {
             base.OnBackMessage(obj);
-            ChildMasterViewModel.PopViewModelFromRecentStackOfCompletingOrder(this);
+            if (obj?.ViewModel == this)
+            {
+                ChildMasterViewModel.PopViewModelFromRecentStackOfCompletingOrder(this);
+            }
         }
 
         protected override void UnRegisterEvent()

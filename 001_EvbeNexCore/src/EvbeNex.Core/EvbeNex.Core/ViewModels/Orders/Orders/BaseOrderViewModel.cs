@@ -109,9 +109,8 @@ namespace EvbeNex.Core.ViewModels.Orders.Orders
             if (obj != null && obj.ViewModel == this)
             {
                 UnRegisterEvent();
+                ChildMasterViewModel.PopViewModelFromRecentStackOfCompletingOrder(this);
             }
-
-            ChildMasterViewModel.PopViewModelFromRecentStackOfCompletingOrder(this);
 
             base.OnBackMessage(obj);
         }
