@@ -402,6 +402,12 @@ namespace EvbeNex.Droid
             public const int vietLogoLayout = 2131231590;
 
             public const int wvContent = 2131231591;
+
+            public const int adgRate = 2131231700;
+
+            public const int dfiRate = 2131231701;
+
+            public const int fcrRate = 2131231702;
         }
 
         public partial class Layout
