@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using MvvmCross.Commands;
 
@@ -17,7 +18,8 @@ namespace EvbeNex.Core.Customs
 
         /// <summary>
         /// Runs the action once at a time. An async void action reports its start and end to the synchronization context
-        /// it started on, so the action runs on a context that unlocks when that action has ended.
+        /// it started on, so the action runs on a context that unlocks when that action has ended; what the action starts in
+        /// turn (a view's toast shown for it) runs on the outer context and does not hold the lock.
         /// </summary>
         private class CommandLock : SynchronizationContext
         {
@@ -40,7 +42,11 @@ namespace EvbeNex.Core.Customs
 
                 _outerContext = Current;
                 _runningOperations = 1;
-                SetSynchronizationContext(this);
+                if (_execute.Method.IsDefined(typeof(AsyncStateMachineAttribute), false))
+                {
+                    SetSynchronizationContext(this);
+                }
+
                 try
                 {
                     _execute();
@@ -56,6 +62,7 @@ namespace EvbeNex.Core.Customs
             {
                 Interlocked.Increment(ref _runningOperations);
                 _outerContext?.OperationStarted();
+                SetSynchronizationContext(_outerContext);
             }
 
             public override void OperationCompleted()
