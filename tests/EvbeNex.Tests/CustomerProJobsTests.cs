@@ -221,6 +221,7 @@ namespace EvbeNex.Tests
             Assert.Equal("28", result.NumberOfExperimentDatesValue);
             Assert.Equal("357", result.ADGValue);
             Assert.Equal("NeedToImprove", result.ADGRate.ToString());
+            Assert.Equal(I18N.Current["RateNeedToImprove"], ((Android.Widget.TextView)AndroidHost.Program.Presenter.Views.Find(result, "adgRate")).Text);
             Assert.Equal("VeryGood", result.FCRRate.ToString());
 
             phone.Play("run SupportCommand");

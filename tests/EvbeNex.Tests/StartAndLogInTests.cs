@@ -1,6 +1,7 @@
 using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Accounts;
 using EvbeNex.Core.ViewModels.Settings.AccountInfos;
+using EvbeNex.Shared.Enums;
 using Xunit;
 
 namespace EvbeNex.Tests
@@ -25,9 +26,9 @@ namespace EvbeNex.Tests
         public void A5_WrongPasswordShowsTheAppsMessageAndStaysOnLogIn()
         {
             using var phone = new Phone();
-            phone.LogIn("camcustomer", "Wrong1234");
+            phone.Play("tap camSelectBtn").LogIn("camcustomer", "Wrong1234");
 
-            Assert.IsType<LoginViewModel>(phone.Top);
+            Assert.Equal(Country.CAM, Assert.IsType<LoginViewModel>(phone.Top).SelectedCountry);
             Assert.False(phone.Saw("MasterViewModel"));
             Assert.True(phone.Saw("toast:"));
         }
