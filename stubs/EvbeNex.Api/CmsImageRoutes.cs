@@ -14,8 +14,9 @@ using Microsoft.AspNetCore.Http;
 namespace EvbeNex.Api
 {
     /// <summary>
-    /// The CMS's pictures and files that the seeds name (products, promotions, news, tutorials): they are not here, so each
-    /// picture is drawn as a plain PNG picture of a colour of its own, and each other file is a line of plain text
+    /// The CMS's pictures and files that the seeds name (products, promotions, news, tutorials), and the thumbnails the CMS
+    /// makes of the pictures: they are not here, so each picture is drawn as a plain PNG picture of a colour of its own,
+    /// and each other file is a line of plain text
     /// </summary>
     public static class CmsImageRoutes
     {
@@ -28,7 +29,7 @@ namespace EvbeNex.Api
             var folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             var paths = Directory.GetFiles(Path.Combine(folder, "Seed"), "*.json").Append(Path.Combine(folder, "seed.json"))
                 .SelectMany(file => FilePath.Matches(File.ReadAllText(file)).Select(x => x.Value)).ToHashSet();
-            app.MapGet("/{**path}", (string path) => !paths.Contains(path) ? Results.NotFound()
+            app.MapGet("/{**path}", (string path) => !paths.Contains(path.Replace("/thumbnail-", "/")) ? Results.NotFound()
                 : Regex.IsMatch(path, @"\.(?:jpg|jpeg|png)$") ? Results.Bytes(Picture(path), "image/png") : Results.Text(Path.GetFileName(path), "text/plain"));
         }
 
