@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using MvvmCross.Binding.Bindings.Source;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Converters;
@@ -135,6 +136,10 @@ namespace MvvmCross.Binding.Bindings
         private void UpdateTarget()
         {
             var value = _source.TryGetValue(out var sourceValue) ? Convert(sourceValue) : _description.FallbackValue;
+            // the view gets the change on its own thread, posted out of the context that raised it (a command's):
+            // what the view starts then is not that context's work
+            var raisingContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             _updatingTarget = true;
             try
             {
@@ -143,6 +148,7 @@ namespace MvvmCross.Binding.Bindings
             finally
             {
                 _updatingTarget = false;
+                SynchronizationContext.SetSynchronizationContext(raisingContext);
             }
         }
 

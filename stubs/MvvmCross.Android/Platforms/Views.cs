@@ -55,7 +55,7 @@ namespace MvvmCross.Platforms.Android.Views
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            if (ViewModel == null)
+            if (ViewModel == null && DataContext == null)
             {
                 ViewModel = MvxAndroidViewPresenter.TakeViewModel(Intent);
             }
