@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Accounts;
 using EvbeNex.Core.ViewModels.Accounts.ForgotPasswords;
+using EvbeNex.Core.ViewModels.NewsCore;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.Settings;
 using EvbeNex.Core.ViewModels.Settings.AccountInfos;
@@ -58,7 +59,7 @@ namespace EvbeNex.Tests
             var expected = tabs.Split(',');
             for (var i = 0; i < expected.Length; i++)
             {
-                phone.Play($"run MenuItemViewModels[{i}].ItemClickCommand");
+                phone.Play($"on MasterViewModel run MenuItemViewModels[{i}].ItemClickCommand");
                 Assert.Equal(expected[i], phone.Top.GetType().Name);
                 phone.Play("back");
             }
@@ -77,7 +78,7 @@ namespace EvbeNex.Tests
             };
             foreach (var (command, screen) in screens)
             {
-                phone.Play("run " + command);
+                phone.Play("on MasterViewModel run " + command);
                 Assert.Equal(screen, phone.Top.GetType().Name);
                 phone.Play("back");
             }
@@ -86,8 +87,8 @@ namespace EvbeNex.Tests
         [Fact]
         public void A2_GuestsMustLogInForTheirOrders()
         {
-            using var phone = new Phone().Play("run GuestLoginByUsernameCommand", "run MyOrderClickCommand");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            using var phone = new Phone().Play("run GuestLoginByUsernameCommand", "on MasterViewModel run MyOrderClickCommand");
+            Assert.IsType<NewsMainViewModel>(phone.Top);
             Assert.True(Toasted(phone, "LoginRequired"));
         }
 
@@ -95,16 +96,16 @@ namespace EvbeNex.Tests
         public void A2_LeftMenuOpensTheTerms_A16_LanguageButtonsSwitchTheTexts()
         {
             using var phone = new Phone().LogIn("vnfarmer", "Farmer123");
-            var master = (MasterViewModel)phone.Top;
-            phone.Play("run VnClickCommand");
+            var master = (MasterViewModel)Host.Presenter.Stack[0];
+            phone.Play("on MasterViewModel run VnClickCommand");
             Assert.True(master.IsVietnameseClicked);
             Assert.NotEqual("Settings", master.MenuItemViewModels.Last().MenuTitle);
 
-            phone.Play("run EnClickCommand");
+            phone.Play("on MasterViewModel run EnClickCommand");
             Assert.False(master.IsVietnameseClicked);
             Assert.Equal("Settings", master.MenuItemViewModels.Last().MenuTitle);
 
-            phone.Play("run TermOfUseClickCommand");
+            phone.Play("on MasterViewModel run TermOfUseClickCommand");
             Assert.Contains("in Vietnam", ((PopupTermOfUseViewModel)phone.Top).LicenseContent);
         }
 
@@ -126,7 +127,7 @@ namespace EvbeNex.Tests
             Assert.True(Toasted(phone, "ConfirmCodeSent"));
 
             phone.Play($"set ConfirmCode {CodeSentTo("0901000004")}", "run ConfirmCommand");
-            Assert.Equal(VnSalesName, Assert.IsType<MasterViewModel>(phone.Top).FullName);
+            Assert.Equal(VnSalesName, Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]).FullName);
             Assert.True(phone.Saw("[closed] LoginViewModel"));
         }
 
@@ -167,7 +168,7 @@ namespace EvbeNex.Tests
             using var phone = new Phone().Play("run RegisterByPhoneNumberCommand", "set PhoneNumberText 0907654321", "run RegisterCommand");
             Assert.IsType<PhoneVerificationViewModel>(phone.Top);
 
-            phone.Play($"set ConfirmCode {CodeSentTo("0907654321")}", "run ConfirmCommand", "run AccountInfoClickCommand");
+            phone.Play($"set ConfirmCode {CodeSentTo("0907654321")}", "run ConfirmCommand", "on MasterViewModel run AccountInfoClickCommand");
             Assert.Equal("0907654321", ((VietAccountInfoViewModel)phone.Top).PhoneValue);
         }
 
@@ -192,7 +193,7 @@ namespace EvbeNex.Tests
                 "set Password Sokha123", "set ConfirmPassword Sokha123", "set FullName Sokha Chan", "run RegisterCommand");
             Assert.IsType<LoginViewModel>(phone.Top);
 
-            phone.LogIn("sokha.chan", "Sokha123").Play("run AccountInfoClickCommand");
+            phone.LogIn("sokha.chan", "Sokha123").Play("on MasterViewModel run AccountInfoClickCommand");
             Assert.Equal("Sokha Chan", ((CamAccountInfoViewModel)phone.Top).FullNameValue);
         }
 
@@ -229,7 +230,7 @@ namespace EvbeNex.Tests
             phone.LogIn("camsales", "Sales123");
             Assert.IsType<LoginViewModel>(phone.Top);
             phone.LogIn("camsales", "Fresh456");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]);
         }
 
         [Fact]
@@ -244,7 +245,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void A12_ChangeThePasswordOfACambodianAccount()
         {
-            using var phone = new Phone().LogIn("camdealer", "Dealer123").Play("run AccountInfoClickCommand", "run PasswordChangeCommand",
+            using var phone = new Phone().LogIn("camdealer", "Dealer123").Play("on MasterViewModel run AccountInfoClickCommand", "run PasswordChangeCommand",
                 "set CurrentPassword Wrong123", "set NewPassword Fresh456", "set ConfirmPassword Fresh456", "run OkClickCommand");
             Assert.IsType<PopupChangePasswordViewModel>(phone.Top);
             Assert.True(Toasted(phone, "WrongCurrentPassword"));
@@ -254,7 +255,7 @@ namespace EvbeNex.Tests
             Assert.True(Toasted(phone, "PasswordUpdatedSuccessfully"));
 
             phone.Play("run LogoutCommand", "run OkClickCommand").LogIn("camdealer", "Fresh456");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]);
         }
 
         #endregion
@@ -264,7 +265,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void A11_LogOutReturnsToLogInAndTheSessionEnds()
         {
-            using var phone = new Phone().LogIn("vndealer", "Dealer123").Play("run AccountInfoClickCommand", "run LogoutCommand");
+            using var phone = new Phone().LogIn("vndealer", "Dealer123").Play("on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand");
             Assert.IsType<PopupLogoutViewModel>(phone.Top);
 
             phone.Play("run OkClickCommand");
@@ -278,7 +279,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void A13_ADeletedAccountCannotLogInAgain()
         {
-            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("run AccountInfoClickCommand", "run RequestAccountDeletionCommand", "run OkClickCommand");
+            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("on MasterViewModel run AccountInfoClickCommand", "run RequestAccountDeletionCommand", "run OkClickCommand");
             Assert.IsType<LoginViewModel>(phone.Top);
 
             phone.LogIn("vnfarmer", "Farmer123");
@@ -288,7 +289,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void A17_A18_EditTheAccountInfoAndSeeItReloaded()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run AccountInfoClickCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run AccountInfoClickCommand");
             var info = (VietAccountInfoViewModel)phone.Top;
             Assert.Equal("0901000001", info.PhoneValue);
             Assert.Equal("TP. Hồ Chí Minh", info.LocationValue);
@@ -313,7 +314,7 @@ namespace EvbeNex.Tests
         public void A18_ACambodianPhoneMustBeValidAndNotAnothersOne(string number, string message)
         {
             using var phone = new Phone().LogIn("camcustomer", "Customer123")
-                .Play("run AccountInfoClickCommand", "run ChangeInfoCommand", $"set PhoneNumberValue {number}", "run OkClickCommand");
+                .Play("on MasterViewModel run AccountInfoClickCommand", "run ChangeInfoCommand", $"set PhoneNumberValue {number}", "run OkClickCommand");
             Assert.True(Toasted(phone, message));
         }
 
@@ -324,14 +325,14 @@ namespace EvbeNex.Tests
         [Fact]
         public void A14_A15_NotificationAndWeightUnitSettingsAreKeptByTheServer()
         {
-            using var phone = new Phone().LogIn("vnsales", "Sales123").Play("run MenuItemViewModels[4].ItemClickCommand",
+            using var phone = new Phone().LogIn("vnsales", "Sales123").Play("on MasterViewModel run MenuItemViewModels[4].ItemClickCommand",
                 "run NotificationWarningCommand", "run WeightUnitCommand", "run WeightUnitItemViewModels[1].ItemClickCommand", "run OkClickCommand");
             var settings = (SettingsViewModel)phone.Top;
             Assert.False(settings.WarningValue);
             Assert.Equal(WeightUnit.Tan, settings.WeightUnit);
 
-            phone.Play("back", "run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand")
-                .LogIn("vnsales", "Sales123").Play("run MenuItemViewModels[4].ItemClickCommand");
+            phone.Play("back", "on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand")
+                .LogIn("vnsales", "Sales123").Play("on MasterViewModel run MenuItemViewModels[4].ItemClickCommand");
             settings = (SettingsViewModel)phone.Top;
             Assert.False(settings.WarningValue);
             Assert.True(settings.NewNewsValue);

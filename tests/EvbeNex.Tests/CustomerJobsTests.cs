@@ -25,11 +25,11 @@ namespace EvbeNex.Tests
         private static readonly string ThisYear = "YEAR " + DateTime.Today.Year;
 
         private static Phone SalesStaffOnMyCustomers(string username = "vnsales")
-            => new Phone().LogIn(username, "Sales123").Play("run MenuItemViewModels[0].ItemClickCommand");
+            => new Phone().LogIn(username, "Sales123").Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand");
 
         private static SalesVolumeForCustomerViewModel CustomersSalesVolume(Phone phone)
         {
-            phone.Play("run MenuItemViewModels[0].ItemClickCommand");
+            phone.Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand");
             var card = ((ProCustomerViewModel)phone.Top).ProCustomerItemViewModels.ToList().FindIndex(x => x is SalesVolumeItemViewModel);
             phone.Play($"run ProCustomerItemViewModels[{card}].ItemClickCommand");
             return (SalesVolumeForCustomerViewModel)phone.Top;
@@ -195,7 +195,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void D23_PickACustomerBySearchWhenCreatingAVisit()
         {
-            using var phone = new Phone().LogIn("vnsales", "Sales123").Play("run MenuItemViewModels[1].ItemClickCommand",
+            using var phone = new Phone().LogIn("vnsales", "Sales123").Play("on MasterViewModel run MenuItemViewModels[1].ItemClickCommand",
                 "on MasterViewModel run OpenCreateVisitViewCommand", "run ChooseCustomerCommand", "run OkClickCommand");
             Assert.True(phone.Saw("toast: Please enter the customer"));
             var popup = (PopupSelectCustomerViewModel)phone.Top;

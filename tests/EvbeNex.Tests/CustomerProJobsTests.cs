@@ -22,7 +22,7 @@ namespace EvbeNex.Tests
     /// </summary>
     public class CustomerProJobsTests
     {
-        private const string CustomerTab = "run MenuItemViewModels[0].ItemClickCommand";
+        private const string CustomerTab = "on MasterViewModel run MenuItemViewModels[0].ItemClickCommand";
 
         private static ProCustomerViewModel Dashboard(Phone phone) => (ProCustomerViewModel)phone.Top;
 
@@ -169,7 +169,7 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.LogIn("vncustomer", "Customer123").Play("run AppInfoClickCommand");
+                phone.LogIn("vncustomer", "Customer123").Play("on MasterViewModel run AppInfoClickCommand");
                 var about = (AboutViewModel)phone.Top;
                 Assert.Equal("02723800000", about.PhoneTextValue);
                 Assert.True(about.IsLatestVersion);
@@ -180,7 +180,7 @@ namespace EvbeNex.Tests
 
             using (var phone = new Phone())
             {
-                phone.LogIn("camfarmer", "Farmer123").Play("run AppInfoClickCommand");
+                phone.LogIn("camfarmer", "Farmer123").Play("on MasterViewModel run AppInfoClickCommand");
                 var about = (AboutViewModel)phone.Top;
                 Assert.Equal("contact@evbenex.com.kh", about.EmailTextValue);
                 Assert.False(about.IsShowSendQuestion);
@@ -189,7 +189,10 @@ namespace EvbeNex.Tests
             var newerVersion = Phone.File("seed.json", System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "seed.json")).Replace("\"AppVersion\": \"2.1.6\"", "\"AppVersion\": \"2.2.0\"")));
             using (var phone = new Phone(newerVersion))
             {
-                phone.LogIn("vnfarmer", "Farmer123").Play("run AppInfoClickCommand");
+                phone.LogIn("vnfarmer", "Farmer123");
+                Assert.IsType<PopupUpgradeAppViewModel>(phone.Top);
+
+                phone.Play("on MasterViewModel run AppInfoClickCommand");
                 Assert.False(((AboutViewModel)phone.Top).IsLatestVersion);
 
                 phone.Play("run UpdateNewVersion");
@@ -199,7 +202,7 @@ namespace EvbeNex.Tests
 
         private static readonly string[] ToolInputs =
         {
-            "run MenuItemViewModels[3].ItemClickCommand", "run GoToToolScreenCommand",
+            "on MasterViewModel run MenuItemViewModels[3].ItemClickCommand", "run GoToToolScreenCommand",
             "run ChooseCattleCommand", "run OkClickCommand", "run ChooseAnimalSubTypeCommand", "run OkClickCommand",
             "run ChoosePhaseCommand", "run OkClickCommand", "run ChooseFoodCommand", "run OkClickCommand",
             "set TotalNumberValue 100",
@@ -241,13 +244,13 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.LogIn("vncustomer", "Customer123").Play("run HotlineClickCommand");
+                phone.LogIn("vncustomer", "Customer123").Play("on MasterViewModel run HotlineClickCommand");
                 Assert.Equal("19001234", ((MvxPhoneCallTask)Mvx.IoCProvider.Resolve<IMvxPhoneCallTask>()).CalledNumbers.Last());
             }
 
             using (var phone = new Phone())
             {
-                phone.LogIn("camcustomer", "Customer123").Play("run HotlineClickCommand");
+                phone.LogIn("camcustomer", "Customer123").Play("on MasterViewModel run HotlineClickCommand");
                 Assert.Equal("023900123", ((MvxPhoneCallTask)Mvx.IoCProvider.Resolve<IMvxPhoneCallTask>()).CalledNumbers.Last());
             }
         }

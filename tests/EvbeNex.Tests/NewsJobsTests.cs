@@ -23,18 +23,18 @@ namespace EvbeNex.Tests
         /// Logged in, the app switched to Vietnamese from the left menu
         /// </summary>
         private static Phone InVietnamese(string username = "vncustomer", string password = "Customer123")
-            => new Phone().LogIn(username, password).Play("run VnClickCommand");
+            => new Phone().LogIn(username, password).Play("on MasterViewModel run VnClickCommand");
 
         private static NewsMainViewModel NewsHome(Phone phone, int newsMenuIndex = 1)
         {
-            phone.Play($"run MenuItemViewModels[{newsMenuIndex}].ItemClickCommand", "run LoadDataCommand");
+            phone.Play($"on MasterViewModel run MenuItemViewModels[{newsMenuIndex}].ItemClickCommand", "run LoadDataCommand");
             return (NewsMainViewModel)phone.Top;
         }
 
         [Fact]
         public void C18_VideosListTenThumbnailsThenTheNextPageAndOpenOne()
         {
-            using var phone = InVietnamese().Play("run VideoClickCommand");
+            using var phone = InVietnamese().Play("on MasterViewModel run VideoClickCommand");
             var list = (VideoListViewModel)phone.Top;
             Assert.Equal(10, list.VideoItemViewModels.Count);
             Assert.Equal("https://img.youtube.com/vi/dQw4w9WgXcQ/0.jpg", list.VideoItemViewModels[0].ImagePath);
@@ -49,7 +49,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C19_C20_VideoDetailsShareTheYoutubeLinkAndPlayFullScreen()
         {
-            using var phone = new Phone().LogIn("camsales", "Sales123").Play("run VideoClickCommand", "run VideoItemViewModels[1].ItemClickCommand");
+            using var phone = new Phone().LogIn("camsales", "Sales123").Play("on MasterViewModel run VideoClickCommand", "run VideoItemViewModels[1].ItemClickCommand");
             var video = (VideoDetailViewModel)phone.Top;
             Assert.Equal("Mixing feed for piglets", video.VideoTitle);
             Assert.Equal("Video: Mixing feed for piglets.", video.VideoDescription);
@@ -146,7 +146,7 @@ namespace EvbeNex.Tests
         public void C26_AnImageOfATutorialOpensFullScreenIsSavedToDownloadsAndClosed()
         {
             using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play(
-                "run MenuItemViewModels[3].ItemClickCommand",
+                "on MasterViewModel run MenuItemViewModels[3].ItemClickCommand",
                 "run SupportMainItemViewModels[0].TutorialItemViewModels[0].ItemClickCommand",
                 "run InWebViewImageClicked https://cms.example/uploads/tutorials/11.jpg");
             var viewer = (PopupImageViewModel)phone.Top;

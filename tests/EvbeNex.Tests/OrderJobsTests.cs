@@ -15,6 +15,7 @@ using MvvmCross;
 using MvvmCross.Plugin.PhoneCall;
 using MvvmCross.Plugin.WebBrowser;
 using Xunit;
+using Host = AndroidHost.Program;
 
 namespace EvbeNex.Tests
 {
@@ -24,7 +25,7 @@ namespace EvbeNex.Tests
     /// </summary>
     public class OrderJobsTests
     {
-        private const string MyOrders = "run MyOrderClickCommand";
+        private const string MyOrders = "on MasterViewModel run MyOrderClickCommand";
 
         /// <summary>
         /// A day from today on that is a working day in the country
@@ -53,7 +54,7 @@ namespace EvbeNex.Tests
         /// </summary>
         private static Phone ToCompleteOrder(string user, string country)
         {
-            var phone = new Phone().LogIn(user, "Customer123").Play("run OrderClickCommand");
+            var phone = new Phone().LogIn(user, "Customer123").Play("on MasterViewModel run OrderClickCommand");
             var date = WorkingDay(2, country == "CAM" ? Country.CAM : Country.VN);
             Add(phone, country == "CAM" ? "WM100-25" : "EV9014-25", 20, date);
             Add(phone, "EV7010P4B", 500, date);
@@ -63,7 +64,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void B13_TheCartSumsItsProductsAndOpensCompletingTheOrder()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run OrderClickCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run OrderClickCommand");
             Add(phone, "EV9014-40", 10, WorkingDay(2, Country.VN));
             Add(phone, "EV2120P3-25", 4, WorkingDay(3, Country.VN));
 
@@ -71,14 +72,14 @@ namespace EvbeNex.Tests
             Assert.Equal("2 products", cart.NumberOfProducts);
             Assert.Equal("500 (kgs)", cart.TotalWeight);
             Assert.Equal("VN1000001", cart.OrderModel.CustomerCode.ERPCustomerCode);
-            phone.Play("back", "run OrderClickCommand", "run PurchaseCommand");
+            phone.Play("back", "on MasterViewModel run OrderClickCommand", "run PurchaseCommand");
             Assert.IsType<VietCompleteOrderViewModel>(phone.Top);
         }
 
         [Fact]
         public void B13_AnEmptyCartACodeWithoutQuantityOrTwiceOnADayIsRefused()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run OrderClickCommand", "run PurchaseCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run OrderClickCommand", "run PurchaseCommand");
             Assert.IsType<PopupInvalidOrderViewModel>(phone.Top);
 
             var date = WorkingDay(2, Country.VN);
@@ -95,7 +96,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void B13_UsersWithoutACustomerCodeCannotAddProducts()
         {
-            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("run OrderClickCommand", "run AddProductCommand");
+            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("on MasterViewModel run OrderClickCommand", "run AddProductCommand");
             Assert.IsType<OrderViewModel>(phone.Top);
             Assert.True(phone.Saw("toast: "));
         }
@@ -103,7 +104,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void B14_PickingALinesDateMovesItsDeliveryDate()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run OrderClickCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run OrderClickCommand");
             Add(phone, "EV9014-25", 5, WorkingDay(2, Country.VN));
             var picked = WorkingDay(6, Country.VN);
             phone.Play("run OrderItemLineViewModels[0].RequestDateCommand", "run DateSelectedCommand");
@@ -127,7 +128,7 @@ namespace EvbeNex.Tests
             Assert.Equal("Order EV000010", detail.OrderName);
             Assert.Equal("Giao buổi sáng", detail.OrderNote);
             Assert.Equal("Nhà máy Long An", detail.TakingArea);
-            Assert.Empty(((OrderViewModel)phone.Play("back", "run OrderClickCommand").Top).OrderItemLineViewModels);
+            Assert.Empty(((OrderViewModel)phone.Play("back", "on MasterViewModel run OrderClickCommand").Top).OrderItemLineViewModels);
 
             var list = (VietOrderListViewModel)phone.Play("back", MyOrders).Top;
             Assert.Equal("Order EV000010", list.OrderItemViewModels[0].ConfirmCode);
@@ -376,11 +377,11 @@ namespace EvbeNex.Tests
         public void B31_TheUnreadOrdersIconShowsUntilTheUnreadOrderIsOpened()
         {
             using var phone = new Phone().LogIn("vncustomer", "Customer123");
-            Assert.True(((MasterViewModel)phone.Top).IsUnReadOrderIconShown);
+            Assert.True(((MasterViewModel)Host.Presenter.Stack[0]).IsUnReadOrderIconShown);
 
             phone.Play(MyOrders, "run OrderItemViewModels[1].ItemClickCommand");
             phone.Relaunch();
-            Assert.False(((MasterViewModel)phone.Top).IsUnReadOrderIconShown);
+            Assert.False(((MasterViewModel)Host.Presenter.Stack[0]).IsUnReadOrderIconShown);
         }
     }
 }

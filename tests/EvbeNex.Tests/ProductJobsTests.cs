@@ -27,10 +27,10 @@ namespace EvbeNex.Tests
         /// Logged in and on the Product tab (the 4th menu item for sales staff, the 3rd for the others)
         /// </summary>
         private static Phone OnProductTab(string username, string password, int productMenu = 2)
-            => new Phone().LogIn(username, password).Play($"run MenuItemViewModels[{productMenu}].ItemClickCommand");
+            => new Phone().LogIn(username, password).Play($"on MasterViewModel run MenuItemViewModels[{productMenu}].ItemClickCommand");
 
         private static Phone AtBusinessInfo()
-            => new Phone().LogIn("vncustomer", "Customer123").Play("run MenuItemViewModels[0].ItemClickCommand", "run ProCustomerItemViewModels[4].ItemClickCommand");
+            => new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand", "run ProCustomerItemViewModels[4].ItemClickCommand");
 
         #region jobs
 
@@ -235,7 +235,7 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.Play("run GuestLoginByUsernameCommand", "run MenuItemViewModels[2].ItemClickCommand",
+                phone.Play("run GuestLoginByUsernameCommand", "on MasterViewModel run MenuItemViewModels[2].ItemClickCommand",
                     "run ProductMainItemViewModels[0].ProductItemViewModels[0].FavoriteCommand");
                 Assert.True(phone.Saw(Toast("LoginRequired")));
                 Assert.False(phone.Saw(Toast("AddedToFavorite")));

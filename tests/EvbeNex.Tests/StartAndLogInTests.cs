@@ -1,7 +1,10 @@
+using System.Linq;
 using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Accounts;
+using EvbeNex.Core.ViewModels.NewsCore;
 using EvbeNex.Core.ViewModels.Settings.AccountInfos;
 using Xunit;
+using Host = AndroidHost.Program;
 
 namespace EvbeNex.Tests
 {
@@ -14,11 +17,11 @@ namespace EvbeNex.Tests
             Assert.IsType<LoginViewModel>(phone.Top);
 
             phone.LogIn("vncustomer", "Customer123");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            Assert.Equal(new[] { "MasterViewModel", "ProCustomerViewModel" }, Host.Presenter.Stack.Select(x => x.GetType().Name));
 
             phone.Relaunch();
-            Assert.IsType<MasterViewModel>(phone.Top);
-            Assert.NotEmpty(((MasterViewModel)phone.Top).MenuItemViewModels);
+            Assert.Equal(new[] { "MasterViewModel", "ProCustomerViewModel" }, Host.Presenter.Stack.Select(x => x.GetType().Name));
+            Assert.NotEmpty(((MasterViewModel)Host.Presenter.Stack[0]).MenuItemViewModels);
         }
 
         [Fact]
@@ -38,13 +41,15 @@ namespace EvbeNex.Tests
             using (var phone = new Phone())
             {
                 phone.Play("run GuestLoginByUsernameCommand");
-                Assert.IsType<MasterViewModel>(phone.Top);
+                Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]);
+                Assert.IsType<NewsMainViewModel>(phone.Top);
             }
 
             using (var phone = new Phone())
             {
                 phone.Play("run GuestLoginByPhoneNumberCommand");
-                Assert.IsType<MasterViewModel>(phone.Top);
+                Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]);
+                Assert.IsType<NewsMainViewModel>(phone.Top);
             }
         }
 
@@ -53,13 +58,13 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.LogIn("camcustomer", "Customer123").Play("run AccountInfoClickCommand");
+                phone.LogIn("camcustomer", "Customer123").Play("on MasterViewModel run AccountInfoClickCommand");
                 Assert.IsType<CamAccountInfoViewModel>(phone.Top);
             }
 
             using (var phone = new Phone())
             {
-                phone.LogIn("vncustomer", "Customer123").Play("run AccountInfoClickCommand");
+                phone.LogIn("vncustomer", "Customer123").Play("on MasterViewModel run AccountInfoClickCommand");
                 Assert.IsType<VietAccountInfoViewModel>(phone.Top);
             }
         }

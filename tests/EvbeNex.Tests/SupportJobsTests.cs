@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using EvbeNex.Core.ViewModels;
+using EvbeNex.Core.ViewModels.NewsCore;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.Support;
 using EvbeNex.Core.ViewModels.Tools;
@@ -16,7 +17,7 @@ namespace EvbeNex.Tests
     /// </summary>
     public class SupportJobsTests
     {
-        private const string Knowledge = "run MenuItemViewModels[3].ItemClickCommand";
+        private const string Knowledge = "on MasterViewModel run MenuItemViewModels[3].ItemClickCommand";
         private const string PigFarming = "run SupportMainItemViewModels[1].SeeMoreCommand";
 
         private static T Top<T>(Phone phone) => Assert.IsType<T>(phone.Top);
@@ -31,7 +32,7 @@ namespace EvbeNex.Tests
                 phone.Play("back");
             }
 
-            return phone.Play("run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand").LogIn(username, password);
+            return phone.Play("on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand").LogIn(username, password);
         }
 
         #region questions
@@ -39,7 +40,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C3_CustomerSeesOnlyOwnQuestionsNewestFirstAndOpensOne()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run NotificationProCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run NotificationProCommand");
 
             var list = Top<QuestionsUserViewModel>(phone);
             Assert.Equal(new[] { SupportStatus.Received, SupportStatus.Answered }, list.QuestionItemViewModels.Select(x => x.Status));
@@ -54,7 +55,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C4_AskingAQuestionWithImagesStoresItAndListsIt()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run NotificationProCommand", "run SendQuestionCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run NotificationProCommand", "run SendQuestionCommand");
             Top<QuestionNewViewModel>(phone);
             phone.Play("tap addAttach", "pick " + Phone.File("cough.png"), "tap addAttach", "pick " + Phone.File("pen.png"), "tap addAttach", "pick");
 
@@ -79,7 +80,7 @@ namespace EvbeNex.Tests
         [InlineData("set UserEmail an@", "The email is not valid")]
         public void AQuestionWithAWrongFieldIsNotSent(string line, string message)
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run NotificationProCommand", "run SendQuestionCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run NotificationProCommand", "run SendQuestionCommand");
             phone.Play("set QuestionContent Which feed for piglets?", line, "run OkClickCommand");
 
             Assert.True(phone.Saw("toast: " + message));
@@ -90,7 +91,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C5_TheAnswerIsRatedAndAQuestionNotAnsweredCannotBe()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run NotificationProCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run NotificationProCommand");
             phone.Play("run QuestionItemViewModels[0].ItemClickCommand", "run VoteCommand 2");
             Assert.True(phone.Saw("toast: Cannot rate"));
             Assert.Equal(0, Top<QuestionDetailsUserViewModel>(phone).RatingValue);
@@ -102,7 +103,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C6_SupporterSeesTheQueueOfTheCountryWithCountsPerStatus()
         {
-            using var phone = new Phone().LogIn("vnsupport", "Support123").Play("run MenuItemViewModels[0].ItemClickCommand");
+            using var phone = new Phone().LogIn("vnsupport", "Support123").Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand");
 
             var queue = Top<QuestionsSupporterViewModel>(phone);
             Assert.Equal(4, queue.QuestionItemViewModels.Count);
@@ -114,7 +115,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C7_SupporterFiltersByContentAndStatusThenResets()
         {
-            using var phone = new Phone().LogIn("vnsupport", "Support123").Play("run MenuItemViewModels[0].ItemClickCommand", "run FilterCommand");
+            using var phone = new Phone().LogIn("vnsupport", "Support123").Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand", "run FilterCommand");
             phone.Play("set FilterContentValue FEED", "run FilterItemViewModels[0].ItemClickCommand", "run FilterStatusItemViewModels[3].ItemClickCommand", "run OkClickCommand", "run ApplyFilterCommand");
 
             var queue = Top<QuestionsSupporterViewModel>(phone);
@@ -129,10 +130,10 @@ namespace EvbeNex.Tests
         [Fact]
         public void C8_C9_AQuestionAskedIsTakenOnAnsweredAndThenRatedByItsAsker()
         {
-            using var phone = new Phone().LogIn("camcustomer", "Customer123").Play("run NotificationProCommand", "run SendQuestionCommand");
+            using var phone = new Phone().LogIn("camcustomer", "Customer123").Play("on MasterViewModel run NotificationProCommand", "run SendQuestionCommand");
             phone.Play("set QuestionContent Is the starter feed fine for ducks?", "run OkClickCommand");
 
-            SwitchUser(phone, "camsupport", "Support123").Play("run MenuItemViewModels[0].ItemClickCommand", "run QuestionItemViewModels[0].ItemClickCommand");
+            SwitchUser(phone, "camsupport", "Support123").Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand", "run QuestionItemViewModels[0].ItemClickCommand");
             var details = Top<QuestionDetailsSupporterViewModel>(phone);
             Assert.Equal("Is the starter feed fine for ducks?", details.Content);
             phone.Play("run PickQuestionCommand", "run OkClickCommand");
@@ -144,7 +145,7 @@ namespace EvbeNex.Tests
             phone.Play("set AnswerPopupContentText Yes, for two weeks & with water.", "run OkClickCommand");
             Assert.Equal((SupportStatus.Answered, true, false), (details.Status, details.IsShowAnswer, details.Enabled));
 
-            SwitchUser(phone, "camcustomer", "Customer123").Play("run NotificationProCommand", "run QuestionItemViewModels[0].ItemClickCommand", "run VoteCommand 4");
+            SwitchUser(phone, "camcustomer", "Customer123").Play("on MasterViewModel run NotificationProCommand", "run QuestionItemViewModels[0].ItemClickCommand", "run VoteCommand 4");
             var asked = Top<QuestionDetailsUserViewModel>(phone);
             Assert.Equal(("Yes, for two weeks & with water.", 5), (asked.AnswerContent, asked.RatingValue));
             Assert.False(phone.Saw("Cannot rate"));
@@ -153,13 +154,13 @@ namespace EvbeNex.Tests
         [Fact]
         public void C10_RateTheAppGoesToTheStore()
         {
-            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("run RatingClickCommand");
+            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("on MasterViewModel run RatingClickCommand");
             var popup = Top<PopupRateAppViewModel>(phone);
 
             phone.Play("run OkClickCommand");
             Assert.True(popup.GoToStore);
             Assert.True(phone.Saw("[device] opens http://play.google.com/store/apps/details?id=evbenex.droidapp"));
-            Assert.IsType<MasterViewModel>(phone.Top);
+            Assert.IsType<NewsMainViewModel>(phone.Top);
         }
 
         #endregion

@@ -7,6 +7,7 @@ using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.Visits;
 using EvbeNex.Shared.Enums;
 using Xunit;
+using Host = AndroidHost.Program;
 
 namespace EvbeNex.Tests
 {
@@ -17,14 +18,14 @@ namespace EvbeNex.Tests
     public class VisitJobsTests
     {
         private static Phone OnVisits(string username, string password)
-            => new Phone().LogIn(username, password).Play("run MenuItemViewModels[1].ItemClickCommand");
+            => new Phone().LogIn(username, password).Play("on MasterViewModel run MenuItemViewModels[1].ItemClickCommand");
 
         private static Phone Pick(Phone phone, string command, int item)
             => phone.Play($"run {command}", $"run DropdownItemViewModels[{item}].ItemClickCommand", "run OkClickCommand");
 
         private static Phone LogOutAndIn(Phone phone, string username, string password)
             => phone.Play("on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand")
-                .LogIn(username, password).Play("run MenuItemViewModels[1].ItemClickCommand");
+                .LogIn(username, password).Play("on MasterViewModel run MenuItemViewModels[1].ItemClickCommand");
 
         [Fact]
         public void D1_DashboardShowsNextVisitsMyReportsAndCounters()
@@ -197,7 +198,7 @@ namespace EvbeNex.Tests
         public void OnlySalesStaffHaveVisitsAndOnlyTheSalesmansManagerAnswersASentReportOnce()
         {
             using var phone = new Phone().LogIn("vncustomer", "Customer123");
-            Assert.DoesNotContain(((MasterViewModel)phone.Top).MenuItemViewModels, x => x.MenuType == EvbeNex.Core.Enums.MenuType.Visit);
+            Assert.DoesNotContain(((MasterViewModel)Host.Presenter.Stack[0]).MenuItemViewModels, x => x.MenuType == EvbeNex.Core.Enums.MenuType.Visit);
 
             var sent = "{\"VisitId\":\"0d000000-0000-4000-8000-000000000004\",\"Content\":\"ok\"}";
             Assert.Equal(403, Post("vncustomer", "Customer123", "createvisit", "{\"Participants\":null,\"ProUserContactText\":null}"));

@@ -1,3 +1,4 @@
+using System.Windows.Input;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -5,14 +6,16 @@ using Android.OS;
 using EvbeNex.Core;
 using EvbeNex.Core.Helpers.Interface;
 using EvbeNex.Core.Helpers.Static;
+using EvbeNex.Core.ViewModels;
 using EvbeNex.Shared.Models;
 using MvvmCross;
+using MvvmCross.Binding.BindingContext;
 
 namespace EvbeNex.Droid.Views.Base
 {
     /// <summary>
-    /// The main shell. A tapped push notification (its data under ConstVariables.NotificationDataObjectKey) is handed to the
-    /// view model through IEventDataTransferHelper.NotificationClickHandler.
+    /// The main shell. Once created it shows the initial view of the view model; a tapped push notification (its data under
+    /// ConstVariables.NotificationDataObjectKey) is handed to the view model through IEventDataTransferHelper.NotificationClickHandler.
     /// </summary>
     [Activity(Theme = "@style/AppTheme.Base", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
     public class MasterView : UtilityView
@@ -22,10 +25,21 @@ namespace EvbeNex.Droid.Views.Base
 
         protected override int LayoutId => Resource.Layout.MasterView;
 
+        public ICommand ShowInititalViewCommand { get; set; }
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
+            ShowInititalViewCommand?.Execute(null);
             HandleRemoteNotification(Intent);
+        }
+
+        protected override void CreateBinding()
+        {
+            base.CreateBinding();
+            var set = this.CreateBindingSet<MasterView, MasterViewModel>();
+            set.Bind(this).For(v => v.ShowInititalViewCommand).To(vm => vm.ShowInititalViewCommand);
+            set.Apply();
         }
 
         protected override void OnNewIntent(Intent intent)
