@@ -221,6 +221,8 @@ namespace EvbeNex.Tests
             var detail = (PromotionDetailViewModel)phone.Top;
             Assert.Equal(2, detail.AttachFileItemViewModels.Count);
             Assert.True(detail.IsConfirmShown);
+            phone.Play("run AttachFileItemViewModels[0].OpenFileCommand");
+            Assert.True(phone.Saw("[device] opens https://cms.portal.example/" + detail.AttachFileItemViewModels[0].Path));
             phone.Play("run ConfirmReceivedFileCommand", "back", "run PromotionItemViewModels[1].ItemClickCommand");
             Assert.True(phone.Saw(Toast("ConfirmReceivedFileSuccess")));
             Assert.False(((PromotionDetailViewModel)phone.Top).IsConfirmShown);

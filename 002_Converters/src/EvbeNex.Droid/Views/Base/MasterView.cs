@@ -15,17 +15,33 @@ namespace EvbeNex.Droid.Views.Base
 {
     /// <summary>
     /// The main shell. Once created it shows the initial view of the view model; a tapped push notification (its data under
-    /// ConstVariables.NotificationDataObjectKey) is handed to the view model through IEventDataTransferHelper.NotificationClickHandler.
+    /// ConstVariables.NotificationDataObjectKey) is handed to the view model through IEventDataTransferHelper.NotificationClickHandler;
+    /// an attachment's address set in CurrentFileUrl is opened on the device.
     /// </summary>
     [Activity(Theme = "@style/AppTheme.Base", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
     public class MasterView : UtilityView
     {
+        private string _currentFileUrl;
+
         /// <summary>Whether the main shell is in front (push messages then go to it instead of the splash screen).</summary>
         public static bool IsAppInForeground { get; private set; }
 
         protected override int LayoutId => Resource.Layout.MasterView;
 
         public ICommand ShowInititalViewCommand { get; set; }
+
+        public string CurrentFileUrl
+        {
+            get => _currentFileUrl;
+            set
+            {
+                _currentFileUrl = value;
+                if (!string.IsNullOrEmpty(value))
+                {
+                    StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(value)));
+                }
+            }
+        }
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -39,6 +55,7 @@ namespace EvbeNex.Droid.Views.Base
             base.CreateBinding();
             var set = this.CreateBindingSet<MasterView, MasterViewModel>();
             set.Bind(this).For(v => v.ShowInititalViewCommand).To(vm => vm.ShowInititalViewCommand);
+            set.Bind(this).For(v => v.CurrentFileUrl).To(vm => vm.CurrentFileUrl);
             set.Apply();
         }
 
