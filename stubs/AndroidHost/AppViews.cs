@@ -86,6 +86,11 @@ namespace AndroidHost
             }
         }
 
+        /// <summary>
+        /// True when the view model's view is an activity (the pages shown over it up to the next activity are its fragments)
+        /// </summary>
+        public bool IsActivity(IMvxViewModel viewModel) => typeof(Activity).IsAssignableFrom(_viewFinder.FindViewType(viewModel.GetType()));
+
         public void Destroy(IMvxViewModel viewModel)
         {
             (IMvxAndroidView View, View Root) view;

@@ -107,6 +107,15 @@ namespace AndroidHost
 
         public Task<bool> Close(IMvxViewModel viewModel)
         {
+            // an activity's fragments go with it: the pages shown over it up to the next activity
+            if (Views.IsActivity(viewModel))
+            {
+                foreach (var inside in Stack.SkipWhile(x => x != viewModel).Skip(1).TakeWhile(x => !Views.IsActivity(x)).Reverse())
+                {
+                    Close(inside);
+                }
+            }
+
             IMvxViewModel uncovered = null;
             lock (_lock)
             {

@@ -269,8 +269,7 @@ namespace EvbeNex.Tests
             Assert.IsType<PopupLogoutViewModel>(phone.Top);
 
             phone.Play("run OkClickCommand");
-            Assert.IsType<LoginViewModel>(phone.Top);
-            Assert.DoesNotContain(Host.Presenter.Stack, x => x is MasterViewModel);
+            Assert.IsType<LoginViewModel>(Assert.Single(Host.Presenter.Stack));
 
             phone.Relaunch();
             Assert.IsType<LoginViewModel>(phone.Top);
@@ -280,7 +279,7 @@ namespace EvbeNex.Tests
         public void A13_ADeletedAccountCannotLogInAgain()
         {
             using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("on MasterViewModel run AccountInfoClickCommand", "run RequestAccountDeletionCommand", "run OkClickCommand");
-            Assert.IsType<LoginViewModel>(phone.Top);
+            Assert.IsType<LoginViewModel>(Assert.Single(Host.Presenter.Stack));
 
             phone.LogIn("vnfarmer", "Farmer123");
             Assert.IsType<LoginViewModel>(phone.Top);
