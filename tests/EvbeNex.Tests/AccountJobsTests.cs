@@ -93,10 +93,13 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void A2_LeftMenuOpensTheTerms_A16_LanguageButtonsSwitchTheTexts()
+        public void A2_LeftMenuOpensTheTerms_A16_TheFirstLogInsLanguageIsKeptAndTheButtonsSwitchIt()
         {
             using var phone = new Phone().LogIn("vnfarmer", "Farmer123");
+            phone.Relaunch();
             var master = (MasterViewModel)Host.Presenter.Stack[0];
+            Assert.False(master.IsVietnameseClicked);
+            Assert.Equal("Settings", master.MenuItemViewModels.Last().MenuTitle);
             phone.Play("on MasterViewModel run VnClickCommand");
             Assert.True(master.IsVietnameseClicked);
             Assert.NotEqual("Settings", master.MenuItemViewModels.Last().MenuTitle);

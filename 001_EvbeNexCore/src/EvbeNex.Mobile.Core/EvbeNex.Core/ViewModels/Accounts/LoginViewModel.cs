@@ -494,6 +494,7 @@ namespace EvbeNex.Core.ViewModels.Accounts
                     {
                         DataModel.Language = LanguageType.English;
                         I18N.Current.Locale = "English";   
+                        AppDataLoader.UpdateLanguage(LanguageType.English);
                     }
                     AppDataLoader.UpdateTokenData(DataModel.Token);
                     AppDataLoader.UpdateDeviceId(Mvx.IoCProvider.Resolve<IDeviceInfo>().DeviceId);
