@@ -187,17 +187,21 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void A8_RegisterByUsernameThenLogIn()
+        public void A8_A9_RegisterByUsernameResetThePasswordThenLogIn()
         {
             using var phone = new Phone().Play("run RegisterByUsernameCommand", "run LicenseCommand");
             Assert.Equal(I18N.Current["LicenseContentCAM"], ((PopupTermOfUseViewModel)phone.Top).LicenseContent);
 
-            phone.Play("back", "set Username sokha.chan", "set Email sokha@mail.example",
-                "set Password Sokha123", "set ConfirmPassword Sokha123", "set FullName Sokha Chan", "run RegisterCommand");
+            phone.Play("back", "set Username sokha.chan", "set Email sok+2@mail.example",
+                "set Password Sokha123", "set ConfirmPassword Sokha123", "set FullName Sok & Dara", "run RegisterCommand");
             Assert.IsType<LoginViewModel>(phone.Top);
 
-            phone.LogIn("sokha.chan", "Sokha123").Play("on MasterViewModel run AccountInfoClickCommand");
-            Assert.Equal("Sokha Chan", ((CamAccountInfoViewModel)phone.Top).FullNameValue);
+            phone.Play("run ForgotPasswordCommand", "set Username sokha.chan", "set Email sok+2@mail.example", "run ContinueCommand");
+            phone.Play($"set VerificationCode {CodeSentTo("sok+2@mail.example")}", "run ContinueCommand",
+                "set NewPassword Fresh456", "set ConfirmPassword Fresh456", "run ContinueCommand");
+            phone.LogIn("sokha.chan", "Fresh456").Play("on MasterViewModel run AccountInfoClickCommand");
+            var info = (CamAccountInfoViewModel)phone.Top;
+            Assert.Equal(("Sok & Dara", "sok+2@mail.example"), (info.FullNameValue, info.EmailValue));
         }
 
         [Theory]

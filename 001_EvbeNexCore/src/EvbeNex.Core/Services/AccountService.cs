@@ -175,7 +175,8 @@ namespace EvbeNex.Core.Services
         {
             try
             {
-                var response = await ApiHelper.Post(string.Format(_config.RegisterByUsername, phoneNumber, username, email, _md5Helper.HashMd5(password), fullName));
+                var response = await ApiHelper.Post(string.Format(_config.RegisterByUsername, Uri.EscapeDataString(phoneNumber ?? string.Empty),
+                    Uri.EscapeDataString(username), Uri.EscapeDataString(email), _md5Helper.HashMd5(password), Uri.EscapeDataString(fullName ?? string.Empty)));
                 if (PreHandleResponse(response))
                 {
                     return JsonHelper.Deserialize<ResponseMessage>(response.RawContent);
@@ -268,7 +269,7 @@ namespace EvbeNex.Core.Services
         {
             try
             {
-                var result = await ApiHelper.Post(string.Format(_config.RequestForgotPasswordOTP, username, email));
+                var result = await ApiHelper.Post(string.Format(_config.RequestForgotPasswordOTP, Uri.EscapeDataString(username), Uri.EscapeDataString(email)));
                 return GetAccountStatus(result);
             }
             catch (Exception)
@@ -281,7 +282,7 @@ namespace EvbeNex.Core.Services
         {
             try
             {
-                var result = await ApiHelper.Post(string.Format(_config.CreatePassword, username, _md5Helper.HashMd5(password)));
+                var result = await ApiHelper.Post(string.Format(_config.CreatePassword, Uri.EscapeDataString(username), _md5Helper.HashMd5(password)));
                 return GetAccountStatus(result);
             }
             catch (Exception)
@@ -294,7 +295,8 @@ namespace EvbeNex.Core.Services
         {
             try
             {
-                var response = await ApiHelper.Post(string.Format(_config.CheckValidForgotPasswordVerificationCode, username, email, verificationCode));
+                var response = await ApiHelper.Post(string.Format(_config.CheckValidForgotPasswordVerificationCode,
+                    Uri.EscapeDataString(username), Uri.EscapeDataString(email), Uri.EscapeDataString(verificationCode)));
                 return GetAccountStatus(response);
             }
             catch (Exception)
