@@ -72,12 +72,16 @@ namespace EvbeNex.Tests
         public void B3_AdvanceSearchShowsTheFilteredProductsAsResultsTitledFiltering()
         {
             using var phone = OnProductTab("vnsales", "Sales123", 3);
-            phone.Play("run AdvanceSearchCommand", "set ProductNameText nái", "run OkClickCommand");
+            phone.Play("run AdvanceSearchCommand", "run CloseCommand", "run AdvanceSearchCommand", "set ProductNameText nái", "run OkClickCommand");
 
-            var results = ((ProductsMainViewModel)phone.Top).SearchResultViewModels;
+            var home = (ProductsMainViewModel)phone.Top;
+            var results = home.SearchResultViewModels;
             Assert.Equal(5, results.Count);
             Assert.All(results, x => Assert.Contains("Nái", x.ProductName));
             Assert.Equal("FILTERING", MasterViewModel.Instance.Title);
+
+            phone.Play("run ProductMainItemViewModels[1].AllCommand", "run FilterCommand", "set ProductNameText gà", "run OkClickCommand", "back");
+            Assert.Same(results, home.SearchResultViewModels);
         }
 
         [Fact]

@@ -102,6 +102,8 @@ namespace EvbeNex.Core.ViewModels.Products
         {
             base.ShowAdvanceSearch();
             NavigationService.Navigate<ProductFilterViewModel, string>("");
+            if (_advanceFilterMessageToken != null)
+                Messenger.Unsubscribe<AdvanceFilterMessage>(_advanceFilterMessageToken);
             _advanceFilterMessageToken = Messenger.Subscribe<AdvanceFilterMessage>(OnAdvanceFilterMessageReceived);
         }
 
