@@ -240,7 +240,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void C14_FilterByTitleAndTopicThenReset()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play(Knowledge, PigFarming, "run FilterCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play(Knowledge, PigFarming, "run FavoriteCommand", "back", "run FilterCommand");
             phone.Play("set ProductNameText vaccination", "run FilterItemViewModels[0].ItemClickCommand", "run PopupToolsOptionViewModels[1].ItemClickCommand", "run OkClickCommand", "run OkClickCommand");
 
             var list = Top<TutorialListViewModel>(phone);

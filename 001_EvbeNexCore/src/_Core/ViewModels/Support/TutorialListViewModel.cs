@@ -141,6 +141,8 @@ namespace EvbeNex.Core.ViewModels.Support
         public override void OnActive()
         {
             base.OnActive();
+            DataModel.SelectedTutorialTopicId = _guidanceTopic.Id;
+            DataModel.TutorialFilter = TutorialFilter ?? new GuidanceFilter { TopicId = _guidanceTopic.Id };
             if (MasterViewModel.Instance.BackObjectList.Any() &&
                 MasterViewModel.Instance.BackObjectList.Count == 1)
             {
