@@ -71,6 +71,10 @@ namespace EvbeNex.Tests
             Assert.Equal("Sent", details.StatusText);
             phone.Play("run Image2ClickCommand");
             Assert.Equal(2, Top<PopupImageViewModel>(phone).ImagesQuantity);
+            Assert.True(MasterViewModel.Instance.IsTitleBarHidden);
+            phone.Play("on MasterViewModel back");
+            Assert.Same(details, phone.Top);
+            Assert.False(MasterViewModel.Instance.IsTitleBarHidden);
         }
 
         [Theory]

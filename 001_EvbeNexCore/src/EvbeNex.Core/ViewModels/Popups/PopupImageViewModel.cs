@@ -212,6 +212,12 @@ namespace EvbeNex.Core.ViewModels.Popups
             base.OnCancelClickHandler();
         }
 
+        protected internal override void OnBackMessage(Messages.BackMessage targetBackObject)
+        {
+            MasterViewModel.Instance.IsTitleBarHidden = false;
+            base.OnBackMessage(targetBackObject);
+        }
+
         private void InitImagePaths()
         {
             ImagePaths = new[] { ImagePath1, ImagePath2, ImagePath3 };
