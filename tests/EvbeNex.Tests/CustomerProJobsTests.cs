@@ -38,6 +38,8 @@ namespace EvbeNex.Tests
                 Assert.True(cms.PostAsync("cms/prorequests/vnpending/approve", null).Result.IsSuccessStatusCode);
                 phone.Play("run RefreshCommand");
                 Assert.IsType<ProCustomerViewModel>(phone.Top);
+                Assert.True(MasterViewModel.Instance.IsProCustomer);
+                Assert.Equal("0", MasterViewModel.Instance.MenuItemViewModels[0].ProNotificationAmount);
             }
 
             using (var phone = new Phone())

@@ -92,6 +92,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro
             {
                 DataModel.CurrentUser.ProRequestStatus = status;
                 AppDataLoader.UpdateCurrentUser(DataModel.CurrentUser);
+                MasterViewModel.Instance.IsProCustomer = true;
                 NavigationService.Navigate<ProCustomerViewModel>();
             }
         }
