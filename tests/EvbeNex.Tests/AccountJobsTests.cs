@@ -50,6 +50,7 @@ namespace EvbeNex.Tests
 
         [Theory]
         [InlineData("vnsales", "Sales123", "MyCustomerListViewModel,VisitMainViewModel,NewsMainViewModel,ProductsMainViewModel,SettingsViewModel")]
+        [InlineData("vnmanager", "Manager123", "VisitMainViewModel,NewsMainViewModel,ProductsMainViewModel,SettingsViewModel")]
         [InlineData("vncustomer", "Customer123", "ProCustomerViewModel,NewsMainViewModel,ProductsMainViewModel,SupportMainViewModel,SettingsViewModel")]
         [InlineData("camfarmer", "Farmer123", "CustomerProRequestViewModel")]
         [InlineData("vnsupport", "Support123", "QuestionsSupporterViewModel")]

@@ -17,15 +17,18 @@ namespace EvbeNex.Tests
     /// </summary>
     public class VisitJobsTests
     {
-        private static Phone OnVisits(string username, string password)
-            => new Phone().LogIn(username, password).Play("on MasterViewModel run MenuItemViewModels[1].ItemClickCommand");
+        /// <summary>
+        /// Logged in and on the Visits tab (the 2nd menu item for sales staff, the 1st for managers)
+        /// </summary>
+        private static Phone OnVisits(string username, string password, int visitMenu = 1)
+            => new Phone().LogIn(username, password).Play($"on MasterViewModel run MenuItemViewModels[{visitMenu}].ItemClickCommand");
 
         private static Phone Pick(Phone phone, string command, int item)
             => phone.Play($"run {command}", $"run DropdownItemViewModels[{item}].ItemClickCommand", "run OkClickCommand");
 
-        private static Phone LogOutAndIn(Phone phone, string username, string password)
+        private static Phone LogOutAndIn(Phone phone, string username, string password, int visitMenu = 1)
             => phone.Play("on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand")
-                .LogIn(username, password).Play("on MasterViewModel run MenuItemViewModels[1].ItemClickCommand");
+                .LogIn(username, password).Play($"on MasterViewModel run MenuItemViewModels[{visitMenu}].ItemClickCommand");
 
         [Fact]
         public void D1_DashboardShowsNextVisitsMyReportsAndCounters()
@@ -129,7 +132,7 @@ namespace EvbeNex.Tests
             phone.Play("set Result Khách đặt 3 tấn cám gà", "run UpdateReportCommand");
             Assert.True(phone.Saw("toast: The report was updated"));
 
-            LogOutAndIn(phone, "vnmanager", "Manager123").Play("run SeeMoreReceivedReportCommand");
+            LogOutAndIn(phone, "vnmanager", "Manager123", 0).Play("run SeeMoreReceivedReportCommand");
             var received = Assert.IsType<MyReceivedReportListViewModel>(phone.Top);
             Assert.Equal(("(2)", "New"), (received.NewReceivedReportCount, received.ReceivedReportMainItemViewModels[0].StatusText));
 
@@ -185,7 +188,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void D16_ManagerFiltersReceivedReportsBySalesmanAndStatus()
         {
-            using var phone = OnVisits("vnmanager", "Manager123").Play("run SeeMoreReceivedReportCommand", "run FilterCommand");
+            using var phone = OnVisits("vnmanager", "Manager123", 0).Play("run SeeMoreReceivedReportCommand", "run FilterCommand");
             Pick(phone, "ChooseSalemanCommand", 1);
             Pick(phone, "ChooseReportStatusCommand", 1).Play("run ApplyFilterCommand");
 

@@ -534,9 +534,13 @@ namespace EvbeNex.Core.ViewModels
 
         private void InitMenuItems()
         {
-            var menuTypes = DataModel.CurrentUser?.Role is UserRole.Sales or UserRole.Rep
-                ? new[] { MenuType.MyCustomer, MenuType.Visit, MenuType.News, MenuType.Product, MenuType.Setting }
-                : new[] { MenuType.Customer, MenuType.News, MenuType.Product, MenuType.Support, MenuType.Setting };
+            // SalesVolumesService serves customers and sales staff only: a sales manager (Rep) has no Customers tab with its sales volumes
+            var menuTypes = DataModel.CurrentUser?.Role switch
+            {
+                UserRole.Sales => new[] { MenuType.MyCustomer, MenuType.Visit, MenuType.News, MenuType.Product, MenuType.Setting },
+                UserRole.Rep => new[] { MenuType.Visit, MenuType.News, MenuType.Product, MenuType.Setting },
+                _ => new[] { MenuType.Customer, MenuType.News, MenuType.Product, MenuType.Support, MenuType.Setting }
+            };
 
             MenuItemViewModels = menuTypes.Select(menuType => new MenuItemViewModel(menuType)).ToList();
         }
