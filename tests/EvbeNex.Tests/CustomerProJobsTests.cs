@@ -218,7 +218,7 @@ namespace EvbeNex.Tests
         {
             using var phone = new Phone();
             phone.LogIn("vnfarmer", "Farmer123").Play(ToolInputs).Play("run CountCommand");
-            Assert.IsType<ToolsViewModel>(phone.Top);
+            Assert.Equal("(kg)", Assert.IsType<ToolsViewModel>(phone.Top).WeightUnit);
             Assert.True(phone.Saw("toast: "));
 
             phone.Play("set TotalWeightAfter 360", "run CountCommand");
@@ -227,6 +227,9 @@ namespace EvbeNex.Tests
             Assert.Equal("357", result.ADGValue);
             Assert.Equal("NeedToImprove", result.ADGRate.ToString());
             Assert.Equal("VeryGood", result.FCRRate.ToString());
+            Assert.Equal("Average weight gain per animal per day (g)", result.ADGDescribe);
+            phone.Play("on MasterViewModel run VnClickCommand");
+            Assert.Equal("Số gam tăng trọng bình quân mỗi con mỗi ngày", result.ADGDescribe);
 
             phone.Play("run SupportCommand");
             Assert.IsType<QuestionNewViewModel>(phone.Top);

@@ -250,7 +250,7 @@ namespace EvbeNex.Tests
             using (var phone = OnProductTab("vnfarmer", "Farmer123"))
             {
                 phone.Play("run ProductMainItemViewModels[0].ProductItemViewModels[0].ItemClickCommand", "run AddToOrderCommand");
-                Assert.True(phone.Saw(Toast("ProRequired")));
+                Assert.True(phone.Saw("toast: Only Pro customers can order"));
                 Assert.IsType<ProductDetailsViewModel>(phone.Top);
             }
 
@@ -268,7 +268,9 @@ namespace EvbeNex.Tests
             phone.Play("run ProductMainItemViewModels[1].ProductItemViewModels[2].ItemClickCommand", "run AddToOrderCommand", "run OkClickCommand");
             Assert.True(phone.Saw(Toast("PelletRequired")));
 
-            phone.Play("run PelletSizeItemViewModels[0].ItemClickCommand", "run PackageTypeItemViewModels[0].ItemClickCommand", "run OkClickCommand");
+            phone.Play("run PelletSizeItemViewModels[0].ItemClickCommand", "run OkClickCommand");
+            Assert.True(phone.Saw("toast: Please choose the bag type"));
+            phone.Play("run PackageTypeItemViewModels[0].ItemClickCommand", "run OkClickCommand");
             Assert.True(phone.Saw(Toast("EmptyBagsWeightSuggestion")));
             phone.Play("set RequestedDeliveryDateItemViewModels[0].Quantity 4", "run RequestedDeliveryDateAddedCommand",
                 "set RequestedDeliveryDateItemViewModels[1].Quantity 4", "run OkClickCommand");
