@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Accounts;
 using EvbeNex.Core.ViewModels.Accounts.ForgotPasswords;
+using EvbeNex.Core.ViewModels.NewsCore;
 using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.Settings;
 using EvbeNex.Core.ViewModels.Settings.AccountInfos;
@@ -49,6 +50,7 @@ namespace EvbeNex.Tests
 
         [Theory]
         [InlineData("vnsales", "Sales123", "MyCustomerListViewModel,VisitMainViewModel,NewsMainViewModel,ProductsMainViewModel,SettingsViewModel")]
+        [InlineData("vnmanager", "Manager123", "VisitMainViewModel,NewsMainViewModel,ProductsMainViewModel,SettingsViewModel")]
         [InlineData("vncustomer", "Customer123", "ProCustomerViewModel,NewsMainViewModel,ProductsMainViewModel,SupportMainViewModel,SettingsViewModel")]
         [InlineData("camfarmer", "Farmer123", "CustomerProRequestViewModel")]
         [InlineData("vnsupport", "Support123", "QuestionsSupporterViewModel")]
@@ -58,7 +60,7 @@ namespace EvbeNex.Tests
             var expected = tabs.Split(',');
             for (var i = 0; i < expected.Length; i++)
             {
-                phone.Play($"run MenuItemViewModels[{i}].ItemClickCommand");
+                phone.Play($"on MasterViewModel run MenuItemViewModels[{i}].ItemClickCommand");
                 Assert.Equal(expected[i], phone.Top.GetType().Name);
                 phone.Play("back");
             }
@@ -77,7 +79,7 @@ namespace EvbeNex.Tests
             };
             foreach (var (command, screen) in screens)
             {
-                phone.Play("run " + command);
+                phone.Play("on MasterViewModel run " + command);
                 Assert.Equal(screen, phone.Top.GetType().Name);
                 phone.Play("back");
             }
@@ -86,25 +88,28 @@ namespace EvbeNex.Tests
         [Fact]
         public void A2_GuestsMustLogInForTheirOrders()
         {
-            using var phone = new Phone().Play("run GuestLoginByUsernameCommand", "run MyOrderClickCommand");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            using var phone = new Phone().Play("run GuestLoginByUsernameCommand", "on MasterViewModel run MyOrderClickCommand");
+            Assert.IsType<NewsMainViewModel>(phone.Top);
             Assert.True(Toasted(phone, "LoginRequired"));
         }
 
         [Fact]
-        public void A2_LeftMenuOpensTheTerms_A16_LanguageButtonsSwitchTheTexts()
+        public void A2_LeftMenuOpensTheTerms_A16_TheFirstLogInsLanguageIsKeptAndTheButtonsSwitchIt()
         {
             using var phone = new Phone().LogIn("vnfarmer", "Farmer123");
-            var master = (MasterViewModel)phone.Top;
-            phone.Play("run VnClickCommand");
+            phone.Relaunch();
+            var master = (MasterViewModel)Host.Presenter.Stack[0];
+            Assert.False(master.IsVietnameseClicked);
+            Assert.Equal("Settings", master.MenuItemViewModels.Last().MenuTitle);
+            phone.Play("on MasterViewModel run VnClickCommand");
             Assert.True(master.IsVietnameseClicked);
             Assert.NotEqual("Settings", master.MenuItemViewModels.Last().MenuTitle);
 
-            phone.Play("run EnClickCommand");
+            phone.Play("on MasterViewModel run EnClickCommand");
             Assert.False(master.IsVietnameseClicked);
             Assert.Equal("Settings", master.MenuItemViewModels.Last().MenuTitle);
 
-            phone.Play("run TermOfUseClickCommand");
+            phone.Play("on MasterViewModel run TermOfUseClickCommand");
             Assert.Contains("in Vietnam", ((PopupTermOfUseViewModel)phone.Top).LicenseContent);
         }
 
@@ -126,7 +131,7 @@ namespace EvbeNex.Tests
             Assert.True(Toasted(phone, "ConfirmCodeSent"));
 
             phone.Play($"set ConfirmCode {CodeSentTo("0901000004")}", "run ConfirmCommand");
-            Assert.Equal(VnSalesName, Assert.IsType<MasterViewModel>(phone.Top).FullName);
+            Assert.Equal(VnSalesName, Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]).FullName);
             Assert.True(phone.Saw("[closed] LoginViewModel"));
         }
 
@@ -167,7 +172,7 @@ namespace EvbeNex.Tests
             using var phone = new Phone().Play("run RegisterByPhoneNumberCommand", "set PhoneNumberText 0907654321", "run RegisterCommand");
             Assert.IsType<PhoneVerificationViewModel>(phone.Top);
 
-            phone.Play($"set ConfirmCode {CodeSentTo("0907654321")}", "run ConfirmCommand", "run AccountInfoClickCommand");
+            phone.Play($"set ConfirmCode {CodeSentTo("0907654321")}", "run ConfirmCommand", "on MasterViewModel run AccountInfoClickCommand");
             Assert.Equal("0907654321", ((VietAccountInfoViewModel)phone.Top).PhoneValue);
         }
 
@@ -183,17 +188,21 @@ namespace EvbeNex.Tests
         }
 
         [Fact]
-        public void A8_RegisterByUsernameThenLogIn()
+        public void A8_A9_RegisterByUsernameResetThePasswordThenLogIn()
         {
             using var phone = new Phone().Play("run RegisterByUsernameCommand", "run LicenseCommand");
             Assert.Equal(I18N.Current["LicenseContentCAM"], ((PopupTermOfUseViewModel)phone.Top).LicenseContent);
 
-            phone.Play("back", "set Username sokha.chan", "set Email sokha@mail.example",
-                "set Password Sokha123", "set ConfirmPassword Sokha123", "set FullName Sokha Chan", "run RegisterCommand");
+            phone.Play("back", "set Username sokha.chan", "set Email sok+2@mail.example",
+                "set Password Sokha123", "set ConfirmPassword Sokha123", "set FullName Sok & Dara", "run RegisterCommand");
             Assert.IsType<LoginViewModel>(phone.Top);
 
-            phone.LogIn("sokha.chan", "Sokha123").Play("run AccountInfoClickCommand");
-            Assert.Equal("Sokha Chan", ((CamAccountInfoViewModel)phone.Top).FullNameValue);
+            phone.Play("run ForgotPasswordCommand", "set Username sokha.chan", "set Email sok+2@mail.example", "run ContinueCommand");
+            phone.Play($"set VerificationCode {CodeSentTo("sok+2@mail.example")}", "run ContinueCommand",
+                "set NewPassword Fresh456", "set ConfirmPassword Fresh456", "run ContinueCommand");
+            phone.LogIn("sokha.chan", "Fresh456").Play("on MasterViewModel run AccountInfoClickCommand");
+            var info = (CamAccountInfoViewModel)phone.Top;
+            Assert.Equal(("Sok & Dara", "sok+2@mail.example"), (info.FullNameValue, info.EmailValue));
         }
 
         [Theory]
@@ -229,7 +238,7 @@ namespace EvbeNex.Tests
             phone.LogIn("camsales", "Sales123");
             Assert.IsType<LoginViewModel>(phone.Top);
             phone.LogIn("camsales", "Fresh456");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]);
         }
 
         [Fact]
@@ -244,7 +253,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void A12_ChangeThePasswordOfACambodianAccount()
         {
-            using var phone = new Phone().LogIn("camdealer", "Dealer123").Play("run AccountInfoClickCommand", "run PasswordChangeCommand",
+            using var phone = new Phone().LogIn("camdealer", "Dealer123").Play("on MasterViewModel run AccountInfoClickCommand", "run PasswordChangeCommand",
                 "set CurrentPassword Wrong123", "set NewPassword Fresh456", "set ConfirmPassword Fresh456", "run OkClickCommand");
             Assert.IsType<PopupChangePasswordViewModel>(phone.Top);
             Assert.True(Toasted(phone, "WrongCurrentPassword"));
@@ -254,7 +263,7 @@ namespace EvbeNex.Tests
             Assert.True(Toasted(phone, "PasswordUpdatedSuccessfully"));
 
             phone.Play("run LogoutCommand", "run OkClickCommand").LogIn("camdealer", "Fresh456");
-            Assert.IsType<MasterViewModel>(phone.Top);
+            Assert.IsType<MasterViewModel>(Host.Presenter.Stack[0]);
         }
 
         #endregion
@@ -264,12 +273,11 @@ namespace EvbeNex.Tests
         [Fact]
         public void A11_LogOutReturnsToLogInAndTheSessionEnds()
         {
-            using var phone = new Phone().LogIn("vndealer", "Dealer123").Play("run AccountInfoClickCommand", "run LogoutCommand");
+            using var phone = new Phone().LogIn("vndealer", "Dealer123").Play("on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand");
             Assert.IsType<PopupLogoutViewModel>(phone.Top);
 
             phone.Play("run OkClickCommand");
-            Assert.IsType<LoginViewModel>(phone.Top);
-            Assert.DoesNotContain(Host.Presenter.Stack, x => x is MasterViewModel);
+            Assert.IsType<LoginViewModel>(Assert.Single(Host.Presenter.Stack));
 
             phone.Relaunch();
             Assert.IsType<LoginViewModel>(phone.Top);
@@ -278,8 +286,8 @@ namespace EvbeNex.Tests
         [Fact]
         public void A13_ADeletedAccountCannotLogInAgain()
         {
-            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("run AccountInfoClickCommand", "run RequestAccountDeletionCommand", "run OkClickCommand");
-            Assert.IsType<LoginViewModel>(phone.Top);
+            using var phone = new Phone().LogIn("vnfarmer", "Farmer123").Play("on MasterViewModel run AccountInfoClickCommand", "run RequestAccountDeletionCommand", "run OkClickCommand");
+            Assert.IsType<LoginViewModel>(Assert.Single(Host.Presenter.Stack));
 
             phone.LogIn("vnfarmer", "Farmer123");
             Assert.IsType<LoginViewModel>(phone.Top);
@@ -288,7 +296,7 @@ namespace EvbeNex.Tests
         [Fact]
         public void A17_A18_EditTheAccountInfoAndSeeItReloaded()
         {
-            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("run AccountInfoClickCommand");
+            using var phone = new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run AccountInfoClickCommand");
             var info = (VietAccountInfoViewModel)phone.Top;
             Assert.Equal("0901000001", info.PhoneValue);
             Assert.Equal("TP. Hồ Chí Minh", info.LocationValue);
@@ -313,7 +321,7 @@ namespace EvbeNex.Tests
         public void A18_ACambodianPhoneMustBeValidAndNotAnothersOne(string number, string message)
         {
             using var phone = new Phone().LogIn("camcustomer", "Customer123")
-                .Play("run AccountInfoClickCommand", "run ChangeInfoCommand", $"set PhoneNumberValue {number}", "run OkClickCommand");
+                .Play("on MasterViewModel run AccountInfoClickCommand", "run ChangeInfoCommand", $"set PhoneNumberValue {number}", "run OkClickCommand");
             Assert.True(Toasted(phone, message));
         }
 
@@ -324,14 +332,14 @@ namespace EvbeNex.Tests
         [Fact]
         public void A14_A15_NotificationAndWeightUnitSettingsAreKeptByTheServer()
         {
-            using var phone = new Phone().LogIn("vnsales", "Sales123").Play("run MenuItemViewModels[4].ItemClickCommand",
+            using var phone = new Phone().LogIn("vnsales", "Sales123").Play("on MasterViewModel run MenuItemViewModels[4].ItemClickCommand",
                 "run NotificationWarningCommand", "run WeightUnitCommand", "run WeightUnitItemViewModels[1].ItemClickCommand", "run OkClickCommand");
             var settings = (SettingsViewModel)phone.Top;
             Assert.False(settings.WarningValue);
             Assert.Equal(WeightUnit.Tan, settings.WeightUnit);
 
-            phone.Play("back", "run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand")
-                .LogIn("vnsales", "Sales123").Play("run MenuItemViewModels[4].ItemClickCommand");
+            phone.Play("back", "on MasterViewModel run AccountInfoClickCommand", "run LogoutCommand", "run OkClickCommand")
+                .LogIn("vnsales", "Sales123").Play("on MasterViewModel run MenuItemViewModels[4].ItemClickCommand");
             settings = (SettingsViewModel)phone.Top;
             Assert.False(settings.WarningValue);
             Assert.True(settings.NewNewsValue);

@@ -22,7 +22,7 @@ namespace EvbeNex.Tests
     /// </summary>
     public class CustomerProJobsTests
     {
-        private const string CustomerTab = "run MenuItemViewModels[0].ItemClickCommand";
+        private const string CustomerTab = "on MasterViewModel run MenuItemViewModels[0].ItemClickCommand";
 
         private static ProCustomerViewModel Dashboard(Phone phone) => (ProCustomerViewModel)phone.Top;
 
@@ -38,6 +38,8 @@ namespace EvbeNex.Tests
                 Assert.True(cms.PostAsync("cms/prorequests/vnpending/approve", null).Result.IsSuccessStatusCode);
                 phone.Play("run RefreshCommand");
                 Assert.IsType<ProCustomerViewModel>(phone.Top);
+                Assert.True(MasterViewModel.Instance.IsProCustomer);
+                Assert.Equal("0", MasterViewModel.Instance.MenuItemViewModels[0].ProNotificationAmount);
             }
 
             using (var phone = new Phone())
@@ -170,7 +172,7 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.LogIn("vncustomer", "Customer123").Play("run AppInfoClickCommand");
+                phone.LogIn("vncustomer", "Customer123").Play("on MasterViewModel run AppInfoClickCommand");
                 var about = (AboutViewModel)phone.Top;
                 Assert.Equal("02723800000", about.PhoneTextValue);
                 Assert.True(about.IsLatestVersion);
@@ -181,7 +183,7 @@ namespace EvbeNex.Tests
 
             using (var phone = new Phone())
             {
-                phone.LogIn("camfarmer", "Farmer123").Play("run AppInfoClickCommand");
+                phone.LogIn("camfarmer", "Farmer123").Play("on MasterViewModel run AppInfoClickCommand");
                 var about = (AboutViewModel)phone.Top;
                 Assert.Equal("contact@evbenex.com.kh", about.EmailTextValue);
                 Assert.False(about.IsShowSendQuestion);
@@ -190,7 +192,10 @@ namespace EvbeNex.Tests
             var newerVersion = Phone.File("seed.json", System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "seed.json")).Replace("\"AppVersion\": \"2.1.6\"", "\"AppVersion\": \"2.2.0\"")));
             using (var phone = new Phone(newerVersion))
             {
-                phone.LogIn("vnfarmer", "Farmer123").Play("run AppInfoClickCommand");
+                phone.LogIn("vnfarmer", "Farmer123");
+                Assert.IsType<PopupUpgradeAppViewModel>(phone.Top);
+
+                phone.Play("on MasterViewModel run AppInfoClickCommand");
                 Assert.False(((AboutViewModel)phone.Top).IsLatestVersion);
 
                 phone.Play("run UpdateNewVersion");
@@ -200,7 +205,7 @@ namespace EvbeNex.Tests
 
         private static readonly string[] ToolInputs =
         {
-            "run MenuItemViewModels[3].ItemClickCommand", "run GoToToolScreenCommand",
+            "on MasterViewModel run MenuItemViewModels[3].ItemClickCommand", "run GoToToolScreenCommand",
             "run ChooseCattleCommand", "run OkClickCommand", "run ChooseAnimalSubTypeCommand", "run OkClickCommand",
             "run ChoosePhaseCommand", "run OkClickCommand", "run ChooseFoodCommand", "run OkClickCommand",
             "set TotalNumberValue 100",
@@ -214,7 +219,7 @@ namespace EvbeNex.Tests
         {
             using var phone = new Phone();
             phone.LogIn("vnfarmer", "Farmer123").Play(ToolInputs).Play("run CountCommand");
-            Assert.IsType<ToolsViewModel>(phone.Top);
+            Assert.Equal("(kg)", Assert.IsType<ToolsViewModel>(phone.Top).WeightUnit);
             Assert.True(phone.Saw("toast: "));
 
             phone.Play("set TotalWeightAfter 360", "run CountCommand");
@@ -225,6 +230,9 @@ namespace EvbeNex.Tests
             Assert.Equal("NeedToImprove", result.DFIRate.ToString());
             Assert.Equal(I18N.Current["RateNeedToImprove"], ((Android.Widget.TextView)AndroidHost.Program.Presenter.Views.Find(result, "adgRate")).Text);
             Assert.Equal("VeryGood", result.FCRRate.ToString());
+            Assert.Equal("Average weight gain per animal per day (g)", result.ADGDescribe);
+            phone.Play("on MasterViewModel run VnClickCommand");
+            Assert.Equal("Số gam tăng trọng bình quân mỗi con mỗi ngày", result.ADGDescribe);
 
             phone.Play("run SupportCommand");
             Assert.IsType<QuestionNewViewModel>(phone.Top);
@@ -244,13 +252,13 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.LogIn("vncustomer", "Customer123").Play("run HotlineClickCommand");
+                phone.LogIn("vncustomer", "Customer123").Play("on MasterViewModel run HotlineClickCommand");
                 Assert.Equal("19001234", ((MvxPhoneCallTask)Mvx.IoCProvider.Resolve<IMvxPhoneCallTask>()).CalledNumbers.Last());
             }
 
             using (var phone = new Phone())
             {
-                phone.LogIn("camcustomer", "Customer123").Play("run HotlineClickCommand");
+                phone.LogIn("camcustomer", "Customer123").Play("on MasterViewModel run HotlineClickCommand");
                 Assert.Equal("023900123", ((MvxPhoneCallTask)Mvx.IoCProvider.Resolve<IMvxPhoneCallTask>()).CalledNumbers.Last());
             }
         }

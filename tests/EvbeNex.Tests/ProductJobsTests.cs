@@ -27,10 +27,10 @@ namespace EvbeNex.Tests
         /// Logged in and on the Product tab (the 4th menu item for sales staff, the 3rd for the others)
         /// </summary>
         private static Phone OnProductTab(string username, string password, int productMenu = 2)
-            => new Phone().LogIn(username, password).Play($"run MenuItemViewModels[{productMenu}].ItemClickCommand");
+            => new Phone().LogIn(username, password).Play($"on MasterViewModel run MenuItemViewModels[{productMenu}].ItemClickCommand");
 
         private static Phone AtBusinessInfo()
-            => new Phone().LogIn("vncustomer", "Customer123").Play("run MenuItemViewModels[0].ItemClickCommand", "run ProCustomerItemViewModels[4].ItemClickCommand");
+            => new Phone().LogIn("vncustomer", "Customer123").Play("on MasterViewModel run MenuItemViewModels[0].ItemClickCommand", "run ProCustomerItemViewModels[4].ItemClickCommand");
 
         #region jobs
 
@@ -72,12 +72,16 @@ namespace EvbeNex.Tests
         public void B3_AdvanceSearchShowsTheFilteredProductsAsResultsTitledFiltering()
         {
             using var phone = OnProductTab("vnsales", "Sales123", 3);
-            phone.Play("run AdvanceSearchCommand", "set ProductNameText nái", "run OkClickCommand");
+            phone.Play("run AdvanceSearchCommand", "run CloseCommand", "run AdvanceSearchCommand", "set ProductNameText nái", "run OkClickCommand");
 
-            var results = ((ProductsMainViewModel)phone.Top).SearchResultViewModels;
+            var home = (ProductsMainViewModel)phone.Top;
+            var results = home.SearchResultViewModels;
             Assert.Equal(5, results.Count);
             Assert.All(results, x => Assert.Contains("Nái", x.ProductName));
             Assert.Equal("FILTERING", MasterViewModel.Instance.Title);
+
+            phone.Play("run ProductMainItemViewModels[1].AllCommand", "run FilterCommand", "set ProductNameText gà", "run OkClickCommand", "back");
+            Assert.Same(results, home.SearchResultViewModels);
         }
 
         [Fact]
@@ -224,6 +228,8 @@ namespace EvbeNex.Tests
             phone.Play("run AttachFileItemViewModels[0].OpenFileCommand");
             Assert.NotEmpty(phone.Download(MasterViewModel.Instance.CurrentFileUrl));
             Assert.True(detail.IsConfirmShown);
+            phone.Play("run AttachFileItemViewModels[0].OpenFileCommand");
+            Assert.True(phone.Saw("[device] opens https://cms.portal.example/" + detail.AttachFileItemViewModels[0].Path));
             phone.Play("run ConfirmReceivedFileCommand", "back", "run PromotionItemViewModels[1].ItemClickCommand");
             Assert.True(phone.Saw(Toast("ConfirmReceivedFileSuccess")));
             Assert.False(((PromotionDetailViewModel)phone.Top).IsConfirmShown);
@@ -238,7 +244,7 @@ namespace EvbeNex.Tests
         {
             using (var phone = new Phone())
             {
-                phone.Play("run GuestLoginByUsernameCommand", "run MenuItemViewModels[2].ItemClickCommand",
+                phone.Play("run GuestLoginByUsernameCommand", "on MasterViewModel run MenuItemViewModels[2].ItemClickCommand",
                     "run ProductMainItemViewModels[0].ProductItemViewModels[0].FavoriteCommand");
                 Assert.True(phone.Saw(Toast("LoginRequired")));
                 Assert.False(phone.Saw(Toast("AddedToFavorite")));
@@ -247,7 +253,7 @@ namespace EvbeNex.Tests
             using (var phone = OnProductTab("vnfarmer", "Farmer123"))
             {
                 phone.Play("run ProductMainItemViewModels[0].ProductItemViewModels[0].ItemClickCommand", "run AddToOrderCommand");
-                Assert.True(phone.Saw(Toast("ProRequired")));
+                Assert.True(phone.Saw("toast: Only Pro customers can order"));
                 Assert.IsType<ProductDetailsViewModel>(phone.Top);
             }
 
@@ -265,7 +271,9 @@ namespace EvbeNex.Tests
             phone.Play("run ProductMainItemViewModels[1].ProductItemViewModels[2].ItemClickCommand", "run AddToOrderCommand", "run OkClickCommand");
             Assert.True(phone.Saw(Toast("PelletRequired")));
 
-            phone.Play("run PelletSizeItemViewModels[0].ItemClickCommand", "run PackageTypeItemViewModels[0].ItemClickCommand", "run OkClickCommand");
+            phone.Play("run PelletSizeItemViewModels[0].ItemClickCommand", "run OkClickCommand");
+            Assert.True(phone.Saw("toast: Please choose the bag type"));
+            phone.Play("run PackageTypeItemViewModels[0].ItemClickCommand", "run OkClickCommand");
             Assert.True(phone.Saw(Toast("EmptyBagsWeightSuggestion")));
             phone.Play("set RequestedDeliveryDateItemViewModels[0].Quantity 4", "run RequestedDeliveryDateAddedCommand",
                 "set RequestedDeliveryDateItemViewModels[1].Quantity 4", "run OkClickCommand");
