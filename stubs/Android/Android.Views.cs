@@ -339,6 +339,17 @@ namespace Android.Views
             return view;
         }
 
+        /// <summary>The view tree is laid out (the host does so once a view is shown): each view's global layout listeners are told, and a list makes its items' views (and lays them out)</summary>
+        internal static void LayOut(View view)
+        {
+            view?.ViewTreeObserver.DispatchOnGlobalLayout();
+            (view as Android.Widget.AbsListView)?.OnLaidOut();
+            for (var i = 0; view is ViewGroup group && !(view is Android.Widget.AbsListView) && i < group.ChildCount; i++)
+            {
+                LayOut(group.GetChildAt(i));
+            }
+        }
+
         public static class MeasureSpec
         {
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;

@@ -65,6 +65,7 @@ namespace Android.Widget
     {
         private IOnScrollListener _scrollListener;
         private IListAdapter _adapter;
+        private bool _isLaidOut;
 
         public AbsListView(Context context) : base(context)
         {
@@ -85,7 +86,7 @@ namespace Android.Widget
             void OnScrollStateChanged(AbsListView view, ScrollState scrollState);
         }
 
-        /// <summary>The adapter whose items the list shows: each item's view is made, as a phone makes those on screen, when it is set and when its data change.</summary>
+        /// <summary>The adapter whose items the list shows: each item's view is made, as a phone makes those on screen, once the list is laid out, and anew when the adapter or its data change.</summary>
         public virtual IListAdapter Adapter
         {
             get => _adapter;
@@ -108,14 +109,27 @@ namespace Android.Widget
 
         private void OnDataSetChanged(object sender, EventArgs e) => LayOutItems();
 
-        /// <summary>The items' views made anew (the views made before handed back for reuse); what goes wrong is told as the device tells an error</summary>
+        /// <summary>The list is laid out: its items' views are made</summary>
+        internal void OnLaidOut()
+        {
+            _isLaidOut = true;
+            LayOutItems();
+        }
+
+        /// <summary>The items' views made anew once the list is laid out (the views made before handed back for reuse), and laid out in their turn; what goes wrong is told as the device tells an error</summary>
         private void LayOutItems()
         {
+            if (!_isLaidOut)
+            {
+                return;
+            }
+
             try
             {
                 var views = Enumerable.Range(0, _adapter?.Count ?? 0).Select(i => _adapter.GetView(i, GetChildAt(i), this)).ToList();
                 RemoveAllViews();
                 views.ForEach(AddView);
+                views.ForEach(LayOut);
             }
             catch (Exception e)
             {

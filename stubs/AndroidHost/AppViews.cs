@@ -60,24 +60,12 @@ namespace AndroidHost
                     _views[viewModel] = (view, root);
                 }
 
-                LayOut(root);
+                View.LayOut(root);
                 return null;
             }
             catch (Exception e)
             {
                 return $"error in {viewType.Name}, the view of {viewModel.GetType().Name}: {Program.Describe(e)}";
-            }
-        }
-
-        /// <summary>
-        /// The view tree is laid out: its global layout listeners are told
-        /// </summary>
-        private static void LayOut(View view)
-        {
-            view?.ViewTreeObserver.DispatchOnGlobalLayout();
-            for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
-            {
-                LayOut(group.GetChildAt(i));
             }
         }
 

@@ -1,4 +1,6 @@
+using Android.Views;
 using EvbeNex.Core.ViewModels.Popups;
+using EvbeNex.Droid.Controls;
 using MvvmCross.Binding.BindingContext;
 
 namespace EvbeNex.Droid.Views.Popups

@@ -1,4 +1,7 @@
+using Android.Views;
+using EvbeNex.Core.Enums;
 using EvbeNex.Core.ViewModels.Popups;
+using EvbeNex.Droid.Controls;
 using MvvmCross.Binding.BindingContext;
 
 namespace EvbeNex.Droid.Views.Popups
