@@ -53,11 +53,13 @@ namespace Android.Content.Res
         public Configuration Configuration { get; }
 
         /// <summary>A dimension of dimens.xml in pixels: dp and sp scaled by the screen's density.</summary>
-        public float GetDimension(int id)
+        public float GetDimension(int id) => ToPixels(Value("Dimension", "dimen", id));
+
+        /// <summary>A size in px, or in dp, dip or sp scaled by the screen's density, in pixels.</summary>
+        internal float ToPixels(string size)
         {
-            var value = Value("Dimension", "dimen", id);
-            var number = float.Parse(value.TrimEnd('d', 'i', 'p', 's', 'x'), System.Globalization.CultureInfo.InvariantCulture);
-            return value.EndsWith("px") ? number : number * DisplayMetrics.Density;
+            var number = float.Parse(size.TrimEnd('d', 'i', 'p', 's', 'x'), System.Globalization.CultureInfo.InvariantCulture);
+            return size.EndsWith("px") ? number : number * DisplayMetrics.Density;
         }
 
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
@@ -77,15 +79,19 @@ namespace Android.Content.Res
             return defPackage == "android" ? 0 : (int?)Android.Views.LayoutInflater.ResourceField(kind, f => f.Name == name)?.GetValue(null) ?? 0;
         }
 
+        /// <summary>The app's values files, read once: each value by its element (color, dimen) and name.</summary>
+        private static readonly Lazy<ILookup<(string Element, string Name), string>> Values = new Lazy<ILookup<(string, string), string>>(() =>
+        {
+            var folder = Path.Combine(AppContext.BaseDirectory, "Resources", "values");
+            return (Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml") : Array.Empty<string>())
+                .SelectMany(f => System.Xml.Linq.XElement.Load(f).Elements())
+                .ToLookup(x => (x.Name.LocalName, (string)x.Attribute("name")), x => x.Value.Trim());
+        });
+
         private static string Value(string kind, string element, int id)
         {
             var name = Android.Views.LayoutInflater.ResourceField(kind, f => (int)f.GetValue(null) == id)?.Name;
-            var folder = Path.Combine(AppContext.BaseDirectory, "Resources", "values");
-            var value = Directory.Exists(folder)
-                ? Directory.GetFiles(folder, "*.xml").SelectMany(f => System.Xml.Linq.XElement.Load(f).Elements(element))
-                    .FirstOrDefault(x => (string)x.Attribute("name") == name)?.Value.Trim()
-                : null;
-            return value ?? throw new NotFoundException($"{element} {name ?? id.ToString()} is not in the app");
+            return Values.Value[(element, name)].FirstOrDefault() ?? throw new NotFoundException($"{element} {name ?? id.ToString()} is not in the app");
         }
     }
 

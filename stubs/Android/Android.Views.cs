@@ -490,9 +490,7 @@ namespace Android.Views
         /// <summary>Inflates the app's layout file (Resources/layout/&lt;name&gt;.xml beside the app) into its views; a layout the app doesn't ship throws, as on a device.</summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var file = LayoutFile(resource)
-                       ?? throw new Android.Content.Res.Resources.NotFoundException($"layout {ResourceField("Layout", f => (int)f.GetValue(null) == resource)?.Name ?? resource.ToString()} is not in the app");
-            var view = Create(System.Xml.Linq.XElement.Load(file));
+            var view = Create(Layouts.GetOrAdd(resource, LoadLayout));
             if (root != null && attachToRoot)
             {
                 root.AddView(view);
@@ -507,12 +505,17 @@ namespace Android.Views
             return Inflate(resource, root, root != null);
         }
 
-        /// <summary>The file of the layout with this id, or null when the app doesn't ship it.</summary>
-        public static string LayoutFile(int resource)
+        /// <summary>The layouts read so far, by id: a layout file is read once, however many views are inflated from it.</summary>
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<int, System.Xml.Linq.XElement> Layouts = new System.Collections.Concurrent.ConcurrentDictionary<int, System.Xml.Linq.XElement>();
+
+        /// <summary>The layout file with this id; one the app doesn't ship throws, as on a device.</summary>
+        private static System.Xml.Linq.XElement LoadLayout(int resource)
         {
             var name = ResourceField("Layout", f => (int)f.GetValue(null) == resource)?.Name;
             var path = name == null ? null : System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "layout", name + ".xml");
-            return path != null && System.IO.File.Exists(path) ? path : null;
+            return path != null && System.IO.File.Exists(path)
+                ? System.Xml.Linq.XElement.Load(path)
+                : throw new Android.Content.Res.Resources.NotFoundException($"layout {name ?? resource.ToString()} is not in the app");
         }
 
         private View Create(System.Xml.Linq.XElement element)
@@ -564,7 +567,7 @@ namespace Android.Views
             var value = (string)element.Attribute(AndroidNamespace + name) ?? "wrap_content";
             return value == "match_parent" || value == "fill_parent" ? ViewGroup.LayoutParams.MatchParent
                 : value == "wrap_content" ? ViewGroup.LayoutParams.WrapContent
-                : (int)(float.Parse(value.TrimEnd('d', 'i', 'p', 'x'), System.Globalization.CultureInfo.InvariantCulture) * (value.EndsWith("px") ? 1 : Context.Resources.DisplayMetrics.Density));
+                : (int)Context.Resources.ToPixels(value);
         }
 
         /// <summary>A constant of the app's Resource class (its kind: Layout, Id …).</summary>
