@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using EvbeNex.Core.ViewModels;
 using MvvmCross.Presenters;
 using MvvmCross.ViewModels;
 
@@ -21,6 +22,7 @@ namespace AndroidHost
         private readonly List<string> _events = new List<string>();
         private readonly List<IMvxViewModel> _shownSinceReport = new List<IMvxViewModel>();
         private readonly List<string> _changedOfTop = new List<string>();
+        private readonly List<string> _changedOfShell = new List<string>();
         private readonly List<string> _toastsSinceReport = new List<string>();
 
         /// <summary>
@@ -193,7 +195,7 @@ namespace AndroidHost
             {
                 lock (_lock)
                 {
-                    return _events.Count > 0 || _changedOfTop.Count > 0;
+                    return _events.Count > 0 || _changedOfTop.Count > 0 || _changedOfShell.Count > 0;
                 }
             }
         }
@@ -208,23 +210,29 @@ namespace AndroidHost
 
         /// <summary>
         /// Prints what happened since the last report: the events, then each view model shown that is still open
-        /// (or, when none was, the properties of the top one that changed)
+        /// (or, when none was, the properties of the top one that changed), then those that changed on the shell under the
+        /// top (its bars and menus stay on screen under every tab)
         /// </summary>
         public void Report(bool showTop = false)
         {
             List<string> events;
             List<IMvxViewModel> shown;
             List<string> changed;
+            List<string> changedOfShell;
             IMvxViewModel top;
+            IMvxViewModel shell;
             lock (_lock)
             {
                 events = _events.ToList();
                 shown = _shownSinceReport.Where(x => _stack.Contains(x)).Distinct().ToList();
                 changed = _changedOfTop.Distinct().ToList();
+                changedOfShell = _changedOfShell.Distinct().ToList();
                 top = _stack.LastOrDefault();
+                shell = _stack.OfType<MasterViewModel>().LastOrDefault();
                 _events.Clear();
                 _shownSinceReport.Clear();
                 _changedOfTop.Clear();
+                _changedOfShell.Clear();
                 _toastsSinceReport.Clear();
             }
 
@@ -244,11 +252,17 @@ namespace AndroidHost
                 ViewModelPrinter.PrintProperties(top, changed);
             }
 
+            if (shell != null && changedOfShell.Count > 0 && !shown.Contains(shell))
+            {
+                Console.WriteLine($"{shell.GetType().Name}:");
+                ViewModelPrinter.PrintProperties(shell, changedOfShell);
+            }
+
             if (showTop || events.Any(x => x.StartsWith("[shown]") || x.StartsWith("[closed]")))
             {
                 Console.WriteLine("stack: " + string.Join(" > ", Stack.Select(x => x.GetType().Name)));
             }
-            else if (events.Count == 0 && changed.Count == 0)
+            else if (events.Count == 0 && changed.Count == 0 && changedOfShell.Count == 0)
             {
                 Console.WriteLine("(nothing changed)");
             }
@@ -281,6 +295,10 @@ namespace AndroidHost
                 {
                     _changedOfTop.Add(e.PropertyName);
                 }
+                else if (sender is MasterViewModel && e.PropertyName != null)
+                {
+                    _changedOfShell.Add(e.PropertyName);
+                }
             }
         }
 
@@ -309,7 +327,7 @@ namespace AndroidHost
             return viewModel.GetType().GetInterfaces().Any(x => x.Name == "IPopupViewModel");
         }
 
-        private static string KindOf(IMvxViewModel viewModel) => IsPopup(viewModel) ? "popup" : "page";
+        internal static string KindOf(IMvxViewModel viewModel) => IsPopup(viewModel) ? "popup" : "page";
 
         #endregion
     }

@@ -142,7 +142,21 @@ namespace AndroidHost
                         if (rest.Length > 0)
                         {
                             var target = ViewModelPrinter.Resolve(top, rest);
-                            ViewModelPrinter.Print(target, rest);
+                            if (target == null || ViewModelPrinter.IsSimple(target.GetType()))
+                            {
+                                Console.WriteLine($"{rest} = {(target as string ?? ViewModelPrinter.Format(target))}");
+                            }
+                            else
+                            {
+                                ViewModelPrinter.Print(target, rest);
+                            }
+
+                            return false;
+                        }
+
+                        if (top != Presenter.Top)
+                        {
+                            ViewModelPrinter.Print(top, ConsolePresenter.KindOf(top));
                             return false;
                         }
 

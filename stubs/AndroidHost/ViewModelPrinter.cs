@@ -108,7 +108,7 @@ namespace AndroidHost
             return string.Join(", ", values) + (commands.Count > 0 ? " | " + string.Join(", ", commands) : string.Empty);
         }
 
-        private static string Format(object value)
+        internal static string Format(object value)
         {
             switch (value)
             {
@@ -158,7 +158,7 @@ namespace AndroidHost
             }
         }
 
-        private static bool IsSimple(Type type)
+        internal static bool IsSimple(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
             return type.IsPrimitive || type.IsEnum || type.IsValueType || type == typeof(string);
