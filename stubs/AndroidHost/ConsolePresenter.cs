@@ -51,6 +51,11 @@ namespace AndroidHost
             }
         }
 
+        /// <summary>
+        /// The app's shell, whose bars and menus stay on screen under the pages shown over it
+        /// </summary>
+        public MasterViewModel Shell => Stack.OfType<MasterViewModel>().LastOrDefault();
+
         public IReadOnlyList<IMvxViewModel> Stack
         {
             get
@@ -228,7 +233,7 @@ namespace AndroidHost
                 changed = _changedOfTop.Distinct().ToList();
                 changedOfShell = _changedOfShell.Distinct().ToList();
                 top = _stack.LastOrDefault();
-                shell = _stack.OfType<MasterViewModel>().LastOrDefault();
+                shell = Shell;
                 _events.Clear();
                 _shownSinceReport.Clear();
                 _changedOfTop.Clear();
@@ -254,8 +259,7 @@ namespace AndroidHost
 
             if (shell != null && changedOfShell.Count > 0 && !shown.Contains(shell))
             {
-                Console.WriteLine($"{shell.GetType().Name}:");
-                ViewModelPrinter.PrintProperties(shell, changedOfShell);
+                ViewModelPrinter.PrintProperties(shell, changedOfShell, $"{shell.GetType().Name}:");
             }
 
             if (showTop || events.Any(x => x.StartsWith("[shown]") || x.StartsWith("[closed]")))

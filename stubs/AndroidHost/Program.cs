@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Input;
 using EvbeNex.Core.Messages;
-using EvbeNex.Core.ViewModels;
 using EvbeNex.Core.ViewModels.Base;
 using EvbeNex.Droid;
 using MvvmCross;
@@ -234,7 +233,7 @@ namespace AndroidHost
         /// </summary>
         private static ICommand PhoneBackButtonOf(object popup)
         {
-            var shell = Presenter.Stack.OfType<MasterViewModel>().LastOrDefault();
+            var shell = Presenter.Shell;
             return popup is IPopupViewModel && shell?.BackObjectList.Count > 0 && shell.BackObjectList.Peek() == popup ? shell.BackCommand : null;
         }
 

@@ -43,15 +43,21 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// The named properties only (e.g. those that changed)
+        /// The named properties only (e.g. those that changed), under the heading if one is given and any is printed
         /// </summary>
-        public static void PrintProperties(object viewModel, IEnumerable<string> names)
+        public static void PrintProperties(object viewModel, IEnumerable<string> names, string heading = null)
         {
             foreach (var name in names)
             {
                 var property = ReadableProperties(viewModel.GetType()).FirstOrDefault(x => x.Name == name);
                 if (property != null && !typeof(ICommand).IsAssignableFrom(property.PropertyType))
                 {
+                    if (heading != null)
+                    {
+                        Console.WriteLine(heading);
+                        heading = null;
+                    }
+
                     PrintProperty(viewModel, property);
                 }
             }
