@@ -553,12 +553,18 @@ namespace Android.Views
             return view;
         }
 
+        /// <summary>The kind (root element) of each drawable read so far, by name: a drawable file is read once.</summary>
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> DrawableKinds = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+
         /// <summary>The app's drawable of this name (Resources/drawable/&lt;name&gt;.xml beside the app): a shape is a GradientDrawable; one it doesn't ship throws, as on a device.</summary>
         private static Android.Graphics.Drawables.Drawable Drawable(string name)
         {
-            var path = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "drawable", name + ".xml");
-            var root = System.IO.File.Exists(path) ? System.Xml.Linq.XElement.Load(path) : throw new Android.Content.Res.Resources.NotFoundException($"drawable {name} is not in the app");
-            return root.Name.LocalName == "shape" ? new Android.Graphics.Drawables.GradientDrawable() : new Android.Graphics.Drawables.Drawable();
+            var kind = DrawableKinds.GetOrAdd(name, unused =>
+            {
+                var path = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "drawable", name + ".xml");
+                return System.IO.File.Exists(path) ? System.Xml.Linq.XElement.Load(path).Name.LocalName : throw new Android.Content.Res.Resources.NotFoundException($"drawable {name} is not in the app");
+            });
+            return kind == "shape" ? new Android.Graphics.Drawables.GradientDrawable() : new Android.Graphics.Drawables.Drawable();
         }
 
         /// <summary>A layout size attribute: match_parent, wrap_content (or none), or a size in dp or px.</summary>
