@@ -340,7 +340,7 @@ namespace EvbeNex.Core.ViewModels.Support
             base.ViewDisappeared();
         }
 
-        protected override void OnOkClickHandler()
+        protected override async void OnOkClickHandler()
         {
             if (IsValidInput())
             {
@@ -356,7 +356,7 @@ namespace EvbeNex.Core.ViewModels.Support
                     ProductName = ChosenProduct,
                     LocationId = UserProvinceId == Guid.Empty ? null : UserProvinceId
                 };
-                var createdSupportReq = _supportService.SendSupportRequest(supportRequest).Result;
+                var createdSupportReq = await _supportService.SendSupportRequest(supportRequest);
                 if (createdSupportReq == null)
                 {
                     MasterViewModel.Instance.ShowMessage(Strings["SendSupportRequestFail"]);
@@ -365,7 +365,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 if (_attachmentStreams != null && _attachmentStreams.Any())
                 {
                     var fileToUpload = new List<MemoryStream>(_attachmentStreams.Where(i => i != null));
-                    if (!_attachmentService.Upload(createdSupportReq.Id, fileToUpload).Result)
+                    if (!await _attachmentService.Upload(createdSupportReq.Id, fileToUpload))
                     {
                         MasterViewModel.Instance.ShowMessage(Strings["SendSupportRequestFail"]);
                         return;
