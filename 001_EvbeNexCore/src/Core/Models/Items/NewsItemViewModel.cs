@@ -52,7 +52,7 @@ namespace EvbeNex.Core.ViewModels.Items
             {
                 var source = news.YoutubeUrl.TrimEnd().TrimStart();
                 var part = source.Substring(startIndex + 3);
-                var urlYoutube = part.Substring(0, part.Length);
+                var urlYoutube = part.IndexOf('&') == -1 ? part : part.Substring(0, part.IndexOf('&'));
                 return new Video()
                 {
                     YoutubeId = urlYoutube,
