@@ -32,7 +32,6 @@ namespace EvbeNex.Core.ViewModels.Items
 
             set
             {
-                _farmName = value;
                 SetProperty(ref _farmName, value);
             }
         }
