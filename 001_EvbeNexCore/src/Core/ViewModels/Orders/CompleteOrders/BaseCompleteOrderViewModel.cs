@@ -579,6 +579,7 @@ namespace EvbeNex.Core.ViewModels.Orders.CompleteOrders
                         == null)
                     {
                         _productCodePriceDto = getProductCodePriceResponseMessage.Data;
+                        UpdateUnitPriceOfItemLines(_productCodePriceDto.ProductCodePrices);
                         _productCodeWithNoPrice = new ProductCodeWithNoPrice()
                         {
                             PricingStrategy = _productCodePriceDto.PricingStrategy,
@@ -635,6 +636,11 @@ namespace EvbeNex.Core.ViewModels.Orders.CompleteOrders
             else
             {
                 orderId = await CompleteOrder(order);
+            }
+
+            if (orderId == Guid.Empty)
+            {
+                return;
             }
 
             CloseRecentStack(ChildMasterViewModel.RecentStackOfCompletingOrder);
