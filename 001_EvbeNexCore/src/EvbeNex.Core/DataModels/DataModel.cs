@@ -99,7 +99,17 @@ namespace EvbeNex.Core.DataModels
 
         public void ReplaceOrder(OrderModel completeOrder)
         {
+            if (_orderModel != null)
+            {
+                UnRegisterOrderModelEvents();
+                UnRegisterOrderItemLineItemEvents();
+            }
             _orderModel = completeOrder;
+            if (_orderModel != null)
+            {
+                RegisterOrderModelEvents();
+                RegisterOrderItemLineItemEvents();
+            }
             SaveOrderToLocalStorage();
         }
 
@@ -399,7 +409,7 @@ namespace EvbeNex.Core.DataModels
         {
             if (SupportRequests != null && SupportRequests.Count > index)
             {
-                return SupportRequests.ToList().GetRange(index, SupportRequests.Count - index);
+                return SupportRequests.ToList().GetRange(index, Math.Min(count, SupportRequests.Count - index));
             }
             return new List<SupportRequest>();
         }
