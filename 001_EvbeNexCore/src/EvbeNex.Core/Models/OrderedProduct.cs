@@ -63,7 +63,7 @@ namespace EvbeNex.Core.Models
                 },
                 UnitPrice = UnitPrice,
                 RequestedDeliveryDateItems = RequestedDeliveryDateItems
-                    .Select(r => new RequestedDeliveryDateItem(r.Quantity, r.RequestedDeliveryDate))
+                    ?.Select(r => new RequestedDeliveryDateItem(r.Quantity, r.RequestedDeliveryDate))
                     .ToList(),
                 Stock = Stock,
             };
