@@ -49,7 +49,7 @@ namespace EvbeNex.Core.Services
                         SupportRequestId = questionId,
                         Attachments = imagesBase64
                     }), Encoding.UTF8, "application/json");
-                    var response = ApiHelper.Post(_supportApiConfig.PostSupportRequestImages, content).Result;
+                    var response = await ApiHelper.Post(_supportApiConfig.PostSupportRequestImages, content);
                     if (PreHandleResponse(response) && response.Success)
                     {
                         return response.StatusCode == HttpStatusCode.OK;
@@ -76,7 +76,7 @@ namespace EvbeNex.Core.Services
                         id = visitId,
                         Attachments = imagesBase64
                     }), Encoding.UTF8, "application/json");
-                    var response = ApiHelper.Post(_visitApiConfig.UploadFileInVisit, content).Result;
+                    var response = await ApiHelper.Post(_visitApiConfig.UploadFileInVisit, content);
                     if (PreHandleResponse(response) && response.Success)
                     {
                         return response.StatusCode == HttpStatusCode.OK;
