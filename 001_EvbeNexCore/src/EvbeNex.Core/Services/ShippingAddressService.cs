@@ -33,7 +33,7 @@ namespace EvbeNex.Core.Services
 
         public async Task<DeliveryAddress> AddAddress(string address)
         {
-            var result = await ApiHelper.Post(string.Format(_config.AddAddress, address), null);
+            var result = await ApiHelper.Post(string.Format(_config.AddAddress, Uri.EscapeDataString(address ?? string.Empty)), null);
             DeliveryAddress deliveryAddress = null;
             if (PreHandleResponse(result) && result.Success)
             {
