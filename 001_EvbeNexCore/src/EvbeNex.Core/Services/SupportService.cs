@@ -26,7 +26,7 @@ namespace EvbeNex.Core.Services
 
             var content = new StringContent(JsonHelper.Serialize(request), Encoding.UTF8, "application/json");
 
-            var result = ApiHelper.Post(_apiConfig.PostSupportRequest, content).Result;
+            var result = await ApiHelper.Post(_apiConfig.PostSupportRequest, content);
 
             if(PreHandleResponse(result) && result.Success)
             {
