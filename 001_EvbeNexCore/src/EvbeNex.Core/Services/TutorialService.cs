@@ -79,14 +79,14 @@ namespace EvbeNex.Core.Services
 
         public bool AddFavorite(Guid guidanceId)
         {
-            var result = ApiHelper.Post(string.Format(_apiConfig.AddFavorite, guidanceId), null).Result;
+            var result = Task.Run(() => ApiHelper.Post(string.Format(_apiConfig.AddFavorite, guidanceId), null)).Result;
             return PreHandleResponse(result) && result.Success;
 
         }
 
         public bool RemoveFavorite(Guid guidanceId)
         {
-            var result = ApiHelper.Post(string.Format(_apiConfig.RemoveFavorite, guidanceId), null).Result;
+            var result = Task.Run(() => ApiHelper.Post(string.Format(_apiConfig.RemoveFavorite, guidanceId), null)).Result;
             return PreHandleResponse(result) && result.Success;
         }
 
