@@ -122,7 +122,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro
                 var promotions = promotionResponse.Data;
                 if (promotions != null && promotions.Any())
                 {
-                    DataModel.Promotions = DataModel.Promotions.Union(promotions).OrderByDescending(m => m.CreatedTime).ToList();
+                    DataModel.Promotions = (DataModel.Promotions ?? new List<Promotion>()).Union(promotions).OrderByDescending(m => m.CreatedTime).ToList();
                     PromotionItemViewModels = new ObservableCollection<PromotionItemViewModel>(
                         DataModel.Promotions.Select(m => new PromotionItemViewModel(m))
                     );
