@@ -97,7 +97,10 @@ namespace EvbeNex.Core.ViewModels.Items
                     _product.IsFavourited = IsFavorite;
                     if (IsFavorite)
                     {
-                        DataModel.FavoriteProducts.Add(_product);
+                        if (!DataModel.FavoriteProducts.Any(p => p.Id == _product.Id))
+                        {
+                            DataModel.FavoriteProducts.Add(_product);
+                        }
                     }
                     else
                     {
