@@ -338,6 +338,11 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
 
         private void OnShareMyCusCommand()
         {
+            if (_myCustomerInfo == null)
+            {
+                return;
+            }
+
             var message = new ShareMessage
             {
                 Title = Strings["CustomerInfo"],
