@@ -132,7 +132,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 				}
 
 				var items = displayNewsItems.Select(news => new NewsItemViewModel(news));
-				NewsItemViewModels = new ObservableCollection<NewsItemViewModel>(NewsItemViewModels.Concat(items));
+				NewsItemViewModels = new ObservableCollection<NewsItemViewModel>((NewsItemViewModels ?? new ObservableCollection<NewsItemViewModel>()).Concat(items));
 			}
 			finally
 			{
@@ -142,7 +142,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 
 		public override void Prepare(NewsTopic newsTopic)
 		{
-			_newsTopic = DataModel.GetNewsTopicById(newsTopic.Id);
+			_newsTopic = DataModel.GetNewsTopicById(newsTopic.Id) ?? newsTopic;
 			if (_newsTopic != null)
 			{
 				if (_newsTopic.News != null)
