@@ -19,7 +19,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
     public abstract class BaseOrderListViewModel : ChildDetailViewModel
     {
         private static IOrderService OrderService => Mvx.IoCProvider.Resolve<IOrderService>();
-        private static List<BaseOrderListItemViewModel> _orderItemViewModels;
+        private List<BaseOrderListItemViewModel> _orderItemViewModels;
         public List<BaseOrderListItemViewModel> OrderItemViewModels
         {
             get => _orderItemViewModels;
