@@ -31,7 +31,14 @@ namespace EvbeNex.Core.ViewModels.Popups
 
         public override async void Prepare(BaseCustomerInfoDto customerInfo)
         {
-            await InitData(customerInfo);
+            try
+            {
+                await InitData(customerInfo);
+            }
+            catch (Exception)
+            {
+                MasterViewModel.Instance.HideIndicator();
+            }
         }
 
         private async Task InitData(BaseCustomerInfoDto customerInfo)
