@@ -197,7 +197,8 @@ namespace EvbeNex.Core.ViewModels.Popups
             {
                 try
                 {
-                    await Task.Delay(System.TimeSpan.FromSeconds(0.9), _cancellation.Token);
+                    var token = _cancellation.Token;
+                    await Task.Delay(System.TimeSpan.FromSeconds(0.9), token);
                     MasterViewModel.Instance.ShowIndicatorWithoutHideKeyboard();
                     var hideNoVisitStore = false;
                     if (_customerResponse.JumFromReceivedReport)
@@ -206,6 +207,10 @@ namespace EvbeNex.Core.ViewModels.Popups
                     }
                     var customers = await _customerService.SearchCustomers(SearchCode, hideNoVisitStore);
                     MasterViewModel.Instance.HideIndicatorWithoutHideKeyboard();
+                    if (token.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     SelectCustomerItemViewModels = customers?.Select(k => new SelectCustomerItemViewModel(
                         new ShortCustomer
                         {
