@@ -143,6 +143,8 @@ namespace EvbeNex.Core.ViewModels.Products
 			Messenger.Unsubscribe<FilterMessage>(_filterMessageToken);
 			_filterMessageToken = null;
 
+			DataModel.DataReceived -= DataModel_DataReceived;
+
 			if (!_isGoingToDetail)
             {
 				DataModel.FilterData = null;
@@ -209,7 +211,7 @@ namespace EvbeNex.Core.ViewModels.Products
 		private void OnChangeFavoriteMessage(ChangeProductFavoriteMessage changeFavoriteMessage)
         {
 			FavouriteAmount = DataModel.FavoriteProducts.Count;
-			var productItemViewModel = ProductItemViewModels.Where(x => x.Product.Id == changeFavoriteMessage.ItemId).FirstOrDefault();
+			var productItemViewModel = ProductItemViewModels?.Where(x => x.Product.Id == changeFavoriteMessage.ItemId).FirstOrDefault();
 			if(productItemViewModel != null)
 				productItemViewModel.IsFavorite = changeFavoriteMessage.IsFavorite;
         }
