@@ -67,6 +67,8 @@ namespace EvbeNex.Core.ViewModels.Products
                 return;
             }
 
+            try
+            {
             this.DataModel.FavoriteProducts = await ProductService.GetAllFavorites();
 
             FavouriteAmount = DataModel.FavoriteProducts.Count;
@@ -79,7 +81,13 @@ namespace EvbeNex.Core.ViewModels.Products
 
             ProductItemViewModels = new ObservableCollection<ProductItemViewModel>(products.Select(product => new ProductItemViewModel(ProductService, product, GoToDetail)));
             
+            }
+            catch (Exception)
+            { }
+            finally
+            {
 			IsRefreshing = false;
+            }
         }
 
         private void OnFavoriteCommand()
@@ -141,7 +149,7 @@ namespace EvbeNex.Core.ViewModels.Products
 
                 var productsViewModel = nextItems.Select(product => new ProductItemViewModel(ProductService, product, GoToDetail));
 
-                ProductItemViewModels = new ObservableCollection<ProductItemViewModel>(ProductItemViewModels.Concat(productsViewModel));
+                ProductItemViewModels = new ObservableCollection<ProductItemViewModel>((ProductItemViewModels ?? Enumerable.Empty<ProductItemViewModel>()).Concat(productsViewModel));
             }
             finally
             {
