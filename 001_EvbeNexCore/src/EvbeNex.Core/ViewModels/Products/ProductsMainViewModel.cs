@@ -113,7 +113,7 @@ namespace EvbeNex.Core.ViewModels.Products
                 return;
             CurrentPage = 0;
             var products = await _productService.Search(keyword, CurrentPage);
-            if (DataModel.MostSearchedProducts.Count < 4 && !DataModel.MostSearchedProducts.Contains(keyword))
+            if (DataModel.MostSearchedProducts != null && DataModel.MostSearchedProducts.Count < 4 && !DataModel.MostSearchedProducts.Contains(keyword))
             {
                 DataModel.MostSearchedProducts.Add(keyword);
                 MostSearchedViewModels = DataModel.MostSearchedProducts?.Select(k => new SearchHistoryItemViewModel(k))?.ToList();
@@ -159,7 +159,8 @@ namespace EvbeNex.Core.ViewModels.Products
             if (DataModel.Brands == null || DataModel.Brands.Count == 0)
             {
                 DataModel.Brands = await _productService.GetAllBrand();
-                RearrangeBrand();
+                if (DataModel.Brands != null)
+                    RearrangeBrand();
             }
 
             if (DataModel.Brands != null && DataModel.Brands.Any())
@@ -171,10 +172,10 @@ namespace EvbeNex.Core.ViewModels.Products
                         if (brand.Products == null || brand.Products.Count == 0)
                         {
                             brand.Products = await _productService.GetProducstByRange(brand.Id, 0, 10);
-                            if (brand?.Products?.Count > 0)
-                            {
-                                await AsyncDispatcher.ExecuteOnMainThreadAsync(() => ProductMainItemViewModels.Add(new ProductMainItemViewModel(_productService, brand)));
-                            }
+                        }
+                        if (brand?.Products?.Count > 0)
+                        {
+                            await AsyncDispatcher.ExecuteOnMainThreadAsync(() => ProductMainItemViewModels.Add(new ProductMainItemViewModel(_productService, brand)));
                         }
                     }
                 }
@@ -182,7 +183,7 @@ namespace EvbeNex.Core.ViewModels.Products
 
             if (DataModel.FavoriteProducts == null)
                 DataModel.FavoriteProducts = await _productService.GetAllFavorites();
-            if (DataModel.FavoriteProducts.Count > 0)
+            if (DataModel.FavoriteProducts?.Count > 0)
                 await AsyncDispatcher.ExecuteOnMainThreadAsync(() => ProductMainItemViewModels.Insert(0, new ProductMainItemViewModel(_productService)));
 
             GetDataForFilter();
@@ -223,6 +224,8 @@ namespace EvbeNex.Core.ViewModels.Products
             var brands = new Brand[3];
             foreach (var item in DataModel.Brands)
             {
+                if (item?.Name == null)
+                    continue;
                 if (item.Name.ToLower() == "evbenex")
                     brands[0] = item;
                 if (item.Name.ToLower() == "windmill")
