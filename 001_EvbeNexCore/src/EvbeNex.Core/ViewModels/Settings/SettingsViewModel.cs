@@ -141,12 +141,12 @@ namespace EvbeNex.Core.ViewModels.Settings
 
         #region Handle actions
 
-        private void OnNotificationWarningCommand()
+        private async void OnNotificationWarningCommand()
         {
             WarningValue = !WarningValue;
             try
             {
-                Task.Factory.StartNew(async () =>
+                await Task.Run(async () =>
                 {
                     var result = await _accountService.UpdateNotificationSetting(NewNewsValue, NewProductValue, WarningValue);
                     if (result)
@@ -167,18 +167,19 @@ namespace EvbeNex.Core.ViewModels.Settings
 
                 });
             }
-            catch (AggregateException)
+            catch (Exception)
             {
-
+                MasterViewModel.Instance.ShowMessage(Strings[LocalizeKey.SettingUpdateFailed]);
+                WarningValue = !WarningValue;
             }
         }
 
-        private void OnNotificationNewProductCommand()
+        private async void OnNotificationNewProductCommand()
         {
             NewProductValue = !NewProductValue;
             try
             {
-                Task.Factory.StartNew(async () =>
+                await Task.Run(async () =>
                 {
                     var result = await _accountService.UpdateNotificationSetting(NewNewsValue, NewProductValue, WarningValue);
                     if (result)
@@ -199,18 +200,19 @@ namespace EvbeNex.Core.ViewModels.Settings
 
                 });
             }
-            catch (AggregateException)
+            catch (Exception)
             {
-
+                MasterViewModel.Instance.ShowMessage(Strings[LocalizeKey.SettingUpdateFailed]);
+                NewProductValue = !NewProductValue;
             }
         }
 
-        private void OnNotificationNewNewsCommand()
+        private async void OnNotificationNewNewsCommand()
         {
             NewNewsValue = !NewNewsValue;
             try
             {
-                Task.Factory.StartNew(async () =>
+                await Task.Run(async () =>
                 {
                     var result = await _accountService.UpdateNotificationSetting(NewNewsValue, NewProductValue, WarningValue);
                     if (result)
@@ -231,9 +233,10 @@ namespace EvbeNex.Core.ViewModels.Settings
 
                 });
             }
-            catch (AggregateException)
+            catch (Exception)
             {
-
+                MasterViewModel.Instance.ShowMessage(Strings[LocalizeKey.SettingUpdateFailed]);
+                NewNewsValue = !NewNewsValue;
             }
         }
 
