@@ -176,12 +176,12 @@ namespace EvbeNex.Core.ViewModels.Support
 
             // if isOnScrolledBottom==true, exit not to run again until all processing is done
             if (isOnScrolledBottom) return;
-            isOnScrolledBottom = true;
 
             // faq return don't do anything
             if (DataModel.QuestionMessage != null) return;
 
             if (_questionIndex % 10 != 0) return;
+            isOnScrolledBottom = true;
 
             UtilityViewModel.Instance.ShowIndicatorWithoutHideKeyboard();
             await _lock.WaitAsync();
@@ -201,7 +201,7 @@ namespace EvbeNex.Core.ViewModels.Support
                         // call more 10-nextItems records
                         var remainingCount = 10 - _questionIndex % 10;
                         // get more remaining
-                        var remainingItems = await _supportService.GetSupportsBySupporter(0, remainingCount);
+                        var remainingItems = await _supportService.GetSupportsBySupporter(_questionIndex, remainingCount);
                         if (remainingItems != null && remainingItems.Any())
                         {
                             _questionIndex += remainingItems.Count;
@@ -226,8 +226,8 @@ namespace EvbeNex.Core.ViewModels.Support
                         }
                     }
                 }
-                var newQuestionItems = nextItems.Select(question => new QuestionItemViewModel(question, OnItemClick));
-                QuestionItemViewModels = new ObservableCollection<QuestionItemViewModel>(QuestionItemViewModels.Concat(newQuestionItems));
+                var newQuestionItems = (nextItems ?? new List<SupportRequest>()).Select(question => new QuestionItemViewModel(question, OnItemClick));
+                QuestionItemViewModels = new ObservableCollection<QuestionItemViewModel>((QuestionItemViewModels ?? Enumerable.Empty<QuestionItemViewModel>()).Concat(newQuestionItems));
             }
             finally
             {
@@ -373,8 +373,14 @@ namespace EvbeNex.Core.ViewModels.Support
                     Task.Factory.StartNew(async () =>
                     {
                         IsRefreshing = true;
-                        await GetData();
-                        IsRefreshing = false;
+                        try
+                        {
+                            await GetData();
+                        }
+                        finally
+                        {
+                            IsRefreshing = false;
+                        }
                     }, _questionCancellation.Token);
                 }
                 catch (AggregateException)
