@@ -131,6 +131,10 @@ namespace EvbeNex.Core.ViewModels.Support
                 else
                 {
                     nextItems = await _tutorialService.GetTutorialsByTag(Tag, LoadedCount, 10);
+                    if (nextItems == null)
+                    {
+                        return;
+                    }
                     DataModel.GuidancesByTag.AddGuidance(nextItems);
 
                     LoadedCount += nextItems.Count;
