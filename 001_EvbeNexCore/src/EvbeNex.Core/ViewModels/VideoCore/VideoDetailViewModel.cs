@@ -104,7 +104,7 @@ namespace EvbeNex.Core.ViewModels.VideoCore
                 _video = GetVideo(news);
             }
 
-            if (isFirstGetData)
+            if (isFirstGetData && _news != null)
             {
                 MasterViewModel.Instance.Title = Strings["VideoDetail"].ToUpper();
                 
@@ -126,7 +126,7 @@ namespace EvbeNex.Core.ViewModels.VideoCore
             {
                 var ind = news.YoutubeUrl.TrimEnd().TrimStart().Substring(vidInd + 3);
 
-                var vidId = ind.Substring(0, ind.Length);
+                var vidId = ind.IndexOf('&') != -1 ? ind.Substring(0, ind.IndexOf('&')) : ind;
 
                 return new Video()
                 {
