@@ -102,19 +102,27 @@ namespace EvbeNex.Core.ViewModels
 			{
 				await Task.Factory.StartNew(async () =>
 				{
-					var newItemViewModels =
-						await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, _videoIndex, 10 - _videoIndex);
-					if (newItemViewModels != null)
+					await _lock.WaitAsync();
+					try
 					{
-						DataModel.VideoTopic.AddNews(newItemViewModels);
-						_videoIndex += newItemViewModels.Count;
-						var newVideoViewModels =
-							new ObservableCollection<VideoItemViewModel>(newItemViewModels.Select(news => new VideoItemViewModel(news)));
-						VideoItemViewModels = new ObservableCollection<VideoItemViewModel>(VideoItemViewModels.Concat(newVideoViewModels));
+						var newItemViewModels =
+							await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, _videoIndex, 10 - _videoIndex);
+						if (newItemViewModels != null)
+						{
+							DataModel.VideoTopic.AddNews(newItemViewModels);
+							_videoIndex += newItemViewModels.Count;
+							var newVideoViewModels =
+								new ObservableCollection<VideoItemViewModel>(newItemViewModels.Select(news => new VideoItemViewModel(news)));
+							VideoItemViewModels = new ObservableCollection<VideoItemViewModel>(VideoItemViewModels.Concat(newVideoViewModels));
+						}
 					}
-				});
+					finally
+					{
+						_lock.Release();
+					}
+				}).Unwrap();
 			}
-			catch (AggregateException)
+			catch (Exception)
 			{
 				// ignored
 			}
