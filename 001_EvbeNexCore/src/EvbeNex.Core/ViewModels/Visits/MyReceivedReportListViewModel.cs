@@ -211,7 +211,7 @@ namespace EvbeNex.Core.ViewModels.Visits
         }
         private bool CheckValueIsAll(KeyValueCommonResponse customerResponse)
         {
-            if (customerResponse != null && !String.IsNullOrEmpty(customerResponse.Value) && (customerResponse.Value.ToUpper().Contains(Strings["All"].ToUpper()) || customerResponse.Value.ToUpper().Equals("Tất cả".ToUpper())))
+            if (customerResponse != null && !String.IsNullOrEmpty(customerResponse.Value) && (customerResponse.Value.ToUpper().Equals(Strings["All"].ToUpper()) || customerResponse.Value.ToUpper().Equals("Tất cả".ToUpper())))
             {
                 return true;
             }
@@ -289,7 +289,7 @@ namespace EvbeNex.Core.ViewModels.Visits
                 var visitListItemViewModelList = shortVisitList?.Select(k => new VisitListItemViewModel(k, true)).ToList();
                 if (visitListItemViewModelList != null && visitListItemViewModelList.Any())
                 {
-                    ReceivedReportMainItemViewModels = ReceivedReportMainItemViewModels.Concat(visitListItemViewModelList).ToList();
+                    ReceivedReportMainItemViewModels = (ReceivedReportMainItemViewModels ?? new List<VisitListItemViewModel>()).Concat(visitListItemViewModelList).ToList();
                 }
                 IsRefreshing = false;
             }
