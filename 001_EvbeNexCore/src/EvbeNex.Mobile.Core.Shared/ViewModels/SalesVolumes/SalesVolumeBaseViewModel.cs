@@ -271,9 +271,19 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
         public override async void Prepare(SalesVolumeFilter salesVolumesFilter)
         {
             ChildMasterViewModel.ShowIndicator();
-            _salesVolumesFilter = salesVolumesFilter.Clone();
-            await LoadData(_salesVolumesFilter);
-            ChildMasterViewModel.HideIndicator();
+            try
+            {
+                _salesVolumesFilter = salesVolumesFilter.Clone();
+                await LoadData(_salesVolumesFilter);
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+            finally
+            {
+                ChildMasterViewModel.HideIndicator();
+            }
         }
 
         protected virtual async Task LoadData(SalesVolumeFilter salesVolumesFilter)
@@ -397,8 +407,18 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
             Task.Run(async () =>
             {
                 IsRefreshing = true;
-                await LoadData(_salesVolumesFilter);
-                IsRefreshing = false;
+                try
+                {
+                    await LoadData(_salesVolumesFilter);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
+                finally
+                {
+                    IsRefreshing = false;
+                }
             });
         }
 
@@ -422,8 +442,18 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
             { return; }
             _salesVolumesFilter = filter;
             ChildMasterViewModel.ShowIndicator();
-            await LoadData(_salesVolumesFilter);
-            ChildMasterViewModel.HideIndicator();
+            try
+            {
+                await LoadData(_salesVolumesFilter);
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+            finally
+            {
+                ChildMasterViewModel.HideIndicator();
+            }
         }
 
         private void OnToggleProductCode()
