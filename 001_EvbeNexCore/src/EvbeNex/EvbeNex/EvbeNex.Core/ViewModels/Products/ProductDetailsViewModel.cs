@@ -617,7 +617,7 @@ namespace EvbeNex.Core.ViewModels.Products
             if (_product != null)
             {
 
-                _product.Detail = _product.Detail.Replace(Environment.NewLine, " ");
+                _product.Detail = _product.Detail?.Replace(Environment.NewLine, " ");
 
                 if (_product.LowerSubCategory == null)
                 {
