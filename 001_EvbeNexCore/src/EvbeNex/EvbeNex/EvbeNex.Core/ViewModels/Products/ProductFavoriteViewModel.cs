@@ -75,8 +75,14 @@ namespace EvbeNex.Core.ViewModels.Products
             IsRefreshing = true;
             if (FilterData != null)
             {
-                await ProductService.GetProductFilter(FilterData);
-                IsRefreshing = false;
+                try
+                {
+                    await ProductService.GetProductFilter(FilterData);
+                }
+                finally
+                {
+                    IsRefreshing = false;
+                }
                 return;
             }
 
