@@ -493,7 +493,7 @@ namespace EvbeNex.Core.ViewModels.Visits
             }
             else
             {
-                if (_visitDetail.VisitReportStatus == null)
+                if (_visitDetail.VisitReportStatus == null || _visitDetail.VisitReportStatus == VisitReportStatus.NotCreated)
                 {
                     IsOnlyFeedbackShown = false;
                     IsHistoryAndEditShown = false;
