@@ -61,13 +61,23 @@ namespace EvbeNex.Core.ViewModels.Support
             {
                 try
                 {
-                    Task.Factory.StartNew(async () =>
+                    Task.Run(async () =>
                     {
                         IsRefreshing = true;
-                        await Task.Delay(300);
+                        try
+                        {
+                            await Task.Delay(300);
 
-                        await GetData();
-                        IsRefreshing = false;
+                            await GetData();
+                        }
+                        catch (Exception ex)
+                        {
+                            System.Diagnostics.Debug.WriteLine(ex);
+                        }
+                        finally
+                        {
+                            IsRefreshing = false;
+                        }
                     });
                 }
                 catch (AggregateException ex)
@@ -81,6 +91,9 @@ namespace EvbeNex.Core.ViewModels.Support
         }
         public async void GetMoreData()
         {
+            await _lock.WaitAsync();
+            try
+            {
             if (_questionIndex % 10 != 0)
             {
                 return;
@@ -93,7 +106,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 if(_questionIndex%10 != 0)
                 {
                     var skip = 10 - (_questionIndex % 10);
-                    var questions = await _supportService.GetSupportsByCustomer(0, skip);
+                    var questions = await _supportService.GetSupportsByCustomer(_questionIndex, skip);
                     if(questions != null && questions.Any())
                     {
                         _questionIndex += questions.Count;
@@ -117,13 +130,17 @@ namespace EvbeNex.Core.ViewModels.Support
                     }
                 }
             }
-            var listQuestion = nextItems.Select(question => new QuestionItemViewModel(question));
-            QuestionItemViewModels = new ObservableCollection<QuestionItemViewModel>(QuestionItemViewModels.Concat(listQuestion));
-
+            var listQuestion = (nextItems ?? new List<Shared.Models.SupportRequest>()).Select(question => new QuestionItemViewModel(question));
+            QuestionItemViewModels = new ObservableCollection<QuestionItemViewModel>((QuestionItemViewModels ?? Enumerable.Empty<QuestionItemViewModel>()).Concat(listQuestion));
+            }
+            finally
+            {
+                _lock.Release();
+            }
         }
         private async Task GetData()
         {
-            var questions = await _supportService.GetSupportsByCustomer(0, 10);
+            var questions = await _supportService.GetSupportsByCustomer(0, 10) ?? new List<Shared.Models.SupportRequest>();
             _questionIndex = questions.Count;
             DataModel.SupportRequests = questions;
             QuestionItemViewModels = new ObservableCollection<QuestionItemViewModel>(questions.Select(question => new QuestionItemViewModel(question)));
