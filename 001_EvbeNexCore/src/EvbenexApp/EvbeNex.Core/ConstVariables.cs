@@ -112,7 +112,7 @@ namespace EvbeNex.Core
 
         //  Webview
         public const int MaxQuoteLength = 500;
-        public const string HtmlWrapTextPrefix = "<div style='word-wrap: break-word; width: {0}px;'"; // Format to input view width
+        public const string HtmlWrapTextPrefix = "<div style='word-wrap: break-word; width: {0}px;'>"; // Format to input view width
         public const string HtmlWrapTextSuffix = "</div>";
 
         // CameraForm
