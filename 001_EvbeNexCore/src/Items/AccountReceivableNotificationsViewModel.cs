@@ -94,7 +94,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro
                 var accountReceivableList = await _accountReceivableService.GetAccountReceivableByRange(DataModel.CurrentUser.ProUserId, _index, 10);
                 if (accountReceivableList != null && accountReceivableList.Any())
                 {
-                    AccountReceivableItemViewModels = new ObservableCollection<AccountReceivableItemViewModel>(AccountReceivableItemViewModels.Concat(accountReceivableList.Select(m => new AccountReceivableItemViewModel(m))));
+                    AccountReceivableItemViewModels = new ObservableCollection<AccountReceivableItemViewModel>((AccountReceivableItemViewModels ?? Enumerable.Empty<AccountReceivableItemViewModel>()).Concat(accountReceivableList.Select(m => new AccountReceivableItemViewModel(m))));
                     _index += accountReceivableList.Count;
                 }
 
