@@ -48,7 +48,7 @@ namespace EvbeNex.Core.ViewModels.Items
             if (retval != -1)
             {
                 var ytlength = news.YoutubeUrl.TrimEnd().TrimStart().Substring(retval + 3);
-                var ytid = ytlength.Substring(0,ytlength.Length);
+                var ytid = ytlength.Split('&')[0];
                 return new Video { YoutubeId = ytid, NewsId = news.Id };
             }
             else
