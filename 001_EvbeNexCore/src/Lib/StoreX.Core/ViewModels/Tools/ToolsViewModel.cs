@@ -481,7 +481,7 @@ namespace EvbeNex.Core.ViewModels.Tools
 
         private async void OnChooseAnimalSubTypeCommand()
         {
-            List<SubCategory> subcategories = DataModel.SubCategorys.ToList();
+            List<SubCategory> subcategories = DataModel.SubCategorys?.ToList();
 
             if (_cattleSelectedId == Guid.Empty)
             {
@@ -529,7 +529,7 @@ namespace EvbeNex.Core.ViewModels.Tools
                 return;
             }
 
-            List<LowerSubCategory> lowerSubCategories = DataModel.LowerSubCategorys.ToList();
+            List<LowerSubCategory> lowerSubCategories = DataModel.LowerSubCategorys?.ToList();
             lowerSubCategories = DataModel.LowerSubCategorys?.Where(lower => lower.SubCategoryId == _animalSubTypeSelectedId).ToList();
 
 
