@@ -221,7 +221,7 @@ namespace EvbeNex.Core.ViewModels.Visits
             }
             else if (NextVisit != null)
             {
-                var startDate = long.Parse(_visitDetail.StartDate.ToString("yyyyMMdd"));
+                var startDate = _visitDetail != null ? long.Parse(_visitDetail.StartDate.ToString("yyyyMMdd")) : 0L;
                 var now = long.Parse(DateTime.Now.ToString("yyyyMMdd"));
                 var nextVisit = long.Parse(DateTime.Parse(NextVisit.ToString()).ToString("yyyyMMdd"));
                 if (nextVisit < Math.Max(startDate, now))
