@@ -271,7 +271,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 				IsRefreshing = true;
 				csu++;
 				IEnumerable<ShortVisit> obj = await _iVisitReportService.GetVisitFilter(csu, _visitFilter);
-				List<VisitListItemViewModel> list = obj?.Select((ShortVisit k) => new VisitListItemViewModel(k, false)).ToList();
+				List<VisitListItemViewModel> list = obj?.Where((ShortVisit v) => !v.VisitReportStatus.HasValue && DateTime.Compare(v.StartDate.Date, DateTime.Now.Date) >= 0).Select((ShortVisit k) => new VisitListItemViewModel(k, false)).ToList();
 				if (list != null && list.Any())
 				{
 					VisitMainItemViewModels = VisitMainItemViewModels.Concat(list).ToList();
