@@ -103,6 +103,15 @@ namespace EvbeNex.Core.Helpers
                 Mvx.IoCProvider.Resolve<ILogHelper>().Log($"Time out when sending request: {url}, Body: {postData}\r\n");
                 response.NetworkStatus = NetworkStatus.Timeout;
             }
+            catch (WebException ex) when (ex.Response is HttpWebResponse errorResponse)
+            {
+                using (errorResponse)
+                using (var reader = new System.IO.StreamReader(errorResponse.GetResponseStream()))
+                {
+                    response.StatusCode = errorResponse.StatusCode;
+                    response.RawContent = reader.ReadToEnd();
+                }
+            }
             catch (Exception ex)
             {
                 Mvx.IoCProvider.Resolve<ILogHelper>().Log($"Error when sending request: {url}, Error: {ex.Message}\r\n");
