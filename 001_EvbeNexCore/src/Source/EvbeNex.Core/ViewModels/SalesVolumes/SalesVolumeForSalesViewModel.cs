@@ -70,10 +70,20 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
             else
             {
                 ChildMasterViewModel.ShowIndicator();
-                await LoadCustomerInfoSalesVolume(_salesVolumesFilter);
-                _isCustomerInfoListLoaded = true;
-                IsExpandCustomerInfoList = true;
-                ChildMasterViewModel.HideIndicator();
+                try
+                {
+                    await LoadCustomerInfoSalesVolume(_salesVolumesFilter);
+                    _isCustomerInfoListLoaded = true;
+                    IsExpandCustomerInfoList = true;
+                }
+                catch (Exception)
+                {
+                    _isCustomerInfoListLoaded = false;
+                }
+                finally
+                {
+                    ChildMasterViewModel.HideIndicator();
+                }
             }
         }
 
