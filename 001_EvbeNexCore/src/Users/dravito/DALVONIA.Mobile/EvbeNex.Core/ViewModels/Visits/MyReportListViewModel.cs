@@ -248,7 +248,7 @@ namespace EvbeNex.Core.ViewModels.Visits
         {
             if(customerResponse != null && !string.IsNullOrEmpty(customerResponse.Value))
             {
-                if (customerResponse.Value.ToUpper().Contains(Strings["All"].ToUpper()))
+                if (customerResponse.Value.Trim().ToUpper() == Strings["All"].ToUpper())
                     return true;
             }
             return false;
