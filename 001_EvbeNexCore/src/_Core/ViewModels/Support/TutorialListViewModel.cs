@@ -105,12 +105,14 @@ namespace EvbeNex.Core.ViewModels.Support
                 {
                     nextItems = _guidanceTopic.GuidanceFromIndex(LoadedCount, 10);
 
-                    if (LoadedCount % 10 != 0)
+                    var cachedCount = LoadedCount + nextItems.Count;
+                    if (cachedCount % 10 != 0)
                     {
-                        var round = 10 - (LoadedCount % 10);
-                        var roundItems = await TutorialService.GetByTopic(_guidanceTopic.Id, LoadedCount, round);
+                        var round = 10 - (cachedCount % 10);
+                        var roundItems = await TutorialService.GetByTopic(_guidanceTopic.Id, cachedCount, round);
                         if (roundItems != null && roundItems.Any())
                         {
+                            _guidanceTopic.AddGuidance(roundItems);
                             nextItems.AddRange(roundItems);
                         }
                     }
