@@ -22,7 +22,7 @@ namespace EvbeNex.Droid.Controls
             set
             {
                 Background = value;
-                if (value != null)
+                if (value != null && LayoutParameters != null)
                 {
                     int size=(int)Application.Context.Resources.GetDimension(Resource.Dimension.button_size_medium_40dp);
                     LayoutParameters.Width = size;
