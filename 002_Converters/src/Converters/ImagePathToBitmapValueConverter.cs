@@ -13,13 +13,20 @@ namespace EvbeNex.Droid.Converters
             Bitmap bitmap = null;
             if (value != null)
             {
-                using (var webClient = new WebClient())
+                try
                 {
-                    var imageBytes = webClient.DownloadData(value);
-                    if (imageBytes != null && imageBytes.Length > 0)
+                    using (var webClient = new WebClient())
                     {
-                        bitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
+                        var imageBytes = webClient.DownloadData(value);
+                        if (imageBytes != null && imageBytes.Length > 0)
+                        {
+                            bitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
+                        }
                     }
+                }
+                catch (WebException)
+                {
+                    bitmap = null;
                 }
             }
             return bitmap;
