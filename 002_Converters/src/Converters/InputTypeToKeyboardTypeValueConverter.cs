@@ -19,7 +19,7 @@ namespace EvbeNex.Droid.Converters
                 case InputType.Email:
                     return InputTypes.TextVariationEmailAddress;
                 case InputType.Password:
-                    return InputTypes.ClassText;
+                    return InputTypes.ClassText | InputTypes.TextVariationPassword;
                 case InputType.Number:
                     return InputTypes.ClassNumber;
                 default:
