@@ -50,7 +50,10 @@ namespace EvbeNex.Droid.Controls
                         break;
                 }
 
-                ClickCommand?.Execute(null);
+                if (e.Action == MotionEventActions.Up)
+                {
+                    ClickCommand?.Execute(null);
+                }
             }
 
             return base.OnTouchEvent(e);
