@@ -41,7 +41,8 @@ namespace EvbeNex.Droid.Controls
                 }
             }
 
-            OnClickCommand?.Execute(null);
+            if (Clickable && Enabled && e.Action == MotionEventActions.Up)
+                OnClickCommand?.Execute(null);
             return base.OnTouchEvent(e);
         }
     }
