@@ -182,6 +182,10 @@ namespace Android.Views
 
         public float Alpha { get; set; } = 1f;
 
+        public float ScaleX { get; set; } = 1f;
+
+        public float ScaleY { get; set; } = 1f;
+
         public int ScrollX { get; set; }
 
         public int ScrollY { get; set; }

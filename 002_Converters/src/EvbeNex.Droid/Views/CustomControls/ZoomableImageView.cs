@@ -28,6 +28,8 @@ namespace EvbeNex.Droid.Controls
                 if (now - _lastTapTime < 300)
                 {
                     Scale = Scale > 1f ? 1f : MaxScale;
+                    ScaleX = Scale;
+                    ScaleY = Scale;
                     now = 0;
                 }
 
