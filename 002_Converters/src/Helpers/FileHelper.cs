@@ -54,10 +54,11 @@ namespace EvbeNex.Droid.Helpers
         public static byte[] GetByteArray(Uri uri)
         {
             var stream = GetStream(uri);
-            var streamLength = stream.Length > int.MaxValue ? int.MaxValue : Convert.ToInt32(stream.Length);
-            var data = new byte[streamLength];
-            stream.Read(data, 0, streamLength);
-            return data;
+            using (var memoryStream = new MemoryStream())
+            {
+                stream.CopyTo(memoryStream);
+                return memoryStream.ToArray();
+            }
         }
 
         public static Stream GetStream(Uri uri)
