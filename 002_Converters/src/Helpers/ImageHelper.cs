@@ -23,7 +23,7 @@ namespace EvbeNex.Droid.Helpers
 
                 inSampleSize *= 2;
 
-                while ((halfHeight >= reqHeight) || (halfWidth >= reqWidth))
+                while ((halfHeight / 2 >= reqHeight) && (halfWidth / 2 >= reqWidth) && halfHeight > 1 && halfWidth > 1)
                 {
                     inSampleSize *= 2;
                     halfHeight = height / inSampleSize;
