@@ -135,7 +135,7 @@ namespace EvbeNex.Droid.Views.Popups
 
         private long GetTotalMillisecondsOfDateTime(DateTime dateTime)
         {
-            return (long)(dateTime - new DateTime(1970, 1, 1)).TotalMilliseconds;
+            return (long)(dateTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
         }
     }
 }
