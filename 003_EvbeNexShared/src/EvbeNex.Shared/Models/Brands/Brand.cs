@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Linq;
@@ -22,7 +23,7 @@ namespace EvbeNex.Shared.Models
         {
             if (this.Products != null && this.Products.Count > index)
             {
-                return this.Products.ToList().GetRange(index, this.Products.Count - index);
+                return this.Products.ToList().GetRange(index, Math.Min(count, this.Products.Count - index));
             }
 
             return new List<ProductDto>();
