@@ -11,7 +11,7 @@ namespace EvbeNex.Shared.Models
 
         public List<Guidance> GuidanceFromIndex(int index, int count)
         {
-            if (Guidances != null)
+            if (Guidances != null && index <= Guidances.Count)
             {
                 return Guidances.ToList().GetRange(index, Guidances.Count >= index + count ? count : Guidances.Count - index);
             }
