@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 namespace EvbeNex.Shared.Models
 {
+    [DataContract]
     public class OrderDeliveredInfo
     {
         [DataMember(Name = "Invoice_ERPID", IsRequired = true)]
