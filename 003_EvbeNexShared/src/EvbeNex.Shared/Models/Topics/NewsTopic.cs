@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 namespace EvbeNex.Shared.Models
 {
+    [DataContract]
     public class NewsTopic : Topic
     {
         [DataMember(Name = "LanguageId")]
