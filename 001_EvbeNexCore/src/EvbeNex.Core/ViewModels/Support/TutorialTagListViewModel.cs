@@ -116,12 +116,14 @@ namespace EvbeNex.Core.ViewModels.Support
                     nextItems = DataModel.GuidancesByTag.GetRange(LoadedCount, 10);
 
                     //Get from remote for the remaining if need
-                    if (LoadedCount % 10 != 0)
+                    var cachedCount = LoadedCount + nextItems.Count;
+                    if (cachedCount % 10 != 0)
                     {
-                        int loadCount = 10 - LoadedCount % 10;
-                        var guidances = await _tutorialService.GetTutorialsByTag(Tag, LoadedCount, loadCount);
+                        int loadCount = 10 - cachedCount % 10;
+                        var guidances = await _tutorialService.GetTutorialsByTag(Tag, cachedCount, loadCount);
                         if (guidances != null && guidances.Any())
                         {
+                            DataModel.GuidancesByTag.AddGuidance(guidances);
                             nextItems.AddRange(guidances);
                         }
                     }
