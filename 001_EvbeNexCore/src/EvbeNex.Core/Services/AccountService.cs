@@ -243,7 +243,7 @@ namespace EvbeNex.Core.Services
         {
             try
             {
-                var response = await ApiHelper.Post(string.Format(_config.LoginByUsername, username, _md5Helper.HashMd5(password)));
+                var response = await ApiHelper.Post(string.Format(_config.LoginByUsername, Uri.EscapeDataString(username), _md5Helper.HashMd5(password)));
                 var status = GetAccountStatus(response);
                 if (status == AccountStatus.Success)
                     OnLoginSuccess(response.RawContent);

@@ -164,7 +164,7 @@ namespace EvbeNex.Core.Services
         public async Task<List<ShortCustomer>> SearchCustomers(string nameOrCode, bool isManager)
         {
             var response =
-                await ApiHelper.Get(string.Format(_config.SearchMyCustomer, nameOrCode, isManager));
+                await ApiHelper.Get(string.Format(_config.SearchMyCustomer, Uri.EscapeDataString(nameOrCode ?? string.Empty), isManager));
 
             return !PreHandleResponse(response) || !response.Success
                 ? new List<ShortCustomer>()

@@ -131,7 +131,7 @@ namespace EvbeNex.Core.Services
 
         public async Task<List<News>> Search(string keyword, int page, LanguageType language)
         {
-            var response = await ApiHelper.Get(string.Format(_config.Search, keyword, page, language));
+            var response = await ApiHelper.Get(string.Format(_config.Search, Uri.EscapeDataString(keyword ?? string.Empty), page, language));
 
             if (PreHandleResponse(response))
             {

@@ -104,7 +104,7 @@ namespace EvbeNex.Core.Services
 
         public async Task<List<Guidance>> GetTutorialsByTag(string tag, int from, int count)
         {
-            var result = await ApiHelper.Get(string.Format(_apiConfig.GetByTag, tag, from, count));
+            var result = await ApiHelper.Get(string.Format(_apiConfig.GetByTag, Uri.EscapeDataString(tag ?? string.Empty), from, count));
 
             if (PreHandleResponse(result) && result.Success)
             {

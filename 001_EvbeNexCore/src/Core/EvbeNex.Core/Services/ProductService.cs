@@ -215,7 +215,7 @@ namespace EvbeNex.Core.Services
 
         public async Task<List<ProductDto>> Search(string keyword, int page)
         {
-            var response = await ApiHelper.Get(string.Format(_config.Search, keyword, page));
+            var response = await ApiHelper.Get(string.Format(_config.Search, Uri.EscapeDataString(keyword ?? string.Empty), page));
             if (PreHandleResponse(response))
             {
                 return JsonHelper.Deserialize<List<ProductDto>>(response.RawContent);
