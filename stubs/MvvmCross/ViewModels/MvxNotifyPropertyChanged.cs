@@ -18,7 +18,7 @@ namespace MvvmCross.ViewModels
         /// <summary>
         /// The registered main-thread dispatcher, or one that runs inline
         /// </summary>
-        public IMvxMainThreadAsyncDispatcher AsyncDispatcher
+        protected IMvxMainThreadAsyncDispatcher AsyncDispatcher
             => Mvx.IoCProvider.TryResolve<IMvxMainThreadAsyncDispatcher>(out var dispatcher) ? dispatcher : InlineDispatcher;
 
         public Task RaisePropertyChanged(string whichProperty)
