@@ -186,6 +186,9 @@ namespace EvbeNex.Tests
 
             phone.Play("run SelectDeliveryAddressCommand");
             Assert.Equal(2, ((PopupSelectDeliveryAddressViewModel)phone.Top).AddressItemViewModels.Count);
+
+            phone.Play("set NewAddressText 7 Lê Lợi & Pasteur, Quận 1", "run AddAddressCommand", "run OkClickCommand");
+            Assert.Equal("7 Lê Lợi & Pasteur, Quận 1", ((VietCompleteOrderViewModel)phone.Top).DeliveryAddress);
         }
 
         [Fact]
@@ -221,6 +224,11 @@ namespace EvbeNex.Tests
                 var cart = (OrderViewModel)phone.Top;
                 Assert.Equal(2, cart.OrderItemLineViewModels.Count);
                 Assert.All(cart.OrderItemLineViewModels, x => Assert.True(x.OrderItemLineModel.RequestedDeliveryDate >= DateTime.Today));
+
+                phone.Play("set OrderItemLineViewModels[0].OrderItemLineModel.Quantity 30");
+                phone.Relaunch();
+                phone.Play("on MasterViewModel run OrderClickCommand");
+                Assert.Equal(30, ((OrderViewModel)phone.Top).OrderItemLineViewModels[0].OrderItemLineModel.Quantity);
             }
 
             using (var phone = new Phone().LogIn("vncustomer", "Customer123").Play(MyOrders, "run OrderItemViewModels[1].ItemClickCommand"))
