@@ -34,7 +34,7 @@ namespace EvbeNex.Droid.Helpers
             return inSampleSize;
         }
 
-        public static Bitmap DecodeSampledBitmapFromFile(string path, int reqWidth, int redHeight)
+        public static Bitmap DecodeSampledBitmapFromFile(string path, int reqWidth, int reqHeight)
         {
             var options = new BitmapFactory.Options
             {
@@ -42,7 +42,7 @@ namespace EvbeNex.Droid.Helpers
             };
             BitmapFactory.DecodeFile(path, options);
 
-            options.InSampleSize = CalculateInSampleSize(options, reqWidth, redHeight);
+            options.InSampleSize = CalculateInSampleSize(options, reqWidth, reqHeight);
             options.InJustDecodeBounds = false;
 
             return BitmapFactory.DecodeFile(path, options);

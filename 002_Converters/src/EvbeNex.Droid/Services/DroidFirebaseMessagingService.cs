@@ -165,8 +165,8 @@ namespace EvbeNex.Droid.Services
                     var pair = dictionary.First(x => x.Key.Equals(dataMemberName, StringComparison.OrdinalIgnoreCase));
 
                     var propType = obj.GetType().GetProperty(sourceProperty.Name).PropertyType;
-                    var tUnder = Nullable.GetUnderlyingType(propType) ?? propType;
-                    var value = TypeDescriptor.GetConverter(tUnder).ConvertFromInvariantString(pair.Value);
+                    var underlyingType = Nullable.GetUnderlyingType(propType) ?? propType;
+                    var value = TypeDescriptor.GetConverter(underlyingType).ConvertFromInvariantString(pair.Value);
 
                     obj.GetType().GetProperty(sourceProperty.Name).SetValue(obj, value, null);
                 }

@@ -47,8 +47,8 @@ namespace EvbeNex.Core.ViewModels.Items
             var retval = news.YoutubeUrl.TrimEnd().TrimStart().IndexOf("?v=");
             if (retval != -1)
             {
-                var ytlength = news.YoutubeUrl.TrimEnd().TrimStart().Substring(retval + 3);
-                var ytid = ytlength.Split('&')[0];
+                var ytquery = news.YoutubeUrl.TrimEnd().TrimStart().Substring(retval + 3);
+                var ytid = ytquery.Split('&')[0];
                 return new Video { YoutubeId = ytid, NewsId = news.Id };
             }
             else

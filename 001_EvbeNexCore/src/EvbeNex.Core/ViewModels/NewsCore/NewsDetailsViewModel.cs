@@ -36,10 +36,10 @@ namespace EvbeNex.Core.ViewModels.NewsCore
             };
             CrossShare.Current.Share(shareMsg);
         }
-        public NewsDetailsViewModel(INewsService newsesService)
+        public NewsDetailsViewModel(INewsService newsService)
         {
             MasterViewModel.Instance.Title = Strings["NewsDetail"].ToUpper();
-            _newsService = newsesService;
+            _newsService = newsService;
         }
 
         public string NewsShare { get => Strings["NewsShare"]; }

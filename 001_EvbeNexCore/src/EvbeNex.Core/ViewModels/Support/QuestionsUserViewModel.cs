@@ -105,8 +105,8 @@ namespace EvbeNex.Core.ViewModels.Support
                 _questionIndex += nextItems.Count;
                 if(_questionIndex%10 != 0)
                 {
-                    var skip = 10 - (_questionIndex % 10);
-                    var questions = await _supportService.GetSupportsByCustomer(_questionIndex, skip);
+                    var remainingCount = 10 - (_questionIndex % 10);
+                    var questions = await _supportService.GetSupportsByCustomer(_questionIndex, remainingCount);
                     if(questions != null && questions.Any())
                     {
                         _questionIndex += questions.Count;

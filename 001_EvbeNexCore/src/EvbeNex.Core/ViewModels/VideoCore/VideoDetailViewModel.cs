@@ -124,9 +124,9 @@ namespace EvbeNex.Core.ViewModels.VideoCore
             var vidInd = news.YoutubeUrl.TrimEnd().TrimStart().IndexOf("?v=");
             if (vidInd != -1)
             {
-                var ind = news.YoutubeUrl.TrimEnd().TrimStart().Substring(vidInd + 3);
+                var vidQuery = news.YoutubeUrl.TrimEnd().TrimStart().Substring(vidInd + 3);
 
-                var vidId = ind.IndexOf('&') != -1 ? ind.Substring(0, ind.IndexOf('&')) : ind;
+                var vidId = vidQuery.IndexOf('&') != -1 ? vidQuery.Substring(0, vidQuery.IndexOf('&')) : vidQuery;
 
                 return new Video()
                 {

@@ -26,7 +26,7 @@ namespace EvbeNex.Core.ViewModels.Visits
         private readonly IVisitReportService _iVisitReportService;
         private VisitFilterResponse _visitFilterResponse;
         private VisitFilter _visitFilter;
-        private int csu;
+        private int _page;
         private readonly SemaphoreSlim _lock = new SemaphoreSlim(1);
 
 
@@ -125,10 +125,10 @@ namespace EvbeNex.Core.ViewModels.Visits
         public override async void OnActive()
         {
             base.OnActive();
-            csu = 0;
+            _page = 0;
             if (!IsFilterClicked)
             {
-                await GetInitialData(csu, _visitFilter);
+                await GetInitialData(_page, _visitFilter);
             }
             ChildMasterViewModel.Title = Strings["ReceivedReport"].ToUpper();
 
@@ -206,8 +206,8 @@ namespace EvbeNex.Core.ViewModels.Visits
             }
             _visitFilter.Status = _visitFilterResponse.visitReportStatus == VisitReportStatus.NotCreated ? null : _visitFilterResponse.visitReportStatus;
             ProcessFilterAmount();
-            csu = 0;
-            await GetInitialData(csu, _visitFilter);
+            _page = 0;
+            await GetInitialData(_page, _visitFilter);
         }
         private bool CheckValueIsAll(KeyValueCommonResponse customerResponse)
         {
@@ -284,8 +284,8 @@ namespace EvbeNex.Core.ViewModels.Visits
             try
             {
                 IsRefreshing = true;
-                this.csu = this.csu + 1;
-                var shortVisitList = await _iVisitReportService.GetReceivedReportFilter(csu, _visitFilter);
+                this._page = this._page + 1;
+                var shortVisitList = await _iVisitReportService.GetReceivedReportFilter(_page, _visitFilter);
                 var visitListItemViewModelList = shortVisitList?.Select(k => new VisitListItemViewModel(k, true)).ToList();
                 if (visitListItemViewModelList != null && visitListItemViewModelList.Any())
                 {
@@ -302,15 +302,15 @@ namespace EvbeNex.Core.ViewModels.Visits
         private async void OnRefreshCommand()
         {
             IsRefreshing = true;
-            csu = 0;
-            await LoadData(csu, _visitFilter);
+            _page = 0;
+            await LoadData(_page, _visitFilter);
             IsRefreshing = false;
         }
 
         private async Task LoadData(int page, VisitFilter visitFilter)
         {
-            var mShortVisitsList = await _iVisitReportService.GetReceivedReportFilter(page, visitFilter);
-            ReceivedReportMainItemViewModels = mShortVisitsList?.Select(k => new VisitListItemViewModel(k, true)).ToList();
+            var shortVisitList = await _iVisitReportService.GetReceivedReportFilter(page, visitFilter);
+            ReceivedReportMainItemViewModels = shortVisitList?.Select(k => new VisitListItemViewModel(k, true)).ToList();
         }
     }
 }

@@ -29,7 +29,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 
         // Filter model for api
         private VisitFilter _visitFilter;
-        private int csu;
+        private int _page;
 
         private ICommand _scrollToBottomCommand;
         private ICommand _filterCommand;
@@ -160,12 +160,12 @@ namespace EvbeNex.Core.ViewModels.Visits
             ChildMasterViewModel.IsAddVisitIconShown = false;
 
             // Add default action
-            csu = 0;
+            _page = 0;
 
             if (!IsFilterClicked)
             {
                 // Load report data
-                await GetInitialData(csu, _visitFilter);
+                await GetInitialData(_page, _visitFilter);
             }
         }
 
@@ -238,10 +238,10 @@ namespace EvbeNex.Core.ViewModels.Visits
             ProcessFilterAmount();
 
             // Add default action
-            csu = 0;
+            _page = 0;
 
             // Load data
-            await GetInitialData(csu, _visitFilter);
+            await GetInitialData(_page, _visitFilter);
         }
 
         private bool CheckValueIsAll(KeyValueCommonResponse customerResponse)
@@ -313,9 +313,9 @@ namespace EvbeNex.Core.ViewModels.Visits
             try
             {
                 IsRefreshing = true;
-                csu = csu + 1;
+                _page = _page + 1;
 
-                var listReportMain = await _iVisitReportService.GetReportsFilter(csu, _visitFilter);
+                var listReportMain = await _iVisitReportService.GetReportsFilter(_page, _visitFilter);
                 var list = listReportMain?.Select(k => new VisitListItemViewModel(k, true)).ToList();
 
                 // Update
@@ -337,8 +337,8 @@ namespace EvbeNex.Core.ViewModels.Visits
         private async void OnRefreshCommand()
         {
             IsRefreshing = true;
-            csu = 0;
-            await LoadData(csu, _visitFilter);
+            _page = 0;
+            await LoadData(_page, _visitFilter);
             IsRefreshing = false;
         }
 

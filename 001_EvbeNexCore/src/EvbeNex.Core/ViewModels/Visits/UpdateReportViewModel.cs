@@ -24,7 +24,7 @@ namespace EvbeNex.Core.ViewModels.Visits
     {
         private IVisitReportService _visitReportService;
         private ICommand _selectNextVisitDateCommand;
-        private DateTime _nextDating = DateTime.Now;
+        private DateTime _nextVisitDate = DateTime.Now;
         private Guid _visitId;
         private VisitResponse _visitDetail;
         private ICommand _updateCommand;
@@ -97,10 +97,10 @@ namespace EvbeNex.Core.ViewModels.Visits
 
         private async void OpenSelectNextVisitDateHandler()
         {
-            var nextVisitDate = await NavigationService.Navigate<PopupPickDateViewModel, DateTime, DateTime>(_nextDating);
+            var nextVisitDate = await NavigationService.Navigate<PopupPickDateViewModel, DateTime, DateTime>(_nextVisitDate);
             if (nextVisitDate != default(DateTime))
             {
-                _nextDating = nextVisitDate;
+                _nextVisitDate = nextVisitDate;
                 NextVisit = nextVisitDate;
             }
         }

@@ -28,7 +28,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 		private VisitFilterResponse _visitFilterResponse;
 
 		private VisitFilter _visitFilter;
-		private int csu;
+		private int _page;
 
 		private ICommand _scrollToBottomCommand;
 
@@ -158,7 +158,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 		public override async void OnActive()
 		{
 			base.OnActive();
-			csu = 0;
+			_page = 0;
 			if (!IsFilterClicked)
 			{
 				await GetInitialData(0, _visitFilter);
@@ -219,8 +219,8 @@ namespace EvbeNex.Core.ViewModels.Visits
 			}
 			_visitFilter.Status = null;
 			ProcessFilterAmount();
-			csu = 0;
-			await GetInitialData(csu, _visitFilter);
+			_page = 0;
+			await GetInitialData(_page, _visitFilter);
 		}
 
 		private void ProcessFilterAmount()
@@ -269,8 +269,8 @@ namespace EvbeNex.Core.ViewModels.Visits
 			try
 			{
 				IsRefreshing = true;
-				csu++;
-				IEnumerable<ShortVisit> obj = await _iVisitReportService.GetVisitFilter(csu, _visitFilter);
+				_page++;
+				IEnumerable<ShortVisit> obj = await _iVisitReportService.GetVisitFilter(_page, _visitFilter);
 				List<VisitListItemViewModel> list = obj?.Where((ShortVisit v) => !v.VisitReportStatus.HasValue && DateTime.Compare(v.StartDate.Date, DateTime.Now.Date) >= 0).Select((ShortVisit k) => new VisitListItemViewModel(k, false)).ToList();
 				if (list != null && list.Any())
 				{
@@ -287,8 +287,8 @@ namespace EvbeNex.Core.ViewModels.Visits
 		private async void OnRefreshCommand()
 		{
 			IsRefreshing = true;
-			csu = 0;
-			await LoadData(csu, _visitFilter);
+			_page = 0;
+			await LoadData(_page, _visitFilter);
 			IsRefreshing = false;
 		}
 

@@ -11,7 +11,7 @@ namespace EvbeNex.Droid.Controls
 {
     public class CustomMvxListView : MvxListView, AbsListView.IOnScrollListener
     {
-        private bool _flag;
+        private bool _scrolledToBottom;
 
         public ICommand ScrollToBottom { get; set; }
 
@@ -42,14 +42,14 @@ namespace EvbeNex.Droid.Controls
 
             if (total >= condition && totalItemCount >= 10)
             {
-                if (!_flag)
+                if (!_scrolledToBottom)
                 {
                     ScrollToBottom?.Execute(null);
-                    _flag = true;
+                    _scrolledToBottom = true;
                 }
                 else
                 {
-                    _flag = false;
+                    _scrolledToBottom = false;
                 }
             }
         }

@@ -187,9 +187,9 @@ namespace EvbeNex.Droid.Views.Popups
                 }
 
                 var path = diskPath + "/Product_" + DateTime.Now.ToString("ddMMyyyyhhmmfff") + ".jpg";
-                var IVSaveFile = new Java.IO.File(path);
+                var saveFile = new Java.IO.File(path);
 
-                if (!IVSaveFile.Exists())
+                if (!saveFile.Exists())
                 {
                     using (var os = new FileStream(path, FileMode.CreateNew))
                     {

@@ -31,7 +31,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
         }
 
         private readonly MvxSubscriptionToken _updateOrdersMessageToken;
-        private int csu;
+        private int _page;
         private string _orderList;
         public string OrderList
         {
@@ -97,7 +97,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
 
         private async Task GetData()
         {
-            MyOrdersDto orderDto = await OrderService.GetOrdersByRange(csu, _filter.Status, _filter.CreatorId);
+            MyOrdersDto orderDto = await OrderService.GetOrdersByRange(_page, _filter.Status, _filter.CreatorId);
             OrderItemViewModels = CreateOrderListItemViewModels(orderDto)?.ToList() ?? new List<BaseOrderListItemViewModel>();
             _filter.AvailableCreators = orderDto?.AllUsers ?? new List<OrderCreatorDto>();
         }
@@ -120,8 +120,8 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
             try
             {
                 IsRefreshing = true;
-                ++csu;
-                var orderDto = await OrderService.GetOrdersByRange(csu, _filter.Status, _filter.CreatorId);
+                ++_page;
+                var orderDto = await OrderService.GetOrdersByRange(_page, _filter.Status, _filter.CreatorId);
                 if (orderDto?.Orders != null && orderDto.Orders.Any())
                 {
                     OrderItemViewModels = OrderItemViewModels.Concat(CreateOrderListItemViewModels(orderDto).ToList()).ToList();
@@ -139,7 +139,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
             Task.Run(async () =>
             {
                 IsRefreshing = true;
-                csu = 0;
+                _page = 0;
                 await GetData();
                 IsRefreshing = false;
             });
@@ -147,7 +147,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
 
         private async void GetInitialData()
         {
-            csu = 0;
+            _page = 0;
             ChildMasterViewModel.ShowIndicator();
             await GetData();
             ChildMasterViewModel.HideIndicator();
@@ -155,7 +155,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderLists
 
         private async void UpdateOrderList(UpdateOrderListMessage obj)
         {
-            csu = 0;
+            _page = 0;
             await GetData();
         }
 

@@ -6,9 +6,9 @@ using MvvmCross.Platforms.Android.Binding.Views;
 
 namespace EvbeNex.Droid.Controls
 {
-    internal class CustomListAdapter1 : MvxAdapter
+    internal class TutorialMainListAdapter : MvxAdapter
     {
-        public CustomListAdapter1(Context context, IMvxAndroidBindingContext bindingContext) : base(context, bindingContext)
+        public TutorialMainListAdapter(Context context, IMvxAndroidBindingContext bindingContext) : base(context, bindingContext)
         {
         }
 
