@@ -106,7 +106,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
             _news = DataModel.GetNewsById(topicId, news.Id);
             if (_news == null)
             {
-                ((IUtilityViewModel)MasterViewModel.Instance).ShowIndicator(null);
+                MasterViewModel.Instance.ShowIndicator(null);
                 _news = await _newsService.GetNewsById(topicId, news.Id);
                 MasterViewModel.Instance.HideIndicator();
                 isRaiseAfterGetDetailsFromApi = true;

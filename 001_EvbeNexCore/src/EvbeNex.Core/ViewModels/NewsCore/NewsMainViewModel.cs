@@ -105,7 +105,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 
         private async void LoadNewsData()
         {
-            ((IUtilityViewModel)MasterViewModel.Instance).ShowIndicator(null);
+            MasterViewModel.Instance.ShowIndicator(null);
             await LoadAllTopicsAndWarning();
             await LoadRemainNews();
             MasterViewModel.Instance.HideIndicator();

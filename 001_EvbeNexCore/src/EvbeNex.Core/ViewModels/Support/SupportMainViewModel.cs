@@ -129,7 +129,7 @@ namespace EvbeNex.Core.ViewModels.Support
 
         private async void GetData()
         {
-            ((IUtilityViewModel)MasterViewModel.Instance).ShowIndicator();
+            MasterViewModel.Instance.ShowIndicator();
 
             SupportMainItemViewModels = new ObservableCollection<TutorialMainItemViewModel>();
             if (DataModel.GuidanceTopics == null || DataModel.GuidanceTopics.Count == 0)

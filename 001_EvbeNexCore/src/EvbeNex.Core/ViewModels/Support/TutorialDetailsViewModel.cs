@@ -286,7 +286,7 @@ namespace EvbeNex.Core.ViewModels.Support
             bool isGetFromApi = false;
             if (_tutorial == null)
             {
-                ((IUtilityViewModel)MasterViewModel.Instance).ShowIndicator();
+                MasterViewModel.Instance.ShowIndicator();
 
                 _tutorial = await _tutorialService.GetById(tutorial.Id);
                 var topic = await _tutorialService.GetTopicById(tutorial.TopicId);

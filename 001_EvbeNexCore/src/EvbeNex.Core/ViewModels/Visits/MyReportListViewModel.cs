@@ -292,7 +292,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 
         private async Task GetInitialData(int page, VisitFilter visitFilter)
         {
-            ((IUtilityViewModel)ChildMasterViewModel).ShowIndicator(null);
+            ChildMasterViewModel.ShowIndicator(null);
 
             var resultCount = await _iVisitReportService.GetVisitReportCount(visitFilter);
             StatusCount = StringHelper.ConvertToStatusFormat(resultCount?.VisitCount);

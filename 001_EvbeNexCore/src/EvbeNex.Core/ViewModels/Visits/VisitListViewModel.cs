@@ -258,7 +258,7 @@ namespace EvbeNex.Core.ViewModels.Visits
 
 		private async Task GetInitialData(int page, VisitFilter visitFilter)
 		{
-			((IUtilityViewModel)ChildMasterViewModel).ShowIndicator(null);
+			ChildMasterViewModel.ShowIndicator(null);
 			await LoadData(page, visitFilter);
 			ChildMasterViewModel.HideIndicator();
 		}

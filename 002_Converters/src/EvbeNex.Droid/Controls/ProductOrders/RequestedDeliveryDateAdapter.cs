@@ -25,7 +25,7 @@ namespace EvbeNex.Droid.Controls.ProductOrders
 
         protected override IMvxListItemView CreateBindableView(object dataContext, ViewGroup parent, int templateId)
         {
-            var itemView = new RequestedDeliveryDateItemView(this.Context, (IMvxLayoutInflaterHolder)this.BindingContext.LayoutInflaterHolder, dataContext, parent, templateId);
+            var itemView = new RequestedDeliveryDateItemView(this.Context, this.BindingContext.LayoutInflaterHolder, dataContext, parent, templateId);
             itemView.RemoveClicked += OnItemRemoved;
 
             return itemView;

@@ -326,7 +326,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
 
         private async void GetOrderDetails(Guid orderId)
         {
-            ((IUtilityViewModel)ChildMasterViewModel).ShowIndicator(null);
+            ChildMasterViewModel.ShowIndicator(null);
             _orderDetail = await _orderService.GetOrder(orderId);
             ChildMasterViewModel.HideIndicator();
 
@@ -574,7 +574,7 @@ namespace EvbeNex.Core.ViewModels.Orders.OrderDetails
 
         private void DownloadAllBarcodes()
         {
-            ((IUtilityViewModel)ChildMasterViewModel).ShowIndicator(null);
+            ChildMasterViewModel.ShowIndicator(null);
             var barcodeString = _orderDetail.OrderNumbers.Select(n => n.QRCode).ToList();
             var images = new List<byte[]>();
             foreach (var qrcode in barcodeString)

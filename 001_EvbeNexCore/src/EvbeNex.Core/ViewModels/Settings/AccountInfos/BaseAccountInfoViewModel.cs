@@ -83,7 +83,7 @@ namespace EvbeNex.Core.ViewModels.Settings.AccountInfos
 
         private async void GetData()
         {
-            ((IUtilityViewModel)ChildMasterViewModel).ShowIndicator(null);
+            ChildMasterViewModel.ShowIndicator(null);
 
             CurrentUser = await _accountService.GetUserInfo();
 
@@ -130,7 +130,7 @@ namespace EvbeNex.Core.ViewModels.Settings.AccountInfos
 
         private async Task<HttpStatusCode> DeleteAccount()
         {
-            ((IUtilityViewModel)ChildMasterViewModel).ShowIndicator(null);
+            ChildMasterViewModel.ShowIndicator(null);
 
             var resMsg = await _accountService.DeleteAccount();
 
