@@ -411,8 +411,7 @@ namespace EvbeNex.Core.Services
                 var response = await ApiHelper.Get(string.Format(_config.DeleteAccount));
                 if (PreHandleResponse(response))
                 {
-                    var message = JsonHelper.Deserialize<ResponseMessage>(response.RawContent);
-                    return message;
+                    return JsonHelper.Deserialize<ResponseMessage>(response.RawContent);
                 }
                 return new ResponseMessage(System.Net.HttpStatusCode.InternalServerError, null, null);
             }

@@ -113,8 +113,7 @@ namespace EvbeNex.Droid.Helpers
                 Renderer = new BitmapRenderer()
             };
 
-            var bitmap = writer.Write(code);
-            return bitmap;
+            return writer.Write(code);
         }
 
         public static Bitmap AddTextBelowBitmap(string code, Bitmap bitmap)

@@ -50,8 +50,7 @@ namespace EvbeNex.Core.ViewModels.Items
         protected override void OnItemClick()
         {
             _filterSelected.Invoke(FilterItemType);
-            var popupTitle = "";
-            SendPopupMessage(popupTitle, "", PopupType.FilterOption);
+            SendPopupMessage("", "", PopupType.FilterOption);
         }
     }
 }

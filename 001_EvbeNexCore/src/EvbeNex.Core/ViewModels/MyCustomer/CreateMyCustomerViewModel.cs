@@ -301,8 +301,7 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
 
         private string GeneratePotentialCode()
         {
-            var code = new Random().Next(10000000, 99999999).ToString();
-            return code;
+            return new Random().Next(10000000, 99999999).ToString();
         }
 
         private bool ValidateData()

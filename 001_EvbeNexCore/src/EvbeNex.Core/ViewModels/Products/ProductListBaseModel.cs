@@ -205,7 +205,7 @@ namespace EvbeNex.Core.ViewModels.Products
 
 		private void OnFilterCommand()
         {
-			var s = NavigationService.Navigate<ProductFilterViewModel, string>(OldBrandName);
+			NavigationService.Navigate<ProductFilterViewModel, string>(OldBrandName);
         }
 
 		private void OnChangeFavoriteMessage(ChangeProductFavoriteMessage changeFavoriteMessage)

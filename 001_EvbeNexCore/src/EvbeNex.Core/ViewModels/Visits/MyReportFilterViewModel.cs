@@ -244,8 +244,7 @@ namespace EvbeNex.Core.ViewModels.Visits
             {
                 if (type.ToString().Equals(key))
                 {
-                    var result = type;
-                    return result;
+                    return type;
                 }
             }
 

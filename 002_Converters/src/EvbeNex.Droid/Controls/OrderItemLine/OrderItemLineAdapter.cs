@@ -34,8 +34,7 @@ namespace EvbeNex.Droid.Controls.OrderItemLine
 
         protected override IMvxListItemView CreateBindableView(object dataContext, ViewGroup parent, int templateId)
         {
-            var itemView = new OrderItemLineItemView(this.Context, this.BindingContext.LayoutInflaterHolder, dataContext, parent, templateId, ItemHeight);
-            return itemView;
+            return new OrderItemLineItemView(this.Context, this.BindingContext.LayoutInflaterHolder, dataContext, parent, templateId, ItemHeight);
         }
     }
 }
