@@ -9,7 +9,7 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class BasePopupNoteView : BasePartialWidthPopupView
     {
-        protected override int LayoutId => 2131427480;
+        protected override int LayoutId => Resource.Layout.PopupNoteView;
 
         protected override void InitView(View view)
         {

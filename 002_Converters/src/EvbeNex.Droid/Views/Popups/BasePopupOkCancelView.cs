@@ -11,13 +11,13 @@ namespace EvbeNex.Droid.Views.Popups
         #region ILayoutView
         protected abstract int StubLayoutId { get; }
 
-        protected override int LayoutId => 2131427363;
+        protected override int LayoutId => Resource.Layout.BasePopupOkCancelView;
 
         protected override void InitView(View view)
         {
             using (new MvxBindingContextStackRegistration<MvvmCross.Platforms.Android.Binding.BindingContext.IMvxAndroidBindingContext>((MvvmCross.Platforms.Android.Binding.BindingContext.IMvxAndroidBindingContext)this.BindingContext))
             {
-                var viewStub = view.FindViewById<ViewStub>(2131230905);
+                var viewStub = view.FindViewById<ViewStub>(Resource.Id.content_stub);
                 viewStub.LayoutInflater = this.LayoutInflater;
                 viewStub.LayoutResource = this.StubLayoutId;
                 viewStub.Inflate();

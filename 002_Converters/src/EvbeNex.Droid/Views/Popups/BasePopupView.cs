@@ -9,7 +9,7 @@ namespace EvbeNex.Droid.Views.Popups
     public class BasePopupView : BasePartialWidthPopupView
     {
         #region ILayoutView
-        protected override int LayoutId => 2131427364;
+        protected override int LayoutId => Resource.Layout.BasePopupView;
 
         protected override void InitView(View view)
         {

@@ -10,7 +10,7 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupAccountReceivableDetailsView : BasePartialWidthPopupView
     {
-        protected override int LayoutId => 2131427465;
+        protected override int LayoutId => Resource.Layout.PopupAccountReceivableDetailsView;
 
         protected override void InitView(View view)
         {

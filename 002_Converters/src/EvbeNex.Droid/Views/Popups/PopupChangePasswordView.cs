@@ -16,7 +16,7 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupChangePasswordView : BasePartialWidthPopupView
     {
-        protected override int LayoutId => 2131427468;
+        protected override int LayoutId => Resource.Layout.PopupChangePassword;
 
         protected override void InitView(View view)
         {

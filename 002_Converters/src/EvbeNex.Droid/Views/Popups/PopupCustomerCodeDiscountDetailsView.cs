@@ -9,7 +9,7 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupCustomerCodeDiscountDetailsView : BasePartialWidthPopupView
     {
-        protected override int LayoutId => 2131427470;
+        protected override int LayoutId => Resource.Layout.PopupCustomerCodeDiscountDetailsView;
 
         protected override void InitView(View view)
         {

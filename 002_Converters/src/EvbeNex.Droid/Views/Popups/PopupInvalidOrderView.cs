@@ -11,7 +11,7 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupInvalidOrderView : BasePartialWidthPopupView
     {
-        protected override int LayoutId => 2131427478;
+        protected override int LayoutId => Resource.Layout.PopupInvalidOrderView;
         protected override void InitView(View view)
         {
         }

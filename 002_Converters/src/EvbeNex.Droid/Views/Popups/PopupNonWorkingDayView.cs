@@ -9,6 +9,6 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupNonWorkingDayView : BasePopupOkCancelView
     {
-        protected override int StubLayoutId => 2131427429;
+        protected override int StubLayoutId => Resource.Layout.NonWorkingDayContent;
     }
 }

@@ -9,6 +9,6 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupRequestAccountDeletionView : BasePopupOkCancelView
     {
-        protected override int StubLayoutId => 2131427526;
+        protected override int StubLayoutId => Resource.Layout.RequestAccountDeletionContent;
     }
 }

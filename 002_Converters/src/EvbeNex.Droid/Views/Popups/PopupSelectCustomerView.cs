@@ -8,7 +8,7 @@ namespace EvbeNex.Droid.Views.Popups
 {
     public class PopupSelectCustomerView : BasePartialWidthPopupView
     {
-		protected override int LayoutId => 2131427488;
+		protected override int LayoutId => Resource.Layout.PopupSelectCustomerView;
 
 		protected override void CreateBinding()
         {

@@ -51,7 +51,7 @@ namespace EvbeNex.Droid.Views.Orders.OrderDetails
         protected override void InitView(View view)
         {
             _erpOrderGridView = view.FindViewById<MvxGridView>(Resource.Id.erpOrderGridView);
-            _orderItemTable = view.FindViewById<OrderItemLineTable>(2131230956);
+            _orderItemTable = view.FindViewById<OrderItemLineTable>(Resource.Id.detailsOrderItemTable);
         }
         const int _numberOfOrderNumberColumns = 2;
 

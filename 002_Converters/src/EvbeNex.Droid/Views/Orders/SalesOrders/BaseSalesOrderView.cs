@@ -31,7 +31,7 @@ namespace EvbeNex.Droid.Views.Orders.SalesOrders
             {
                 _eInvoiceListCount = value;
                 var layoutParams = _eInvoiceList.LayoutParameters;
-                float height = DimensionHelper.FromDimensionId(2131099753) + DimensionHelper.FromDimensionId(Resource.Dimension.padding10) * 2;
+                float height = DimensionHelper.FromDimensionId(Resource.Dimension.einvoice_item_height) + DimensionHelper.FromDimensionId(Resource.Dimension.padding10) * 2;
                 layoutParams.Height = (int)(value * height);
                 _eInvoiceList.LayoutParameters = layoutParams;
             }
@@ -47,7 +47,7 @@ namespace EvbeNex.Droid.Views.Orders.SalesOrders
             _sendSms = view.FindViewById<AlphaTextView>(Resource.Id.sendSms);
             _sendSms.Click += OnSendToSmsClick;
 
-            _salesOrderItemTable = view.FindViewById<OrderItemLineTable>(2131230956);
+            _salesOrderItemTable = view.FindViewById<OrderItemLineTable>(Resource.Id.detailsOrderItemTable);
             _eInvoiceList = view.FindViewById<CustomMvxListView>(Resource.Id.eInvoiceList);
         }
         void OnShareButtonClick(object sender, EventArgs e)
@@ -106,20 +106,20 @@ namespace EvbeNex.Droid.Views.Orders.SalesOrders
     public class CamSalesOrderForSalesStaffView : BaseSalesOrderView
     {
 
-        protected override int LayoutId => 2131427529;
+        protected override int LayoutId => Resource.Layout.SalesOrderView;
     }
     public class VietSalesOrderForSalesStaffView : BaseSalesOrderView
     {
 
-        protected override int LayoutId => 2131427529;
+        protected override int LayoutId => Resource.Layout.SalesOrderView;
     }
     public class CamSalesOrderForCustomerView : BaseSalesOrderView
     {
 
-        protected override int LayoutId => 2131427529;
+        protected override int LayoutId => Resource.Layout.SalesOrderView;
     }
     public class VietSalesOrderForCustomerView : BaseSalesOrderView
     {
-        protected override int LayoutId => 2131427529;
+        protected override int LayoutId => Resource.Layout.SalesOrderView;
     }
 }

@@ -9,7 +9,7 @@ namespace EvbeNex.Droid.Views.Setting.AccountInfos
 {
     public class CamAccountInfoView : BaseAccountInfoView
     {
-        protected override int LayoutId => 2131427370;
+        protected override int LayoutId => Resource.Layout.CamAccountInfoView;
 
         protected override void InitView(View view)
         {

@@ -4,7 +4,7 @@ namespace EvbeNex.Droid.Views.Setting.AccountInfos
 {
     public class VietAccountInfoView : BaseAccountInfoView
     {
-        protected override int LayoutId => 2131427571;
+        protected override int LayoutId => Resource.Layout.VietAccountInfoView;
 
         protected override void InitView(View view)
         {

@@ -8,7 +8,7 @@ namespace EvbeNex.Droid.Views.Setting.EditAccountInfos
 {
     public class VietEditAccountInfoView : BaseEditAccountInfoView
     {
-        protected override int LayoutId => 2131427572;
+        protected override int LayoutId => Resource.Layout.VietEditAccountInfoView;
 
         protected override void InitView(View view)
         {
