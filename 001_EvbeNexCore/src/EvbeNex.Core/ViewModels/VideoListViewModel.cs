@@ -91,12 +91,12 @@ namespace EvbeNex.Core.ViewModels
 			VideoItemViewModels = new ObservableCollection<VideoItemViewModel>();
 			if (DataModel.VideoTopic?.News != null)
 			{
-				var newsItems = DataModel.VideoTopic.NewsFromIndex(0, 10);
+				var newsItems = DataModel.VideoTopic.NewsFromIndex(0, ConstVariables.NumberOfNewsItemsPerLoad);
 				_videoIndex = newsItems.Count;
 				VideoItemViewModels = new ObservableCollection<VideoItemViewModel>(newsItems.Select(news => new VideoItemViewModel(news)));
 			}
 
-			if (DataModel.VideoTopic == null || !(_videoIndex < 10)) return;
+			if (DataModel.VideoTopic == null || !(_videoIndex < ConstVariables.NumberOfNewsItemsPerLoad)) return;
 
 			try
 			{
@@ -106,7 +106,7 @@ namespace EvbeNex.Core.ViewModels
 					try
 					{
 						var newItemViewModels =
-							await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, _videoIndex, 10 - _videoIndex);
+							await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, _videoIndex, ConstVariables.NumberOfNewsItemsPerLoad - _videoIndex);
 						if (newItemViewModels != null)
 						{
 							DataModel.VideoTopic.AddNews(newItemViewModels);
@@ -133,7 +133,7 @@ namespace EvbeNex.Core.ViewModels
 			IsRefreshing = true;
 			if (DataModel.VideoTopic != null)
 			{
-				var newsItems = await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, 0, 10);
+				var newsItems = await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, 0, ConstVariables.NumberOfNewsItemsPerLoad);
 				if (newsItems != null)
 				{
 					_videoIndex = newsItems.Count;
@@ -150,18 +150,18 @@ namespace EvbeNex.Core.ViewModels
 			await _lock.WaitAsync();
 			try
 			{
-				if (_videoIndex % 10 != 0 || DataModel.VideoTopic == null)
+				if (_videoIndex % ConstVariables.NumberOfNewsItemsPerLoad != 0 || DataModel.VideoTopic == null)
 				{
 					return;
 				}
 				var displayNewsItems = new List<News>();
 				if (DataModel.VideoTopic.News != null && DataModel.VideoTopic.News.Count > _videoIndex)
 				{
-					var nextItems = DataModel.VideoTopic.NewsFromIndex(_videoIndex, 10);
+					var nextItems = DataModel.VideoTopic.NewsFromIndex(_videoIndex, ConstVariables.NumberOfNewsItemsPerLoad);
 					_videoIndex += nextItems.Count;
-					if (_videoIndex % 10 != 0)
+					if (_videoIndex % ConstVariables.NumberOfNewsItemsPerLoad != 0)
 					{
-						var lack = 10 - _videoIndex % 10;
+						var lack = ConstVariables.NumberOfNewsItemsPerLoad - _videoIndex % ConstVariables.NumberOfNewsItemsPerLoad;
 						var requestItems = await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, _videoIndex, lack);
 						if (requestItems != null && requestItems.Any())
 						{
@@ -174,7 +174,7 @@ namespace EvbeNex.Core.ViewModels
 				else
 				{
 					var nextItems = await _newsService.GetNewsByTopic(DataModel.VideoTopic.Id, _videoIndex,
-						10);
+						ConstVariables.NumberOfNewsItemsPerLoad);
 					if (nextItems != null && nextItems.Any())
 					{
 						_videoIndex += nextItems.Count;

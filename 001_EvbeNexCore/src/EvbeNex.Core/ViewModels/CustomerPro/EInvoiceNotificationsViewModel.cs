@@ -78,7 +78,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro
 
         private async Task GetEInvoices()
         {
-            var eInvoices = await _eInvoiceService.GetEInvoiceByRange(DataModel.CurrentUser.ProUserId, 0, 15);
+            var eInvoices = await _eInvoiceService.GetEInvoiceByRange(DataModel.CurrentUser.ProUserId, 0, ConstVariables.NumberOfEinvoiceItemsPerLoad);
             if (eInvoices != null)
             {
                 _index = eInvoices.Count;
@@ -95,7 +95,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro
             try
             {
                 IsRefreshing = true;
-                var eInvoices = await _eInvoiceService.GetEInvoiceByRange(DataModel.CurrentUser.ProUserId, _index, 15);
+                var eInvoices = await _eInvoiceService.GetEInvoiceByRange(DataModel.CurrentUser.ProUserId, _index, ConstVariables.NumberOfEinvoiceItemsPerLoad);
                 if (eInvoices != null && eInvoices.Any())
                 {
                     EInvoiceItemViewModels.AddRange(

@@ -74,7 +74,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 		{
 			IsRefreshing = true;
 
-			var newsDtos = await _newsService.GetNewsByTopic(_newsTopic.Id, 0, 10);
+			var newsDtos = await _newsService.GetNewsByTopic(_newsTopic.Id, 0, ConstVariables.NumberOfNewsItemsPerLoad);
 
 			_newsIndex = newsDtos.Count;
 
@@ -90,7 +90,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 			try
 			{
 				//Always Get 10 News until exhausted
-				if (_newsIndex % 10 != 0)
+				if (_newsIndex % ConstVariables.NumberOfNewsItemsPerLoad != 0)
 				{
 					return;
 				}
@@ -100,13 +100,13 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 				//If News Topic cache still holds items not displayed yet
 				if (_newsTopic.News != null && _newsTopic.News.Count > _newsIndex)
 				{
-					var nextItems = _newsTopic.NewsFromIndex(_newsIndex, 10);
+					var nextItems = _newsTopic.NewsFromIndex(_newsIndex, ConstVariables.NumberOfNewsItemsPerLoad);
 					_newsIndex += nextItems.Count;
 
 					//Api not return exactly 10 items
-					if (_newsIndex % 10 != 0)
+					if (_newsIndex % ConstVariables.NumberOfNewsItemsPerLoad != 0)
 					{
-						var lack = 10 - _newsIndex % 10;
+						var lack = ConstVariables.NumberOfNewsItemsPerLoad - _newsIndex % ConstVariables.NumberOfNewsItemsPerLoad;
 						var appended = await _newsService.GetNewsByTopic(_newsTopic.Id, _newsIndex, lack);
 						if (appended != null && appended.Any())
 						{
@@ -122,7 +122,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 				else
 				{
 					//_newsTopic have been on final 10 News, need call server
-					var newsDtos = await _newsService.GetNewsByTopic(_newsTopic.Id, _newsIndex, 10);
+					var newsDtos = await _newsService.GetNewsByTopic(_newsTopic.Id, _newsIndex, ConstVariables.NumberOfNewsItemsPerLoad);
 					if (newsDtos != null && newsDtos.Any())
 					{
 						_newsIndex += newsDtos.Count;
@@ -147,7 +147,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 			{
 				if (_newsTopic.News != null)
 				{
-					var cachedNews = _newsTopic.NewsFromIndex(0, 10);
+					var cachedNews = _newsTopic.NewsFromIndex(0, ConstVariables.NumberOfNewsItemsPerLoad);
 					_newsIndex = cachedNews.Count;
 
 					NewsItemViewModels = new ObservableCollection<NewsItemViewModel>(cachedNews.Select(news => new NewsItemViewModel(news)));
@@ -155,13 +155,13 @@ namespace EvbeNex.Core.ViewModels.NewsCore
 
 			}
 
-			if (_newsIndex < 10)
+			if (_newsIndex < ConstVariables.NumberOfNewsItemsPerLoad)
 			{
 				try
 				{
 					Task.Factory.StartNew(async () =>
 					{
-						var newsDtos = await _newsService.GetNewsByTopic(_newsTopic.Id, _newsIndex, 10 - _newsIndex);
+						var newsDtos = await _newsService.GetNewsByTopic(_newsTopic.Id, _newsIndex, ConstVariables.NumberOfNewsItemsPerLoad - _newsIndex);
 						if (newsDtos != null)
 						{
 							_newsTopic.AddNews(newsDtos);

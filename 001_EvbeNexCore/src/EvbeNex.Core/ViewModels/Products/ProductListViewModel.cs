@@ -75,7 +75,7 @@ namespace EvbeNex.Core.ViewModels.Products
 
             ProductItemViewModels = new ObservableCollection<ProductItemViewModel>();
 
-            var products = await ProductService.GetProducstByRange(_brand.Id, 0, 10);
+            var products = await ProductService.GetProducstByRange(_brand.Id, 0, ConstVariables.NumberOfProductItemsPerLoad);
             _productIndex = products.Count;
             _brand.Products = products;
 
@@ -110,7 +110,7 @@ namespace EvbeNex.Core.ViewModels.Products
             await _lock.WaitAsync();
             try
             {
-                if (_productIndex % 10 != 0)
+                if (_productIndex % ConstVariables.NumberOfProductItemsPerLoad != 0)
                 {
                     return;
                 }
@@ -119,12 +119,12 @@ namespace EvbeNex.Core.ViewModels.Products
 
                 if (_brand != null && _brand.Products != null && _brand.Products.Count > _productIndex)
                 {
-                    nextItems = _brand.ProductsFromIndex(_productIndex, 10);
+                    nextItems = _brand.ProductsFromIndex(_productIndex, ConstVariables.NumberOfProductItemsPerLoad);
                     _productIndex += nextItems.Count;
 
-                    if (_productIndex % 10 != 0)
+                    if (_productIndex % ConstVariables.NumberOfProductItemsPerLoad != 0)
                     {
-                        int diff = 10 - (_productIndex % 10);
+                        int diff = ConstVariables.NumberOfProductItemsPerLoad - (_productIndex % ConstVariables.NumberOfProductItemsPerLoad);
 
                         var products = await ProductService.GetProducstByRange(_brand.Id, _productIndex, diff);
 
@@ -139,7 +139,7 @@ namespace EvbeNex.Core.ViewModels.Products
                 }
                 else if(_brand != null)
                 {
-                    nextItems = await ProductService.GetProducstByRange(_brand.Id, _productIndex, 10);
+                    nextItems = await ProductService.GetProducstByRange(_brand.Id, _productIndex, ConstVariables.NumberOfProductItemsPerLoad);
                     if(nextItems != null && nextItems.Any())
                     {
                         _brand.AddProducts(nextItems);
@@ -170,7 +170,7 @@ namespace EvbeNex.Core.ViewModels.Products
                 {
                     try
                     {
-                        var products = await ProductService.GetProducstByRange(_brand.Id, 0, 10);
+                        var products = await ProductService.GetProducstByRange(_brand.Id, 0, ConstVariables.NumberOfProductItemsPerLoad);
                         _productIndex = products.Count;
                         ProductItemViewModels = new ObservableCollection<ProductItemViewModel>(products.Select(product => new ProductItemViewModel(ProductService, product, GoToDetail)));
 

@@ -72,7 +72,7 @@ namespace EvbeNex.Core.ViewModels.Products
                     {
                         if (brand == null)
                             continue;
-                        brand.Products = await _productService.GetProducstByRange(brand.Id, 0, 10);
+                        brand.Products = await _productService.GetProducstByRange(brand.Id, 0, ConstVariables.NumberOfProductItemsPerLoad);
                         if (brand.Products?.Count > 0)
                         {
                             await AsyncDispatcher.ExecuteOnMainThreadAsync(() => ProductMainItemViewModels.Add(new ProductMainItemViewModel(_productService, brand)));
@@ -171,7 +171,7 @@ namespace EvbeNex.Core.ViewModels.Products
                     {
                         if (brand.Products == null || brand.Products.Count == 0)
                         {
-                            brand.Products = await _productService.GetProducstByRange(brand.Id, 0, 10);
+                            brand.Products = await _productService.GetProducstByRange(brand.Id, 0, ConstVariables.NumberOfProductItemsPerLoad);
                         }
                         if (brand?.Products?.Count > 0)
                         {

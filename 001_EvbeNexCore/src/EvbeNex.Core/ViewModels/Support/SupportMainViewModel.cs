@@ -98,7 +98,7 @@ namespace EvbeNex.Core.ViewModels.Support
 
                 foreach (var guidanceTopic in DataModel.GuidanceTopics.OrderBy(i => i.Name))
                 {
-                    guidanceTopic.Guidances = await _tutorialService.GetByTopic(guidanceTopic.Id, 0, 10);
+                    guidanceTopic.Guidances = await _tutorialService.GetByTopic(guidanceTopic.Id, 0, ConstVariables.NumberOfTutorialItemsPerLoad);
                     if (guidanceTopic?.Guidances?.Count > 0)
                     {
                         await AsyncDispatcher.ExecuteOnMainThreadAsync(() =>
@@ -142,7 +142,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 {
                     if (guidanceTopic.Guidances == null)
                     {
-                        guidanceTopic.Guidances = await _tutorialService.GetByTopic(guidanceTopic.Id, 0, 10);
+                        guidanceTopic.Guidances = await _tutorialService.GetByTopic(guidanceTopic.Id, 0, ConstVariables.NumberOfTutorialItemsPerLoad);
                         if (guidanceTopic?.Guidances?.Count > 0)
                         {
                             await AsyncDispatcher.ExecuteOnMainThreadAsync(() =>

@@ -29,13 +29,13 @@ namespace EvbeNex.Core.ViewModels.Support
 
             LoadTutorialsLocal();
 
-            if (LoadedCount < 10)
+            if (LoadedCount < ConstVariables.NumberOfTutorialItemsPerLoad)
             {
                 Task.Factory.StartNew(async () =>
                 {
                     try
                     {
-                        var loadMore = await TutorialService.GetByTopic(guidanceTopic.Id, LoadedCount, 10 - LoadedCount);
+                        var loadMore = await TutorialService.GetByTopic(guidanceTopic.Id, LoadedCount, ConstVariables.NumberOfTutorialItemsPerLoad - LoadedCount);
                         if (loadMore != null)
                         {
                             _guidanceTopic?.AddGuidance(loadMore);
@@ -72,7 +72,7 @@ namespace EvbeNex.Core.ViewModels.Support
         {
             if (_guidanceTopic != null && _guidanceTopic.Guidances != null && _guidanceTopic.Guidances.Count > 0)
             {
-                var items = _guidanceTopic.GuidanceFromIndex(0,10);
+                var items = _guidanceTopic.GuidanceFromIndex(0,ConstVariables.NumberOfTutorialItemsPerLoad);
                 LoadedCount = items.Count;
                 TutorialItemViewModels = new ObservableCollection<TutorialItemViewModel>(items.Select(t => new TutorialItemViewModel(t, GoToDetail)));
             }
@@ -80,7 +80,7 @@ namespace EvbeNex.Core.ViewModels.Support
 
         protected override async void RefreshTutorialList()
         {
-            var newItems = await TutorialService.GetByTopic(_guidanceTopic.Id, 0, 10);
+            var newItems = await TutorialService.GetByTopic(_guidanceTopic.Id, 0, ConstVariables.NumberOfTutorialItemsPerLoad);
             _guidanceTopic.Guidances.Clear();
             _guidanceTopic.AddGuidance(newItems);
             LoadedCount = newItems.Count;
@@ -96,19 +96,19 @@ namespace EvbeNex.Core.ViewModels.Support
             await _lock.WaitAsync();
             try
             {
-                if (LoadedCount % 10 != 0) 
+                if (LoadedCount % ConstVariables.NumberOfTutorialItemsPerLoad != 0) 
                     return;
 
                 var nextItems = new List<Guidance>();
                 if (_guidanceTopic.Guidances != null &&
                    _guidanceTopic.Guidances.Count > LoadedCount)
                 {
-                    nextItems = _guidanceTopic.GuidanceFromIndex(LoadedCount, 10);
+                    nextItems = _guidanceTopic.GuidanceFromIndex(LoadedCount, ConstVariables.NumberOfTutorialItemsPerLoad);
 
                     var cachedCount = LoadedCount + nextItems.Count;
-                    if (cachedCount % 10 != 0)
+                    if (cachedCount % ConstVariables.NumberOfTutorialItemsPerLoad != 0)
                     {
-                        var round = 10 - (cachedCount % 10);
+                        var round = ConstVariables.NumberOfTutorialItemsPerLoad - (cachedCount % ConstVariables.NumberOfTutorialItemsPerLoad);
                         var roundItems = await TutorialService.GetByTopic(_guidanceTopic.Id, cachedCount, round);
                         if (roundItems != null && roundItems.Any())
                         {
@@ -120,7 +120,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 }
                 else
                 {
-                    nextItems = await TutorialService.GetByTopic(_guidanceTopic.Id, LoadedCount, 10);
+                    nextItems = await TutorialService.GetByTopic(_guidanceTopic.Id, LoadedCount, ConstVariables.NumberOfTutorialItemsPerLoad);
                     _guidanceTopic.AddGuidance(nextItems);
                     LoadedCount += nextItems.Count;
                 }

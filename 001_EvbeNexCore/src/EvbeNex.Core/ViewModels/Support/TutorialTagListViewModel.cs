@@ -44,9 +44,9 @@ namespace EvbeNex.Core.ViewModels.Support
         private async void InitTutorials()
         {
             List<Guidance> tutorials = LoadTutorialLocals();
-            if (tutorials.Count < 10)
+            if (tutorials.Count < ConstVariables.NumberOfTutorialItemsPerLoad)
             {
-                tutorials = await LoadTutorialRemote(0, 10);
+                tutorials = await LoadTutorialRemote(0, ConstVariables.NumberOfTutorialItemsPerLoad);
                 DataModel.GuidancesByTag = new GuidancesByTag(Tag);
                 DataModel.GuidancesByTag.AddGuidance(tutorials);
             }
@@ -65,7 +65,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 && DataModel.GuidancesByTag.Guidances != null
                 && DataModel.GuidancesByTag.Guidances.Count > 0)
             {
-                return DataModel.GuidancesByTag.GetRange(0, 10);
+                return DataModel.GuidancesByTag.GetRange(0, ConstVariables.NumberOfTutorialItemsPerLoad);
             }
 
             return new List<Guidance>();
@@ -85,7 +85,7 @@ namespace EvbeNex.Core.ViewModels.Support
 
         private async Task RefreshTutorialList()
         {
-            var tutorials = await LoadTutorialRemote(0, 10);
+            var tutorials = await LoadTutorialRemote(0, ConstVariables.NumberOfTutorialItemsPerLoad);
             if (tutorials != null)
             {
                 DataModel.GuidancesByTag = new GuidancesByTag(Tag);
@@ -102,7 +102,7 @@ namespace EvbeNex.Core.ViewModels.Support
             await _lock.WaitAsync();
             try
             {
-                if (LoadedCount % 10 != 0)
+                if (LoadedCount % ConstVariables.NumberOfTutorialItemsPerLoad != 0)
                 {
                     return;
                 }
@@ -113,13 +113,13 @@ namespace EvbeNex.Core.ViewModels.Support
                     && DataModel.GuidancesByTag.Guidances.Count > LoadedCount)
                 {
                     //Get from DataModel first
-                    nextItems = DataModel.GuidancesByTag.GetRange(LoadedCount, 10);
+                    nextItems = DataModel.GuidancesByTag.GetRange(LoadedCount, ConstVariables.NumberOfTutorialItemsPerLoad);
 
                     //Get from remote for the remaining if need
                     var cachedCount = LoadedCount + nextItems.Count;
-                    if (cachedCount % 10 != 0)
+                    if (cachedCount % ConstVariables.NumberOfTutorialItemsPerLoad != 0)
                     {
-                        int loadCount = 10 - cachedCount % 10;
+                        int loadCount = ConstVariables.NumberOfTutorialItemsPerLoad - cachedCount % ConstVariables.NumberOfTutorialItemsPerLoad;
                         var guidances = await _tutorialService.GetTutorialsByTag(Tag, cachedCount, loadCount);
                         if (guidances != null && guidances.Any())
                         {
@@ -132,7 +132,7 @@ namespace EvbeNex.Core.ViewModels.Support
                 }
                 else
                 {
-                    nextItems = await _tutorialService.GetTutorialsByTag(Tag, LoadedCount, 10);
+                    nextItems = await _tutorialService.GetTutorialsByTag(Tag, LoadedCount, ConstVariables.NumberOfTutorialItemsPerLoad);
                     if (nextItems == null)
                     {
                         return;
