@@ -22,7 +22,7 @@ namespace EvbeNex.Core.Helpers
         {
             _baseApi = Environment.GetEnvironmentVariable("EVBENEX_API_URL") ?? "https://cms.example/";
             _networkHelper = Mvx.IoCProvider.Resolve<INetworkHelper>();
-            _session = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+            _session = new HttpClient { Timeout = TimeSpan.FromSeconds(ConstVariables.ServiceTimeOut) };
             AddApiVersionToHeader();
         }
 

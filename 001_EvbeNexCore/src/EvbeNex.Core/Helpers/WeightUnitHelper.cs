@@ -19,7 +19,7 @@ namespace EvbeNex.Core.Helpers
                     break;
 
                 case WeightUnit.Tan:
-                    weightValue *= 1e-3;
+                    weightValue *= ConstVariables.KgToTonRate;
                     unitString = $"{NumberHelper.ConvertDoubleToStringWithCommaFormat(weightValue)} {openingBracket}{I18N.Current["Ton"]}";
                     break;
 
@@ -38,7 +38,7 @@ namespace EvbeNex.Core.Helpers
                 case WeightUnit.Kg:
                     return NumberHelper.ConvertDoubleToStringWithCommaFormat(weightValue);
                 case WeightUnit.Tan:
-                    return NumberHelper.ConvertDoubleToStringWithCommaFormat(weightValue * 1e-3);
+                    return NumberHelper.ConvertDoubleToStringWithCommaFormat(weightValue * ConstVariables.KgToTonRate);
                 default:
                     return NumberHelper.ConvertDoubleToStringWithCommaFormat(weightValue);
             }
@@ -52,7 +52,7 @@ namespace EvbeNex.Core.Helpers
             {
                 case WeightUnit.Tan:
                     unit = $" ({I18N.Current["Ton"]}";
-                    unitMultipier = 1e-3;
+                    unitMultipier = ConstVariables.KgToTonRate;
                     break;
                 default:
                     unit = $" ({I18N.Current["Kg"]}";

@@ -204,10 +204,10 @@ namespace EvbeNex.Core.Models
                 }
                 searches.Insert(0, keyword);
 
-                if (searches.Count >= 4)
+                if (searches.Count >= ConstVariables.MaxHistorySearchNumber)
                 {
                     // recent search should save maximum 4 data
-                    searches.RemoveRange(4, searches.Count - 4);
+                    searches.RemoveRange(ConstVariables.MaxHistorySearchNumber, searches.Count - ConstVariables.MaxHistorySearchNumber);
                 }
             }
             else

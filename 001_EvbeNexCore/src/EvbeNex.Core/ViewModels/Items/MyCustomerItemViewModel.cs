@@ -48,7 +48,7 @@ namespace EvbeNex.Core.ViewModels.Items
             Address = string.IsNullOrEmpty(address) ? "" : string.IsNullOrEmpty(CustomerType) ? address : " - " + address;
             CustomerCode = customerCode;
 
-            var salesVolumeTotalQuantityInTons = salesVolumeTotalQuantity * 0.001;
+            var salesVolumeTotalQuantityInTons = salesVolumeTotalQuantity * ConstVariables.KgToTonRate;
             TotalSalesVolumesQuantity = " " + string.Format(Strings["SalesVolumesQuantity"],
                 salesVolumeTotalQuantityInTons.ConvertDoubleToStringWithCommaFormat(),
                 salesVolumeTotalQuantityInTons.GetPostFixForPluralIfNeeded(Strings["PostfixForPlural"]));

@@ -96,7 +96,7 @@ namespace EvbeNex.Core.ViewModels.Items
             + ": "
             + _news.Title.TrimEnd()
             + (_news.Title.TrimEnd().EndsWith(".") ? " " : ". ")
-            + _news.Content.ConvertHtmlToText()).SubStringWithEllipsis(500);
+            + _news.Content.ConvertHtmlToText()).SubStringWithEllipsis(ConstVariables.MaxQuoteLength);
 
         public string NewsTitle => _news.Title;
 

@@ -315,7 +315,7 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
 
             if (salesVolumes != null)
             {
-                var quantityInTons = salesVolumes.Quantity * 0.001;
+                var quantityInTons = salesVolumes.Quantity * ConstVariables.KgToTonRate;
                 TotalSalesVolumesQuantity = string.Format(Strings["SalesVolumesQuantity"], quantityInTons.ConvertDoubleToStringWithCommaFormat(), quantityInTons.GetPostFixForPluralIfNeeded(Strings["PostfixForPlural"]));
                 UpdatedTime = StringHelper.CreateUpdatedTimeText(salesVolumes.UpdatedTime);
             }

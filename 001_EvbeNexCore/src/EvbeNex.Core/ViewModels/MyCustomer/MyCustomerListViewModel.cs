@@ -233,7 +233,7 @@ namespace EvbeNex.Core.ViewModels.MyCustomer
         {
             var salesVolumeResponse = await _salesVolumesService.GetSalesVolumeTotalOfCurrentYear();
            
-            var totalSalesVolumesQuantity = (salesVolumeResponse?.Quantity ?? 0) * 0.001;
+            var totalSalesVolumesQuantity = (salesVolumeResponse?.Quantity ?? 0) * ConstVariables.KgToTonRate;
             TotalSalesVolumesQuantity = string.Format(
                 Strings["SalesVolumesQuantity"],
                 NumberHelper.ConvertDoubleToStringWithCommaFormat(totalSalesVolumesQuantity),

@@ -128,7 +128,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
         {
             get
             {
-                return  StringHelper.SubStringWithEllipsis((_news.IsFeatured ? Strings["FeatureNews"] : Strings["NewsFromEvbenex"]) +  ": "+ _news.Title.TrimEnd() + (_news.Title.TrimEnd().EndsWith(".") ? " " : ". ") + StringHelper.ConvertHtmlToText(_news.Content), 500);
+                return  StringHelper.SubStringWithEllipsis((_news.IsFeatured ? Strings["FeatureNews"] : Strings["NewsFromEvbenex"]) +  ": "+ _news.Title.TrimEnd() + (_news.Title.TrimEnd().EndsWith(".") ? " " : ". ") + StringHelper.ConvertHtmlToText(_news.Content), ConstVariables.MaxQuoteLength);
             }
         }
 

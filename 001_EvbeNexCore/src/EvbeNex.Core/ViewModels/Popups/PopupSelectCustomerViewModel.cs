@@ -198,7 +198,7 @@ namespace EvbeNex.Core.ViewModels.Popups
                 try
                 {
                     var token = _cancellation.Token;
-                    await Task.Delay(System.TimeSpan.FromSeconds(0.9), token);
+                    await Task.Delay(System.TimeSpan.FromSeconds(ConstVariables.WaitingTimeBeforSearch), token);
                     MasterViewModel.Instance.ShowIndicatorWithoutHideKeyboard();
                     var hideNoVisitStore = false;
                     if (_customerResponse.JumFromReceivedReport)

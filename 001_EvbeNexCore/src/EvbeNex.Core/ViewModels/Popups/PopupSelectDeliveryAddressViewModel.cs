@@ -66,7 +66,7 @@ namespace EvbeNex.Core.ViewModels.Popups
             if (string.IsNullOrEmpty(address))
                 return;
 
-            if (address.Length > 200)
+            if (address.Length > ConstVariables.MaxOrderAddressLength)
             {
                 ChildMasterViewModel.ShowMessage(Strings["AddressLengthError"]);
                 return;

@@ -371,7 +371,7 @@ namespace EvbeNex.Core.ViewModels.Products
                     return (Strings["Product"] + " "
                            + DataModel.GetBrandById(_product.BrandId)?.Name.ToUpper() + " "
                            + ProductName.TrimEnd() + ": "
-                           + StringHelper.ConvertHtmlToText(ProductDescription)).SubStringWithEllipsis(500);
+                           + StringHelper.ConvertHtmlToText(ProductDescription)).SubStringWithEllipsis(ConstVariables.MaxQuoteLength);
                 }
 
                 return "";

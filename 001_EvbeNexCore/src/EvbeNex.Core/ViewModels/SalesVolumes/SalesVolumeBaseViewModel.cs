@@ -309,7 +309,7 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
 
             DisplayType = Strings[EnumHelper.GetDisplayValue(filter.DisplayType)].ToUpper();
 
-            double tonQuantity = response.SalesVolumesTotal.Quantity * 0.001;
+            double tonQuantity = response.SalesVolumesTotal.Quantity * ConstVariables.KgToTonRate;
             TotalSalesVolumesQuantity = string.Format(
                 Strings[nameof(EvbeNex.Core.Resources.App.Strings.SalesVolumesQuantity)],
                     tonQuantity.ConvertDoubleToStringWithCommaFormat(),
@@ -335,7 +335,7 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
 
             ChartData = new ChartData()
             {
-                MaxBoundValue = ChartHelper.GetMaxBoundValue(response.PeriodQuantity.Max() * 0.001, NUMBER_OF_CHART_BASELINES),
+                MaxBoundValue = ChartHelper.GetMaxBoundValue(response.PeriodQuantity.Max() * ConstVariables.KgToTonRate, NUMBER_OF_CHART_BASELINES),
                 UnitTitle = SalesVolumeQuantityUnitInOneTon,
                 NumberOfBaseLines = NUMBER_OF_CHART_BASELINES,
                 XAxisLabels = GetXAxisLabels(salesVolumesFilter.DisplayType),
@@ -396,7 +396,7 @@ namespace EvbeNex.Core.ViewModels.SalesVolumes
             var periodLabel = GetXAxisLabels(type);
             for (int i = 0; i < periodQuantity.Count(); i++)
             {
-                dict.Add(periodLabel[i + firstLabelIndex], periodQuantity[i] * 0.001);
+                dict.Add(periodLabel[i + firstLabelIndex], periodQuantity[i] * ConstVariables.KgToTonRate);
             }
 
             return dict;

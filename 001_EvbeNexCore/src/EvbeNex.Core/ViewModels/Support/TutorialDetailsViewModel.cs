@@ -178,7 +178,7 @@ namespace EvbeNex.Core.ViewModels.Support
             {
                 if (_tutorial != null)
                 {
-                    return  StringHelper.SubStringWithEllipsis(Strings["TutorialFromEvbenex"] + ": " + _tutorial.Title.Trim() + (_tutorial.Title.TrimEnd().EndsWith(".") ? " " : ". ") + StringHelper.ConvertHtmlToText(_tutorial.Content), 500);
+                    return  StringHelper.SubStringWithEllipsis(Strings["TutorialFromEvbenex"] + ": " + _tutorial.Title.Trim() + (_tutorial.Title.TrimEnd().EndsWith(".") ? " " : ". ") + StringHelper.ConvertHtmlToText(_tutorial.Content), ConstVariables.MaxQuoteLength);
                 }
                 return "";
             }

@@ -49,7 +49,7 @@ namespace EvbeNex.Core.ViewModels.VideoCore
             CrossShare.Current.Share(new ShareMessage
             {
                 Title = _news.Title,
-                Text = VideoDescription.SubStringWithEllipsis(500),
+                Text = VideoDescription.SubStringWithEllipsis(ConstVariables.MaxQuoteLength),
                 Url = _news.YoutubeUrl
             });
         }

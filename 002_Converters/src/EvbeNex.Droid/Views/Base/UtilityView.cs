@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Android.Support.V4.View;
 using Android.Views;
 using Android.Views.Animations;
+using EvbeNex.Core;
 using EvbeNex.Core.Enums;
 using EvbeNex.Droid.Controls;
 using EvbeNex.Droid.Helpers;
@@ -94,7 +95,7 @@ namespace EvbeNex.Droid.Views.Base
             _toast.StartAnimation(_fadeInAnimation);
             try
             {
-                await Task.Delay(3000, cancellationTokenSource.Token);
+                await Task.Delay(ConstVariables.TimeToastShow, cancellationTokenSource.Token);
             }
             catch
             {

@@ -35,7 +35,7 @@ namespace EvbeNex.Core.ViewModels.CustomerPro.Items
 
         public SalesVolumeItemViewModel(SalesVolumeTotal salesVolumeTotal)
         {
-            var tonnes = salesVolumeTotal.Quantity * 0.001;
+            var tonnes = salesVolumeTotal.Quantity * ConstVariables.KgToTonRate;
 
 
             TotalSalesVolumesQuantity = string.Format(Strings["SalesVolumesQuantity"],

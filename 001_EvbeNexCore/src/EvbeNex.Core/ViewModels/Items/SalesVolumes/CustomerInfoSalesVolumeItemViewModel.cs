@@ -20,7 +20,7 @@ namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
         public override void Prepare(CustomerInfoSalesVolume item)
         {
             _customerInfoId = item.CustomerInfoId;
-            var quantity = item.Quantity * 0.001;
+            var quantity = item.Quantity * ConstVariables.KgToTonRate;
             Quantity = string.Format(Strings[StringKey.SalesVolumesQuantity], quantity.ConvertDoubleToStringWithCommaFormat(), quantity.GetPostFixForPluralIfNeeded(Strings[StringKey.PostfixForPlural]));
             Name = item.CustomerCDNCode;
         }

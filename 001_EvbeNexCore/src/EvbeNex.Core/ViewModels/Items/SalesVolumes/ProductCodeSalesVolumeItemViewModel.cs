@@ -13,7 +13,7 @@ namespace EvbeNex.Core.ViewModels.Items.SalesVolumes
 
         public override void Prepare(ProductCodeSalesVolume item)
         {
-            var quantity = item.Quantity * 0.001;
+            var quantity = item.Quantity * ConstVariables.KgToTonRate;
             Quantity = string.Format(Strings[StringKey.SalesVolumesQuantity], quantity.ConvertDoubleToStringWithCommaFormat(), quantity.GetPostFixForPluralIfNeeded(Strings[StringKey.PostfixForPlural]));
             Name = item.ProductCode;
         }

@@ -523,7 +523,7 @@ namespace EvbeNex.Core.ViewModels.Orders.CompleteOrders
             }
 
             // Validate full name
-            if (string.IsNullOrWhiteSpace(FullName) || FullName.Trim().Length > 40)
+            if (string.IsNullOrWhiteSpace(FullName) || FullName.Trim().Length > ConstVariables.MaxFullNameLength)
             {
                 ChildMasterViewModel.ShowMessage(Strings["FullNameLengthError"]);
                 return false;
@@ -541,14 +541,14 @@ namespace EvbeNex.Core.ViewModels.Orders.CompleteOrders
             }
 
             // Validate delivery address
-            if (!string.IsNullOrWhiteSpace(DeliveryAddress) && DeliveryAddress.Trim().Length > 200)
+            if (!string.IsNullOrWhiteSpace(DeliveryAddress) && DeliveryAddress.Trim().Length > ConstVariables.MaxOrderAddressLength)
             {
                 ChildMasterViewModel.ShowMessage(Strings["AddressLengthError"]);
                 return false;
             }
 
             // Validate order note
-            if (!string.IsNullOrWhiteSpace(OrderNote) && OrderNote.Trim().Length > 1000)
+            if (!string.IsNullOrWhiteSpace(OrderNote) && OrderNote.Trim().Length > ConstVariables.MaxOrderNoteLength)
             {
                 ChildMasterViewModel.ShowMessage(Strings["InvalidOrderNote"]);
                 return false;
