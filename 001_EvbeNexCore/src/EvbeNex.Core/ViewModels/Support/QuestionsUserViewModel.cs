@@ -89,11 +89,8 @@ namespace EvbeNex.Core.ViewModels.Support
             DataModel.JumpFromToQuestionView = JumpFromToQuestionView.QuestionUserView;
             NavigationService.Navigate<QuestionNewViewModel>();
         }
-        public async void GetMoreData()
+        public async Task GetMoreData()
         {
-            await _lock.WaitAsync();
-            try
-            {
             if (_questionIndex % 10 != 0)
             {
                 return;
@@ -132,11 +129,7 @@ namespace EvbeNex.Core.ViewModels.Support
             }
             var listQuestion = (nextItems ?? new List<Shared.Models.SupportRequest>()).Select(question => new QuestionItemViewModel(question));
             QuestionItemViewModels = new ObservableCollection<QuestionItemViewModel>((QuestionItemViewModels ?? Enumerable.Empty<QuestionItemViewModel>()).Concat(listQuestion));
-            }
-            finally
-            {
-                _lock.Release();
-            }
+
         }
         private async Task GetData()
         {
@@ -206,7 +199,7 @@ namespace EvbeNex.Core.ViewModels.Support
 
             try
             {
-                GetMoreData();
+                await GetMoreData();
             }
             finally
             {
