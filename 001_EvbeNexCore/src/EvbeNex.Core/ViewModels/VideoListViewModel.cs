@@ -100,7 +100,7 @@ namespace EvbeNex.Core.ViewModels
 
 			try
 			{
-				await Task.Factory.StartNew(async () =>
+				await Task.Run(async () =>
 				{
 					await _lock.WaitAsync();
 					try
@@ -120,7 +120,7 @@ namespace EvbeNex.Core.ViewModels
 					{
 						_lock.Release();
 					}
-				}).Unwrap();
+				});
 			}
 			catch (Exception)
 			{
