@@ -185,6 +185,9 @@ namespace EvbeNex.Tests
 
             phone.Play("run SupportMainItemViewModels[2].TutorialItemViewModels[0].ItemClickCommand");
             Assert.Equal("Brooding day-old chicks", Top<TutorialDetailsViewModel>(phone).TutorialTitle);
+
+            phone.Play("back", "back", Knowledge);
+            Assert.Equal(3, Top<SupportMainViewModel>(phone).SupportMainItemViewModels.Count);
         }
 
         [Fact]

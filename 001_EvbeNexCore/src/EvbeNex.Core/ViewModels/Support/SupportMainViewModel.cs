@@ -143,13 +143,13 @@ namespace EvbeNex.Core.ViewModels.Support
                     if (guidanceTopic.Guidances == null)
                     {
                         guidanceTopic.Guidances = await _tutorialService.GetByTopic(guidanceTopic.Id, 0, ConstVariables.NumberOfTutorialItemsPerLoad);
-                        if (guidanceTopic?.Guidances?.Count > 0)
+                    }
+                    if (guidanceTopic?.Guidances?.Count > 0)
+                    {
+                        await AsyncDispatcher.ExecuteOnMainThreadAsync(() =>
                         {
-                            await AsyncDispatcher.ExecuteOnMainThreadAsync(() =>
-                            {
-                                SupportMainItemViewModels.Add(new TutorialMainItemViewModel(guidanceTopic));
-                            }, true);
-                        }
+                            SupportMainItemViewModels.Add(new TutorialMainItemViewModel(guidanceTopic));
+                        }, true);
                     }
                 }
             }
