@@ -9,8 +9,10 @@ using EvbeNex.Core.ViewModels.Popups;
 using EvbeNex.Core.ViewModels.SalesVolumes;
 using EvbeNex.Core.ViewModels.Support;
 using EvbeNex.Core.ViewModels.Tools;
+using EvbeNex.Droid.Controls;
 using I18NPortable;
 using MvvmCross;
+using MvvmCross.Commands;
 using MvvmCross.Plugin.PhoneCall;
 using MvvmCross.Plugin.WebBrowser;
 using Xunit;
@@ -103,6 +105,22 @@ namespace EvbeNex.Tests
 
             phone.Play("run PromotionItemViewModels[0].ItemClickCommand");
             Assert.IsType<PromotionDetailViewModel>(phone.Top);
+        }
+
+        [Fact]
+        public void A21_A22_AListHeldAtItsBottomAsksForTheNextPageOnce()
+        {
+            var loads = 0;
+            var list = new CustomMvxListView(null, null) { ScrollToBottom = new MvxCommand(() => loads++) };
+            for (var i = 0; i < 3; i++)
+            {
+                list.OnScroll(list, 0, 10, 10);
+            }
+
+            Assert.Equal(1, loads);
+            list.OnScroll(list, 0, 10, 20);
+            list.OnScroll(list, 10, 10, 20);
+            Assert.Equal(2, loads);
         }
 
         [Fact]

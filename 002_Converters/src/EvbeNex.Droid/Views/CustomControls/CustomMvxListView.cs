@@ -47,10 +47,10 @@ namespace EvbeNex.Droid.Controls
                     ScrollToBottom?.Execute(null);
                     _scrolledToBottom = true;
                 }
-                else
-                {
-                    _scrolledToBottom = false;
-                }
+            }
+            else
+            {
+                _scrolledToBottom = false;
             }
         }
 
