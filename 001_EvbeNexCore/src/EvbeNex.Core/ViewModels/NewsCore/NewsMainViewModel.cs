@@ -192,7 +192,7 @@ namespace EvbeNex.Core.ViewModels.NewsCore
                     }
                 }
             }
-            DataModel.NewsTopics = headNews;
+            DataModel.NewsTopics = headNews.Where(x => x != null).ToList();
         }
 
         #region Command
