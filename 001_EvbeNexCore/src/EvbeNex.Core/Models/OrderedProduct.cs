@@ -32,7 +32,7 @@ namespace EvbeNex.Core.Models
                 {
                     foreach (RequestedDeliveryDateItem item in RequestedDeliveryDateItems)
                     {
-                        sumWeight += item.Quantity * ProductCode.Weight.GetValueOrDefault();
+                        sumWeight += item.GetWeight(ProductCode.OrderType, ProductCode.Weight);
                     }
                 }
                 return sumWeight;
