@@ -319,6 +319,7 @@ namespace EvbeNex.Core.ViewModels.Support
             if (questionMessage.FilterData != null)
             {
                 _questionCancellation.Cancel();
+                _questionCancellation = new CancellationTokenSource();
                 FilterContentValue = questionMessage.FilterData.Content;
 
                 FilterItemViewModels.FirstOrDefault(f => f.SupportFilterType == SupportFilter.Status).FilterId = (int)questionMessage.FilterData.StatusFilter;
