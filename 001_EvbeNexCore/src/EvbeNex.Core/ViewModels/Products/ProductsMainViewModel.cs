@@ -144,10 +144,10 @@ namespace EvbeNex.Core.ViewModels.Products
 
         protected override void GetSuggestions(string keyword)
         {
-            var suggestions = DataModel.AllProductsTitles.Where(k => k.ToLower().ToVietnameseNoTones().Contains(keyword.ToLower().ToVietnameseNoTones())).ToList();
-            IsSearchSuggestionShown = suggestions.Any();
+            var suggestions = DataModel.AllProductsTitles?.Where(k => k.ToLower().ToVietnameseNoTones().Contains(keyword.ToLower().ToVietnameseNoTones())).ToList();
+            IsSearchSuggestionShown = suggestions?.Any() == true;
             if (IsSearchSuggestionShown) IsSearchResultsShown = false;
-            SearchSuggestionsViewModels = suggestions.Select(k => new SearchHistoryItemViewModel(k)).ToList();
+            SearchSuggestionsViewModels = suggestions?.Select(k => new SearchHistoryItemViewModel(k)).ToList();
         }
 
         private async void GetData()
