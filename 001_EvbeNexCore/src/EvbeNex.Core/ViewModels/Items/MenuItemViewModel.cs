@@ -145,6 +145,11 @@ namespace EvbeNex.Core.ViewModels.Items
                     NavigationService.Navigate<VisitMainViewModel>();
                     break;
 
+                case MenuType.Report:
+                    DataModel.JumpFromReceivedReport = false;
+                    NavigationService.Navigate<MyReportListViewModel>();
+                    break;
+
                 default:
                     NavigationService.Navigate<SettingsViewModel>();
                     break;
